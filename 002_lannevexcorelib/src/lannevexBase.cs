@@ -18,7 +18,7 @@ namespace lannevex_core_lib
         public void LogWarning(string msg, [CallerMemberName] string sourceMethod = "", [CallerLineNumber] int sourceLineNum = 0);
         public void LogError(string msg, [CallerMemberName] string sourceMethod = "", [CallerLineNumber] int sourceLineNum = 0);
         public void LogCritical(string msg, [CallerMemberName] string sourceMethod = "", [CallerLineNumber] int sourceLineNum = 0);
-        public void LogException(string msg, Exception ex, bool expected, [CallerMemberName] string sourceMethod = "", [CallerLineNumber] int sourceLineNum = 0);
+        public void LogException(string msg, Exception ex, bool expected = false, [CallerMemberName] string sourceMethod = "", [CallerLineNumber] int sourceLineNum = 0);
         // -------------------------------------------------------------
     }
 
@@ -116,7 +116,7 @@ namespace lannevex_core_lib
             _logger.LogCritical(msg, _logName, sourceMethod, sourceLineNum);
         }
 
-        public void LogException(string msg, Exception ex, bool expected, [CallerMemberName] string sourceMethod = "", [CallerLineNumber] int sourceLineNum = 0)
+        public void LogException(string msg, Exception ex, bool expected = false, [CallerMemberName] string sourceMethod = "", [CallerLineNumber] int sourceLineNum = 0)
         {
             _logger.LogException(msg, ex, expected, _logName, sourceMethod, sourceLineNum);
         }

@@ -66,7 +66,7 @@ namespace lannevex_core_ui_lib
         /// An explicit filepath skips both the dialog and the derived name. Returns false on
         /// cancel, on an empty dialog name, on a failed write or on any exception.
         /// </summary>
-        public bool SaveConfigDialog(ConfigStorableObject config, string content, string filepath, bool withDialog)
+        public bool SaveConfigDialog(ConfigStorableObject config, string content, string filepath = "", bool withDialog = true)
         {
             LogTrace($"SaveConfigDialog({config}, ..., {filepath}, {withDialog})");
             try
@@ -343,7 +343,7 @@ namespace lannevex_core_ui_lib
         /// <summary>
         /// The expected flag is passed through to the logger unchanged.
         /// </summary>
-        public void LogException(string msg, Exception ex, bool expected,
+        public void LogException(string msg, Exception ex, bool expected = false,
             [CallerMemberName] string sourceMethod = "", [CallerLineNumber] int sourceLineNum = 0)
         {
             _logger.LogException(msg, ex, expected, _logName, sourceMethod, sourceLineNum);

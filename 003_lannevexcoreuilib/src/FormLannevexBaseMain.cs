@@ -212,12 +212,12 @@ namespace lannevex_core_ui_lib
         {
             if (enable)
             {
-                _logger.SetLogLevel(LogLevel.Debug);
+                _logger.SetLogLevel(LogLevel.DEBUG);
                 toolStripButton_SysLogDebug.Checked = true;
             }
             else
             {
-                _logger.SetLogLevel(LogLevel.Info);
+                _logger.SetLogLevel(LogLevel.INFO);
                 toolStripButton_SysLogDebug.Checked = false;
             }
             LogInfo($"Set Log Level to {_logger.GetLogLevel()}");

@@ -59,7 +59,7 @@ namespace lannevex_core_ui_lib
         /// Writes only when _debug is set, at trace level, with the caller's method and line filled
         /// in by the compiler.
         /// </summary>
-        public void LogEvent(string msg, object? source, EventArgs? e, string info = "", [CallerMemberName] string sourceMethod = "", [CallerLineNumber] int sourceLineNum = 0)
+        public void LogEvent(string msg, object? source, EventArgs? e = null, string info = "", [CallerMemberName] string sourceMethod = "", [CallerLineNumber] int sourceLineNum = 0)
         {
             if (_debug)
             {
@@ -97,7 +97,7 @@ namespace lannevex_core_ui_lib
             _logger.LogCritical(msg, _logName, sourceMethod, sourceLineNum);
         }
 
-        public void LogException(string msg, Exception ex, bool expected, [CallerMemberName] string sourceMethod = "", [CallerLineNumber] int sourceLineNum = 0)
+        public void LogException(string msg, Exception ex, bool expected = false, [CallerMemberName] string sourceMethod = "", [CallerLineNumber] int sourceLineNum = 0)
         {
             _logger.LogException(msg, ex, expected, _logName, sourceMethod, sourceLineNum);
         }

@@ -37,4 +37,24 @@ namespace lannevex_core_ui_lib
             Tag = null;
         }
     }
+
+    /// <summary>
+    /// Combo box entry that shows Text and carries the Value it stands for.
+    /// </summary>
+    public class ComboBoxItem
+    {
+        public string Text { get; }
+        public object Value { get; }
+
+        public ComboBoxItem(string text, object value)
+        {
+            Text = text;
+            Value = value;
+        }
+
+        public override string ToString()
+        {
+            return Text;
+        }
+    }
 }
