@@ -4,6 +4,11 @@ using lannevex_core_lib;
 
 namespace dalvaria
 {
+    public enum ModbusInterfaceType
+    {
+        TCP, UDP, COM
+    }
+
     /// <summary>
     /// Wraps one TCP and one COM config at once; Type chooses which one is in use, and the other is
     /// kept but ignored.

@@ -83,7 +83,7 @@ namespace dalvaria
 
         public void UpdateCounterRxTx(bool isRx, ModbusStatusCode status)
         {
-            if (status != ModbusStatusCode.SUCCESS)
+            if (status != ModbusStatusCode.OK)
             {
                 Errors++;
                 if (status == ModbusStatusCode.EXCEPTION)
@@ -105,7 +105,7 @@ namespace dalvaria
         /// Errors and Exceptions are cleared only when all is true; traffic counts are always
         /// cleared.
         /// </summary>
-        public void ResetCounter(bool all)
+        public void ResetCounter(bool all = true)
         {
             RxMsg = TxMsg = ReadMsg = WriteMsg = OtherMsg = 0;
             Holding.ResetCounter(all);

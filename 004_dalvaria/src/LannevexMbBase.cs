@@ -3,9 +3,23 @@ using System;
 namespace dalvaria
 {
     /// <summary>
+    /// Status of a Modbus object; OK is the default value.
+    /// </summary>
+    public enum ModbusStatusCode
+    {
+        OK = 0, ERROR, EXCEPTION, TIMEOUT, DEV_NOTREADY, DEV_BUSY, DEV_IOERROR, FRAME_ERROR, FRAME_IDERROR, FRAME_CRCERROR, PROTO_EXCEPTION, NO_INDICATION
+    }
+
+    public interface ILannevexMbBase
+    {
+        ModbusStatusCode Status { get; }
+        string StatusStr { get; }
+    }
+
+    /// <summary>
     /// Basic Modbus Class
     /// </summary>
-    public class LannevexMbBase : LannevexBase
+    public class LannevexMbBase : LannevexBase, ILannevexMbBase
     {
 #pragma warning disable  // Disable all warnings
         /// <summary>

@@ -2,6 +2,8 @@ using lannevex_core_lib;
 
 namespace dalvaria
 {
+    public interface ILannevexMbDevice { }
+
     #region class LannevexMbDevice
     /// <summary>
     /// Simulated bus device that owns the four register databases, answers request PDUs and keeps
@@ -30,7 +32,7 @@ namespace dalvaria
 
         #region Field: Protected
 
-        protected ExecState runState = ExecState.STOPPED;
+        protected ExecState runState = ExecState.STOP;
         protected ConfigMbDevice deviceConfig;
         protected IModbusServer parentServer;
 
@@ -122,7 +124,7 @@ namespace dalvaria
                 // UNDEFINED never has a register database or a simulation task, so it is skipped.
                 if (reg == ModbusRegisterType.UNDEFINED) continue;
 
-                if (StatusSimulationThread(reg) != ExecState.STOPPED)
+                if (StatusSimulationThread(reg) != ExecState.STOP)
                 {
                     // Stopping blocks the caller: a 1000 delay sleeps 1500 ms per type, then waits
                     // up to 1000 ms more for each running task.
@@ -263,7 +265,7 @@ namespace dalvaria
                 LogDebug($"Stopping Simulation Thread for Register {type}...");
                 // Setting the mode first lets the loop end at its next check without cancellation;
                 // the 1.5x sleep gives it one delay period plus a margin.
-                simRunMode[type] = ExecState.STOPPED;
+                simRunMode[type] = ExecState.STOP;
                 Thread.Sleep((int)(taskDelay * 1.5));
 
                 if (simRunTask[type].Status == TaskStatus.Running)
@@ -281,7 +283,7 @@ namespace dalvaria
                     {
                         LogWarning($"Failed to stop simulation Task for {type}");
                     }
-                    simRunMode[type] = ExecState.STOPPED;
+                    simRunMode[type] = ExecState.STOP;
                 }
                 LogInfo($"{type} Simulation task stoped!");
             }
@@ -291,7 +293,7 @@ namespace dalvaria
                 return false;
             }
 
-            if (StatusSimulationThread(type) == ExecState.RUNNING)
+            if (StatusSimulationThread(type) == ExecState.RUN)
             {
                 LogCritical($"{type} Simulation Thread not treminated! Remove resouces anyway!");
             }
@@ -312,7 +314,7 @@ namespace dalvaria
         public ExecState StatusSimulationThread(ModbusRegisterType type)
         {
             // Set initial return value
-            ExecState state = ExecState.STOPPED;
+            ExecState state = ExecState.STOP;
 
             // Get current simulation thread stetes
             if (simRunMode.ContainsKey(type))
@@ -326,7 +328,7 @@ namespace dalvaria
                 // Without a task the mode entry is dropped, so a later status check starts again
                 // from STOPPED.
                 simRunMode.Remove(type);
-                state = ExecState.STOPPED;
+                state = ExecState.STOP;
             }
             else
             {// Thread exists
@@ -336,7 +338,7 @@ namespace dalvaria
                     // again.
                     if (simRunTask[type].Status == TaskStatus.Running && simRunMode[type] != ExecState.STOPPING)
                     {
-                        state = simRunMode[type] = ExecState.RUNNING;
+                        state = simRunMode[type] = ExecState.RUN;
                     }
                 }
                 else
@@ -344,7 +346,7 @@ namespace dalvaria
                     // A task that has no mode entry but is running is adopted as RUNNING.
                     if (simRunTask[type].Status == TaskStatus.Running)
                     {
-                        state = simRunMode[type] = ExecState.RUNNING;
+                        state = simRunMode[type] = ExecState.RUN;
                     }
                 }
             }
@@ -611,16 +613,16 @@ namespace dalvaria
             {
                 LogError($"{regType} Modbus Register not configured!");
                 simRunMode.Remove(regType);
-                TriggerSimulatorUpdateEvent(regType, ExecState.STOPPED);
+                TriggerSimulatorUpdateEvent(regType, ExecState.STOP);
                 return;
             }
 
-            simRunMode[regType] = ExecState.RUNNING;
+            simRunMode[regType] = ExecState.RUN;
             TriggerSimulatorUpdateEvent(regType, simRunMode[regType]);
 
             // StopSimulationThread may remove the mode entry while this loop is still running; the
             // next read of that entry would then throw KeyNotFoundException.
-            while (simRunMode[regType] == ExecState.RUNNING)
+            while (simRunMode[regType] == ExecState.RUN)
             {
                 try
                 {
@@ -647,7 +649,7 @@ namespace dalvaria
                 }
             }
 
-            simRunMode[regType] = ExecState.STOPPED;
+            simRunMode[regType] = ExecState.STOP;
             LogDebug($"Exit {regType} Register simulation loop! {simRunMode[regType]}");
             // The final notification runs on a thread pool thread, so handlers must not expect to
             // be called on the simulation thread.

@@ -2,6 +2,11 @@ using lannevex_core_lib;
 
 namespace dalvaria;
 
+public enum ModbusType
+{
+    TCP, RTU
+}
+
 /// <summary>
 /// Acts as Facade for Modbus ADU/PDU parsing.
 /// Hides Modbus RTU/TCP implementation specific checking and validation.

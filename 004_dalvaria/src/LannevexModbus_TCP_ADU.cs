@@ -58,7 +58,7 @@ namespace dalvaria
                 LogError(_statusStr);
                 return _status;
             }
-            LogTrace("Rx ADU Raw: " + ToHexString(data));
+            LogTrace("Rx ADU Raw: " + DalvaRia.ToHexString(data));
             // Header fields are read big-endian through ByteToUInt16, the same byte order
             // ToByteArray writes.
             transactionId = ByteToUInt16(data[..2]);
@@ -82,7 +82,7 @@ namespace dalvaria
                 LogError(_statusStr);
                 return _status;
             }
-            LogTrace("Rx ADU Raw: " + ToHexString(data));
+            LogTrace("Rx ADU Raw: " + DalvaRia.ToHexString(data));
             transactionId = ByteToUInt16(data[..2]);
             protocolId = ByteToUInt16(data[2..4]);
             aduParamLength = ByteToUInt16(data[4..6]);

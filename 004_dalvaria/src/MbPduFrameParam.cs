@@ -1,5 +1,13 @@
 namespace dalvaria
 {
+    public interface IMbPduFrameParam
+    {
+        ModbusFunctionCode FnCode { get; set; }
+        ModbusRegisterType RegisterType { get; }
+        UInt16 Length { get; }
+        bool IsFnCode(ModbusFunctionCode fn);
+    }
+
     /// <summary>
     /// Holds the function code and the header byte counts for that function, for request and
     /// response. Setting FnCode resets the register type and both lengths.

@@ -3,6 +3,8 @@ using System;
 
 namespace dalvaria
 {
+    public interface IModbusADU { }
+
     /// <summary>
     /// Base class for all Modbus types
     /// </summary>
@@ -232,7 +234,7 @@ namespace dalvaria
             // Reverses the caller's array in place, so the bytes passed in are modified. It reads
             // the first two bytes as a big-endian word when endian_swap is true.
             if (endian_swap && BitConverter.IsLittleEndian) Array.Reverse(data);
-            return BitConverter.ToUInt16(data);
+            return BitConverter.ToUInt16(data, 0);
         }
     }
 }

@@ -152,7 +152,7 @@ namespace dalvaria
             return true;
         }
 
-        public bool StopContexThread(int waittimeout)
+        public bool StopContexThread(int waittimeout = 1000)
         {
             LogDebug($"Stopping Context Thread ...");
 
@@ -176,14 +176,14 @@ namespace dalvaria
                 contextThr.Interrupt();
                 contextThr.Join(safe_timeout); 
             }
-            if (GetContextThreadStatus() == ExecState.Running) { 
+            if (GetContextThreadStatus() == ExecState.RUN) { 
                 LogCritical("Context Thread not treminated! "); 
             }
 
             // Cleared even if the thread did not end, so a new start is possible, but the old
             // thread may keep running.
             contextThr = null;
-            contextThrState = ExecState.Idle;
+            contextThrState = ExecState.STOP;
 
             return true;
         }
@@ -194,11 +194,11 @@ namespace dalvaria
             {
                 // A finished thread reads as Idle, whatever state was last stored.
                 if (!contextThr.IsAlive) { 
-                    contextThrState = ExecState.Idle;
+                    contextThrState = ExecState.STOP;
                 }
             }
             else { 
-                contextThrState = ExecState.Idle; 
+                contextThrState = ExecState.STOP; 
             }
 
             LogDebug($"Get Context Thread Run Mode={contextThrState}");
@@ -213,7 +213,7 @@ namespace dalvaria
                 MainThread = true
             };
 
-            contextThrState = ExecState.Running;
+            contextThrState = ExecState.RUN;
             // Events are raised on the thread pool so slow handlers do not hold up this loop; the
             // short sleep lets the start event come first.
             ThreadPool.QueueUserWorkItem((state) =>
@@ -226,7 +226,7 @@ namespace dalvaria
             {
                 if (WorkingCmdSet == null) {
                     LogError("Empty workset! Skipp execution!");
-                    contextThrState = ExecState.Idle;
+                    contextThrState = ExecState.STOP;
                     LogDebug($"Stopped Main Context Workig Loop!");
                     ThreadPool.QueueUserWorkItem((state) =>
                     {
@@ -279,7 +279,7 @@ namespace dalvaria
             }
 
             contextThrRunAbort = true;
-            contextThrState = ExecState.Idle;
+            contextThrState = ExecState.STOP;
             LogDebug($"Stopped Main Context Workig Loop!");
             // The exit event also clears contextThr, which lets StartContexThread create a new
             // thread.
@@ -452,7 +452,7 @@ namespace dalvaria
 
                         // Word swapping is applied after the status check and before subscribers
                         // see the values.
-                        if (cinfo.Frame.Swap != RegisterSwapMode.None) { cinfo.Frame.ADU.SwapRegisterValues(cinfo.Frame.Swap); }
+                        if (cinfo.Frame.Swap != ModbusRegisterSwapType.NONE) { cinfo.Frame.ADU.SwapRegisterValues(cinfo.Frame.Swap); }
 
                         triggerModbusCommandUpdateEvent(cinfo);
 

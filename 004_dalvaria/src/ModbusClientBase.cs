@@ -2,6 +2,8 @@ using lannevex_core_lib;
 
 namespace dalvaria
 {
+    public interface IModbusClient { }
+
     /// <summary>
     /// Client side of the core: it sends a request frame and builds the matching response frame
     /// from a template.

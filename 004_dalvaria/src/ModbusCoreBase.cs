@@ -6,6 +6,16 @@ using System.Threading;
 
 namespace dalvaria
 {
+    public interface IModbusCore { }
+
+    /// <summary>
+    /// How a client runs its commands: on demand, only connected, once, or cyclic.
+    /// </summary>
+    public enum ModbusCmdExecMode
+    {
+        ON_DEMAND, Connect, Once, Cyclic
+    }
+
     /// <summary>
     /// The core of modbus library act as Modbus instance, unit or node, 
     /// It holds the configuration for its connection interface and transporting Modbus messages

@@ -8,10 +8,10 @@ namespace dalvaria
     public class ModbusEventArgs : EventArgs
     {
         /// <summary>
-        /// New event args start as SUCCESS with an empty status string until SetStatusStr is
+        /// New event args start as OK with an empty status string until SetStatusStr is
         /// called.
         /// </summary>
-        public ModbusStatusCode Status = ModbusStatusCode.SUCCESS;
+        public ModbusStatusCode Status = ModbusStatusCode.OK;
         public string StatusStr = string.Empty;
 
         public ModbusEventArgs() { }

@@ -9,6 +9,50 @@ using static dalvaria.DalvaRia;
 namespace dalvaria
 {
     /// <summary>
+    /// Modbus function codes with their wire values.
+    /// </summary>
+    public enum ModbusFunctionCode : byte
+    {
+        FN_UNDEFINED = 0,
+        FN_READ_COILS = 1,
+        FN_READ_DISCRETE_INPUTS = 2,
+        FN_READ_HOLDING_REGISTER = 3,
+        FN_READ_INPUT_REGISTER = 4,
+        FN_WRITE_SINGLE_COIL = 5,
+        FN_WRITE_SINGLE_REGISTER = 6,
+        FN_READ_EXCEPTION_STATUS = 7,
+        FN_DIAGNOSE = 8,
+        FN_WRITE_MULTI_COILS = 15,
+        FN_WRITE_MULTI_REGISTER = 16,
+        FN_MASK_WRITE_REGISTER = 22,
+        FN_READ_WRITE_REGISTER = 23,
+        FN_READ_FIFO_REGISTER = 24,
+        FN_ENCAP_INTERFACE_TRANSPORT = 43
+    }
+
+    /// <summary>
+    /// Modbus exception codes with their wire values.
+    /// </summary>
+    public enum ModbusException : byte
+    {
+        EX_NONE = 0,
+        EX_ILLEGAL_FUNCTION = 1,
+        EX_ILLEGAL_DATA_ADDR = 2,
+        EX_ILLEGAL_DATA_VAL = 3
+    }
+
+    public interface IModbusPDU
+    {
+        ModbusFunctionCode FnCode { get; }
+        UInt16 RegEndNumber { get; }
+        ModbusStatusCode SetPduData(byte[] data);
+        byte[] GetPduData();
+        IMbPduFrameParam GetFrameFnParam();
+        UInt16 SetRegisterStartAddress(UInt16 startAddress);
+        bool SetRegisterQuantity(int quantity);
+    }
+
+    /// <summary>
     /// Holds a function's parameter header and its register data, and turns them into bytes and
     /// back. The function code byte sits at index 0.
     /// </summary>

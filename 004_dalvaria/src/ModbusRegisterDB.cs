@@ -3,6 +3,19 @@ using lannevex_core_lib;
 
 namespace dalvaria {
     /// <summary>
+    /// Modbus register tables; the names are the keys of ConfigMbDevice.ConfigReg in JSON.
+    /// </summary>
+    public enum ModbusRegisterType
+    {
+        UNDEFINED, COIL, DISCRETE, HOLDING, INPUT, BYTEARRAY
+    }
+
+    public enum RegSimulationType
+    {
+        Increment
+    }
+
+    /// <summary>
     /// Modbus Register Database used to store and control Modbus Register Emulation data
     /// </summary>
     public class ModbusRegisterDB : RegisterDB

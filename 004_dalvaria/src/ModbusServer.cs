@@ -10,7 +10,7 @@ namespace dalvaria
         public delegate void OnModbusRequestHandler(object sender, ModbusRequestEventArgs args);
 
         protected System.Threading.Thread contextThr = null;
-        protected ExecState contextThrState = ExecState.CLOSED;
+        protected ExecState contextThrState = ExecState.STOP;
         protected System.Collections.Generic.IDictionary<string, System.Threading.Thread> workingThread = new System.Collections.Generic.Dictionary<string, System.Threading.Thread>();
         protected bool contextThrRunAbort = true;
 
@@ -36,7 +36,7 @@ namespace dalvaria
             try
             {
                 /* Stop Thread */
-                if (GetContextThreadStatus() != ExecState.CLOSED)
+                if (GetContextThreadStatus() != ExecState.STOP)
                 {
                     StopContexThread(1000);
                 }
@@ -78,12 +78,12 @@ namespace dalvaria
             {
                 if (contextThr.IsAlive == false)
                 {
-                    contextThrState = ExecState.CLOSED;
+                    contextThrState = ExecState.STOP;
                 }
             }
             else
             {
-                contextThrState = ExecState.CLOSED;
+                contextThrState = ExecState.STOP;
             }
 
             LogDebug("Get Context Thread Run Mode=" + contextThrState, "GetContextThreadStatus", 310);
@@ -144,11 +144,11 @@ namespace dalvaria
                 contextThr.Join(waitj);
             }
 
-            if (GetContextThreadStatus() == ExecState.RUNNING)
+            if (GetContextThreadStatus() == ExecState.RUN)
                 LogCritical("Context Thread not treminated! ", "StopContexThread", 368);
 
             contextThr = null;
-            contextThrState = ExecState.CLOSED;
+            contextThrState = ExecState.STOP;
             return true;
         }
 
@@ -161,7 +161,7 @@ namespace dalvaria
             ModbusThreadEventArgs info = new ModbusThreadEventArgs();
             info.CmdExecMode = cmdExecMode;
 
-            RunState = contextThrState = ExecState.RUNNING;
+            RunState = contextThrState = ExecState.RUN;
             System.Threading.ThreadPool.QueueUserWorkItem((object state) =>
             {
                 triggerContextThreadEvent(true, info);
@@ -222,7 +222,7 @@ namespace dalvaria
 
             StopAccept();
 
-            RunState = contextThrState = ExecState.CLOSED;
+            RunState = contextThrState = ExecState.STOP;
             LogDebug("Stopped Main Context Workig Loop!", "RunContextMainThread", 439);
 
             System.Threading.ThreadPool.QueueUserWorkItem((object state) =>
@@ -335,7 +335,7 @@ namespace dalvaria
                     args.Status = ModbusStatusCode.ERROR;
                     args.StatusStr = $"Device ID {frame.DeviceID} does not exist on this server!";
                     LogWarning(args.StatusStr, "RunDoResponseWork", 542);
-                    if (Config.ExceptionOnIllegalModbusID != ModbusExceptionCode.NONE)
+                    if (Config.ExceptionOnIllegalModbusID != ModbusException.EX_NONE)
                     {
                         frame.RelatedFrame = DalvaRia.GetExceptionFrameTemplate(MbType, frame.FnCode, Config.ExceptionOnIllegalModbusID, GetLogger());
                         frame.RelatedFrame.ADU.DeviceID = frame.DeviceID;
@@ -356,18 +356,18 @@ namespace dalvaria
 
                 dev.UpdateReceiveExec(args);
 
-                if (dev.RunState == ExecState.PAUSED)
+                if (dev.RunState == ExecState.PAUS)
                 {
                     dev.SkipResponseCounter--;
                     LogInfo("Skip Response! SkipResponseCounter " + dev.SkipResponseCounter, "RunDoResponseWork", 561);
                     if ( dev.SkipResponseCounter <=0)
                     {
-                        dev.RunState = ExecState.RUNNING;
+                        dev.RunState = ExecState.RUN;
                     }
                     return args.Status;
                 }
 
-                frame.RelatedFrame = new LannevexModbusFrame( MbType, dev.HandleRequest(frame.ADU.PDU), GetLogger());
+                frame.RelatedFrame = new LannevexModbusFrame( MbType, (ModbusPdu)dev.HandleRequest(frame.ADU.PDU), GetLogger());
                 frame.RelatedFrame.ADU.DeviceID = frame.ADU.DeviceID;
                 frame.RelatedFrame.ADU.TransactionId = frame.ADU.TransactionId;
 

@@ -4,6 +4,12 @@ using lannevex_core_lib;
 
 namespace dalvaria
 {
+    public interface IModbusServer
+    {
+        bool DeviceExist(int deviceID);
+        bool ReAssingDeviceID(byte oldID, byte newID);
+    }
+
     /// <summary>
     /// Modbus Server Base Implementation, pass a Modbus Transport Layer Object and optionally a Device to create a server
     /// </summary>
@@ -86,7 +92,7 @@ namespace dalvaria
             CreateNewTransportObject();
             // Devices are only created after the transport exists. If it fails, the server stays
             // uninitialized.
-            if (_status != ModbusMessageStatus.STATUS_OK)
+            if (_status != ModbusStatusCode.OK)
                 throw new Exception($"Failed to initialze Transport object! Code {_status}: {_statusStr}");
 
 

@@ -3,6 +3,32 @@ using lannevex_core_lib;
 
 namespace dalvaria
 {
+    public interface IRegisterDB { }
+
+    /// <summary>
+    /// Unit a register value is read as.
+    /// </summary>
+    public enum RegisterUnitType
+    {
+        BOOL, BYTE, SBYTE, UINT16, INT16, UINT32, INT32, UINT64, INT64, FLOAT32, FLOAT64
+    }
+
+    /// <summary>
+    /// How ResetRegisterValues fills the registers.
+    /// </summary>
+    public enum RegisterResetType
+    {
+        CONFIG, DEC, INC, ALT, ON, ZERO
+    }
+
+    /// <summary>
+    /// Byte and word order applied by SwapRegisterValues.
+    /// </summary>
+    public enum ModbusRegisterSwapType
+    {
+        NONE, BYTE, WORD, BYTEWORD
+    }
+
     
     /// <summary>
     /// Database to store Modbus Data by Registers
@@ -727,7 +753,7 @@ namespace dalvaria
         protected void ResetRegisterValuesToOn()
         {
             // Sets every byte, so each word becomes 0xFFFF.
-            Array.Fill(byteDB, (byte)0xFF);
+            for (int i = 0; i < byteDB.Length; i++) byteDB[i] = 0xFF;
         }
 
         /// <summary>

@@ -3,6 +3,8 @@ using lannevex_core_lib;
 
 namespace dalvaria
 {
+    public interface ITransport { }
+
     public abstract class Transport : LannevexMbBase, ITransport
     {
         protected bool _isclient = true;

@@ -242,7 +242,7 @@ namespace dalvaria
 
             ResetCouterValues(true);
         }
-        public void ResetCouterValues(bool errors)
+        public void ResetCouterValues(bool errors = false)
         {
             TxMsg = 0;
             RxMsg = 0;
