@@ -86,8 +86,8 @@ namespace dalvaria
                     paramRespByteLength = 3;// FNNB(1) + DATA(max 252);
                     return true;
                 case ModbusFunctionCode.FN_ENCAP_INTERFACE_TRANSPORT:
-                    paramReqByteLength =  3;    // (Byte) MEI Type + (Byte) Device ID Code + (Bytes) Object ID
-                    paramRespByteLength = 4;    // (Byte) MEI Type + (Byte) Device ID Code + Byte(Conformity Level) + (Byte) More Follows + (Byte) Next Object ID [+ Data ]  
+                    paramReqByteLength =  4;    // (Byte) MEI Type + (Byte) Device ID Code + (Bytes) Object ID
+                    paramRespByteLength = 3;    // (Byte) MEI Type + (Byte) Device ID Code, then Data: Byte(Conformity Level) + (Byte) More Follows + (Byte) Next Object ID [+ Objects ]
                     return true;
 
                 // Unhandled functions get only the 1-byte function code as header, in both

@@ -264,12 +264,10 @@ namespace dalvaria
 
                 // Setting abort before joining makes the workers leave their loops.
                 contextThrRunAbort = true;
-                foreach (KeyValuePair<string, Thread> item in cmdThread)
+                foreach (KeyValuePair<string, Thread> item in cmdThread.ToList())
                 {
                     item.Value.Join(1000);
                     if (item.Value.IsAlive) { item.Value.Interrupt(); }
-                    // Removing entries while enumerating the same dictionary throws on the next
-                    // step; the outer catch then ends the loop.
                     cmdThread.Remove(item.Key);
                 }
             }

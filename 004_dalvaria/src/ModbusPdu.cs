@@ -390,9 +390,7 @@ namespace dalvaria
         { 
         }
         /// <summary>
-        /// Sets the high bit on the function code and follows it with the exception code. If the
-        /// size comes out under 2, the resulting exception is logged and an empty array is
-        /// returned.
+        /// Sets the high bit on the function code and follows it with the exception code.
         /// </summary>
         public override byte[] ToByteArray()
         {
@@ -408,6 +406,14 @@ namespace dalvaria
                 LogException($"{this.GetType()}.ToByteArray() ", ex, false);
                 return new byte[0];
             }
+        }
+
+        /// <summary>
+        /// An exception reply is always the function code and the exception code.
+        /// </summary>
+        public override UInt16 GetPduSize()
+        {
+            return 2;
         }
 
         public override string ToString()

@@ -203,7 +203,7 @@ namespace dalvaria
                 }
 
                 contextThrRunAbort = true;
-                foreach( var thr in workingThread)
+                foreach( var thr in workingThread.ToList())
                 {
                     thr.Value.Join(1000);
                     if ( thr.Value.IsAlive)

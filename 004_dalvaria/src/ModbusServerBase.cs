@@ -363,6 +363,14 @@ namespace dalvaria
             }
         }
         
+        /// <summary>
+        /// The server listens on the interface of its configuration.
+        /// </summary>
+        protected override ConfigInterface GetInterfaceConfig()
+        {
+            return this.Config.Interface;
+        }
+
         protected override void SetInterfaceConfig(ConfigInterface config)
         {
             // The interface settings are stored in the server configuration before the base class

@@ -150,6 +150,7 @@ namespace dalvaria
 
         public override ModbusStatusCode StopAccept()
         {
+            ClearStatus();
             listener?.Stop();
             return base.StopAccept();
         }

@@ -1,0 +1,131 @@
+using System.Collections.Concurrent;
+using System.Net;
+using System.Net.Sockets;
+using dalvaria;
+using lannevex_core_lib;
+using Xunit;
+
+/// <summary>
+/// A ModbusServer with one device and a ModbusClient talking over 127.0.0.1 on a free port.
+/// </summary>
+public class TcpTests : IDisposable
+{
+    static readonly Logger Log = Logger.GetSingleton();
+    readonly ModbusServer server;
+    readonly ConfigInterface target;
+
+    public TcpTests()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+
+        var config = new ConfigMbServer("Server") { ExceptionOnIllegalModbusID = ModbusException.EX_ILLEGAL_DATA_ADDR };
+        config.Interface.Tcp.LocalIP = "127.0.0.1";
+        config.Interface.Tcp.Port = port;
+        server = new ModbusServer(config, Log);
+        server.Initialize();
+        server.GetDevice(1).RegHolding.SetRegValue(0, (ushort)1234);
+        // The first connect event comes when the server listens.
+        var listening = new ManualResetEventSlim();
+        server.OnContextConnectCallback += (sender, args) => listening.Set();
+        server.StartContexThread();
+        Assert.True(listening.Wait(5000));
+
+        target = new ConfigInterface(ModbusInterfaceType.TCP);
+        target.Tcp.LocalIP = "127.0.0.1";
+        target.Tcp.Port = port;
+    }
+
+    public void Dispose()
+    {
+        server.StopContexThread(1000);
+        server.Dispose();
+    }
+
+    ModbusClient NewClient()
+    {
+        var client = new ModbusClient(new ConfigMbClient("Client"), Log);
+        client.Initialize();
+        client.Interface = target;
+        return client;
+    }
+
+    static ConfigMbCommand Command(ModbusFunctionCode fn, byte unit = 1)
+    {
+        return new ConfigMbCommand("Cmd") { FunctionCode = fn, Quantity = 2, DeviceID = unit, Timeout = 3000 };
+    }
+
+    [Fact]
+    public void Client_ReadsAndWritesTheServerDevice()
+    {
+        var client = NewClient();
+        Assert.Equal(ModbusStatusCode.OK, client.Connect());
+
+        var read = client.RequestAndWait(client.BuildMbReqFrame(Command(ModbusFunctionCode.FN_READ_HOLDING_REGISTER)), 3000);
+        Assert.Equal(ModbusStatusCode.OK, read.GetStatus());
+        Assert.Equal((ushort)1234, read.GetRegisterValueByUnit(0, true));
+
+        var write = Command(ModbusFunctionCode.FN_WRITE_MULTI_REGISTER);
+        write.SetValue(new ConfigMbRegValue(ModbusRegisterType.HOLDING, RegisterUnitType.UINT16, 1, 4321));
+        Assert.Equal(ModbusStatusCode.OK, client.RequestAndWait(client.BuildMbReqFrame(write), 3000).GetStatus());
+        Assert.Equal(4321, server.GetDevice(1).RegHolding.GetRegValueUInt16(1));
+
+        var unknownUnit = client.RequestAndWait(client.BuildMbReqFrame(Command(ModbusFunctionCode.FN_READ_HOLDING_REGISTER, 9)), 3000);
+        Assert.Equal(ModbusStatusCode.PROTO_EXCEPTION, unknownUnit.GetStatus());
+        Assert.Equal(ModbusException.EX_ILLEGAL_DATA_ADDR, unknownUnit.Exception);
+
+        Assert.Equal(ModbusStatusCode.OK, client.Disconnect());
+        Assert.False(client.IsConnected());
+        Assert.Equal(ModbusStatusCode.OK, client.Connect());
+        Assert.Equal(ModbusStatusCode.OK, client.RequestAndWait(client.BuildMbReqFrame(Command(ModbusFunctionCode.FN_READ_COILS)), 3000).GetStatus());
+        Assert.Equal(2u, client.Counter.Connects);
+        Assert.Equal(4u, client.Counter.RxMsg);
+        client.Dispose();
+    }
+
+    [Fact]
+    public void CommandSet_RunsOnceAndCyclicallyUntilStopped()
+    {
+        var client = NewClient();
+        var answers = new BlockingCollection<ModbusCommandEventArgs>();
+        client.OnModbusCommandCallback += (sender, args) => answers.Add(args);
+        var ended = new AutoResetEvent(false);
+        client.OnContextThreadCallback += (sender, args) => { if (!args.ThreadStart) ended.Set(); };
+        client.WorkingCmdSet = new ConfigMbCmdSet("Set") { Interface = target, Interval = 100, Timeout = 3000 };
+        client.WorkingCmdSet.AddCmd(Command(ModbusFunctionCode.FN_READ_HOLDING_REGISTER));
+
+        Assert.True(client.StartContexThread(ModbusCmdExecMode.Once));
+        Assert.True(answers.TryTake(out var once, 10000));
+        Assert.Equal(ModbusStatusCode.OK, once.Status);
+        Assert.Equal((ushort)1234, once.Frame.GetRegisterValueByUnit(0, true));
+        // Once falls back to staying connected without sending.
+        Assert.False(answers.TryTake(out _, 1500));
+        client.StopContexThread(1000);
+        Assert.True(ended.WaitOne(5000));
+
+        Assert.True(client.StartContexThread(ModbusCmdExecMode.Cyclic));
+        for (int i = 0; i < 3; i++)
+        {
+            Assert.True(answers.TryTake(out var cyclic, 10000));
+            Assert.Equal(ModbusStatusCode.OK, cyclic.Status);
+        }
+        client.StopContexThread(1000);
+        while (answers.TryTake(out _, 500)) { }
+        Assert.False(answers.TryTake(out _, 1000));
+        Assert.True(server.GetDevice(1).Counters.RxMsg >= 4);
+        client.Dispose();
+    }
+
+    [Fact]
+    public void Connect_WithoutServerFailsWithAStatus()
+    {
+        server.StopContexThread(1000);
+        var client = NewClient();
+        Assert.Equal(ModbusStatusCode.DEV_NOTREADY, client.Connect());
+        Assert.False(client.IsConnected());
+        Assert.Equal(1u, client.Counter.ConnectError);
+        client.Dispose();
+    }
+}
