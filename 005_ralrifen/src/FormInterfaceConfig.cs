@@ -76,9 +76,9 @@ namespace ralrifen
         {
             comboBox_IntfTypeSelect.Items.Add(new ComboBoxItem("TCP", ModbusInterfaceType.TCP));
             comboBox_IntfTypeSelect.Items.Add(new ComboBoxItem("UDP", ModbusInterfaceType.UDP));
-            // The "COM" entry maps to the RTU type, which InterfaceChange shows with the serial
+            // The "COM" entry maps to the COM type, which InterfaceChange shows with the serial
             // panel.
-            comboBox_IntfTypeSelect.Items.Add(new ComboBoxItem("COM", ModbusInterfaceType.RTU));
+            comboBox_IntfTypeSelect.Items.Add(new ComboBoxItem("COM", ModbusInterfaceType.COM));
             comboBox_IntfTypeSelect.SelectedIndex = 0;
         }
         private void selectIntfTypeComboBox()
@@ -121,7 +121,7 @@ namespace ralrifen
         private void InterfaceChange(ModbusInterfaceType type)
         {
             LogDebug($"InterfaceChange({type})");
-            if (type == ModbusInterfaceType.RTU)
+            if (type == ModbusInterfaceType.COM)
             {
                 RtuPanelHide(false);
                 TcpPanelHide(true);

@@ -514,13 +514,9 @@ public class FormMbCmdRequestEdit : FormLannevexBase {
         foreach (ModbusFunctionCode fn in Enum.GetValues(typeof(ModbusFunctionCode))) {
 
             // skip
-            if (fn == ModbusFunctionCode.Default
-                || fn == ModbusFunctionCode.UploadProgram
-                || fn == ModbusFunctionCode.DownloadProgram
-                || fn == ModbusFunctionCode.PollMessageCounter
-                || fn == ModbusFunctionCode.FileRecordAccess
-                || fn == ModbusFunctionCode.MaskWriteRegister
-                || fn == ModbusFunctionCode.ReadFIFO) {
+            if (fn == ModbusFunctionCode.FN_UNDEFINED
+                || fn == ModbusFunctionCode.FN_MASK_WRITE_REGISTER
+                || fn == ModbusFunctionCode.FN_READ_FIFO_REGISTER) {
                 continue;
             }
             ComboBoxItem item = new ComboBoxItem($"{Enum.GetName(typeof(ModbusFunctionCode), fn)} ({(int)fn})", fn);
@@ -586,22 +582,22 @@ public class FormMbCmdRequestEdit : FormLannevexBase {
         this.numericUpDown_RegAddress.Enabled = false;
 
         switch (cmdConfig.FunctionCode) {
-        case ModbusFunctionCode.WriteCoilSingle:
-        case ModbusFunctionCode.WriteRegisterSingle:
+        case ModbusFunctionCode.FN_WRITE_SINGLE_COIL:
+        case ModbusFunctionCode.FN_WRITE_SINGLE_REGISTER:
             this.numericUpDown_RegAddress.Enabled = true;
             // A single write always carries exactly one item, so both the field and the
             // configuration are forced to 1. This happens with events off, so no handler runs.
             this.numericUpDown_Quantitiy.Value = 1;
             this.cmdConfig.Quantity = 1;
             break;
-        case ModbusFunctionCode.ReadCoilMulti:
-        case ModbusFunctionCode.ReadDeviceIDCode:
-        case ModbusFunctionCode.ReadInputRegisterMulti:
-        case ModbusFunctionCode.ReadRegisterMulti:
-        case ModbusFunctionCode.WriteCoilMulti:
-        case ModbusFunctionCode.WriteRegisterMulti:
-        case ModbusFunctionCode.MaskWriteRegister:
-        case ModbusFunctionCode.ReadWriteRegisterMulti:
+        case ModbusFunctionCode.FN_READ_COILS:
+        case ModbusFunctionCode.FN_READ_DISCRETE_INPUTS:
+        case ModbusFunctionCode.FN_READ_INPUT_REGISTER:
+        case ModbusFunctionCode.FN_READ_HOLDING_REGISTER:
+        case ModbusFunctionCode.FN_WRITE_MULTI_COILS:
+        case ModbusFunctionCode.FN_WRITE_MULTI_REGISTER:
+        case ModbusFunctionCode.FN_MASK_WRITE_REGISTER:
+        case ModbusFunctionCode.FN_READ_WRITE_REGISTER:
             this.numericUpDown_RegAddress.Enabled = true;
             this.numericUpDown_Quantitiy.Enabled = true;
             break;

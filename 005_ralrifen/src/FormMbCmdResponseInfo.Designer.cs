@@ -199,10 +199,10 @@ namespace ralrifen
             // 
             this.userControl_MbRegister_Response.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
             this.userControl_MbRegister_Response.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.userControl_MbRegister_Response.FnCode = dalvaria.ModbusFunctionCode.ReadHoldingRegisters;
+            this.userControl_MbRegister_Response.FnCode = dalvaria.ModbusFunctionCode.FN_READ_HOLDING_REGISTER;
             this.userControl_MbRegister_Response.Location = new System.Drawing.Point(0, 0);
             this.userControl_MbRegister_Response.Name = "userControl_MbRegister_Response";
-            this.userControl_MbRegister_Response.RegisterType = dalvaria.ModbusRegisterType.INPUT_REGISTER;
+            this.userControl_MbRegister_Response.RegisterType = dalvaria.ModbusRegisterType.INPUT;
             this.userControl_MbRegister_Response.Size = new System.Drawing.Size(555, 93);
             this.userControl_MbRegister_Response.TabIndex = 2;
             // 
@@ -210,10 +210,10 @@ namespace ralrifen
             // 
             this.userControl_MbRegister_Request.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
             this.userControl_MbRegister_Request.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.userControl_MbRegister_Request.FnCode = dalvaria.ModbusFunctionCode.ReadHoldingRegisters;
+            this.userControl_MbRegister_Request.FnCode = dalvaria.ModbusFunctionCode.FN_READ_HOLDING_REGISTER;
             this.userControl_MbRegister_Request.Location = new System.Drawing.Point(0, 0);
             this.userControl_MbRegister_Request.Name = "userControl_MbRegister_Request";
-            this.userControl_MbRegister_Request.RegisterType = dalvaria.ModbusRegisterType.INPUT_REGISTER;
+            this.userControl_MbRegister_Request.RegisterType = dalvaria.ModbusRegisterType.INPUT;
             this.userControl_MbRegister_Request.Size = new System.Drawing.Size(555, 91);
             this.userControl_MbRegister_Request.TabIndex = 3;
             // 

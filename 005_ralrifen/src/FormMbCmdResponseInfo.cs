@@ -279,7 +279,7 @@ namespace ralrifen
             if (frameResponse.CmdConfig != null)
                 output += $"({frameResponse.CmdConfig.Counters.TxRxRoundTripAvgToString()})"+System.Environment.NewLine;
 
-            if (frameResponse.GetStatus() != ModbusStatusCode.Success)
+            if (frameResponse.GetStatus() != ModbusStatusCode.OK)
                 output += $"{frameResponse.GetStatusStr()} " + System.Environment.NewLine;
 
 
@@ -295,10 +295,10 @@ namespace ralrifen
 
             if (frameResponse.ADU.RawMbFrameBytes != null)
             {
-                // Frames whose Exception differs from Acknowledge get only the exception, device
+                // Frames carrying an exception (other than EX_NONE) get only the exception, device
                 // ID and function code; the full decoding of registers and ADU/PDU bytes is shown
-                // only for Acknowledge.
-                if (frameResponse.Exception != ModbusException.Acknowledge)
+                // only for EX_NONE.
+                if (frameResponse.Exception != ModbusException.EX_NONE)
                 {
                     output += $"Exception: {frameResponse.Exception} ({(int)frameResponse.Exception}) {System.Environment.NewLine}";
 

@@ -236,7 +236,6 @@ namespace ralrifen {
             textBox_Name.Location = new Point(128, 6);
             textBox_Name.MaxLength = 30;
             textBox_Name.Name = "textBox_Name";
-            textBox_Name.PlaceholderText = "Register Name";
             textBox_Name.Size = new Size(354, 27);
             textBox_Name.TabIndex = 26;
             textBox_Name.Text = "RegX";

@@ -86,11 +86,12 @@ namespace ralrifen
             } else {
                 label_CurrentRegValue.Text = "";
             }
-            numericUpDown_RegAddress.Value  = initConfig.StartAddress;
 
             selectUnitTypeComboBox();
             selectRegisterTypeComboBox();
             UpdateRegisterAddressLimits();
+            // The address goes in after its limits, as the control's default maximum is 100.
+            numericUpDown_RegAddress.Value  = initConfig.StartAddress;
             UpdateUnitTypeLimits();
             UpdateUnitTypeByteCount();
             UpdateEndAddressCount();

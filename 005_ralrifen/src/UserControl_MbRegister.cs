@@ -43,7 +43,7 @@ namespace ralrifen
         /// FunctionCode of owning LannevexModbusFrame
         /// Used to determine register type
         /// </summary>
-        protected ModbusFunctionCode fn_code = ModbusFunctionCode.FC03_READ_HOLDING_REGISTERS;
+        protected ModbusFunctionCode fn_code = ModbusFunctionCode.FN_READ_HOLDING_REGISTER;
 
         /// <summary>
         /// Register Byte lenght used to determine read/write length in transene
@@ -731,7 +731,7 @@ namespace ralrifen
                 case ModbusRegisterDisplayFormat.HEX:
                     // Byte registers show two hex digits, so 0x0A is shown as "0A" instead of
                     // "000A".
-                    if (RegisterType == ModbusRegisterType.BYTE) { return value.ToString("X2"); }
+                    if (RegisterType == ModbusRegisterType.BYTEARRAY) { return value.ToString("X2"); }
                     else { return value.ToString("X4"); }
 
                 case ModbusRegisterDisplayFormat.INT:
@@ -867,10 +867,10 @@ namespace ralrifen
         private void setDefaultDisplayFormatByFnCode(ModbusFunctionCode fn_code)
         {
             // FC01 - FC02 - FC05 - FC15 = BOOL
-            if ( fn_code == ModbusFunctionCode.FC01_READ_COILS ||
-                 fn_code == ModbusFunctionCode.FC02_READ_DISCRETE_INPUTS ||
-                 fn_code == ModbusFunctionCode.FC05_WRITE_SINGLE_COIL ||
-                 fn_code == ModbusFunctionCode.FC15_WRITE_MULTIPLE_COILS)
+            if ( fn_code == ModbusFunctionCode.FN_READ_COILS ||
+                 fn_code == ModbusFunctionCode.FN_READ_DISCRETE_INPUTS ||
+                 fn_code == ModbusFunctionCode.FN_WRITE_SINGLE_COIL ||
+                 fn_code == ModbusFunctionCode.FN_WRITE_MULTI_COILS)
             {
                 displayFormat = ModbusRegisterDisplayFormat.BOOL;
             }
@@ -1066,7 +1066,7 @@ namespace ralrifen
 
             // DI and COIL registers toggle between 0 and 1. All other types count up by one, and
             // ushort wraps 65535 to 0.
-            if (register_type == ModbusRegisterType.DI || register_type == ModbusRegisterType.COIL)
+            if (register_type == ModbusRegisterType.DISCRETE || register_type == ModbusRegisterType.COIL)
             {
                 if (value != 0)
                     value = 0;
@@ -1116,7 +1116,7 @@ namespace ralrifen
                 {
                     // A new user value defaults to one INT unit at the selected register, with the
                     // register type of the data.
-                    cfg_reg = new ConfigMbRegValue(regData.RegisterType, RegisterUnitType.INT, (ushort)reg_nb, 0);
+                    cfg_reg = new ConfigMbRegValue(regData.RegisterType, RegisterUnitType.INT16, (ushort)reg_nb, 0);
                 }
 
                 cfg_reg.CurrentValue = regData.GetRegValue(cfg_reg.StartAddress, cfg_reg.UnitType);
@@ -1144,7 +1144,7 @@ namespace ralrifen
                         ConfigMbRegValueSet values = new ConfigMbRegValueSet();
                         values.SetValue(NewCfg.NewConfig);
                         values.IsModified = true;
-                        regData.SetUserValues(values, eAssignConfig: true);
+                        regData.SetUserValues(values, resetData: true);
 
                         RefreshRegisterView();
                         UpdateRegisterUserValueGridViewStyle(dataGridView, NewCfg.NewConfig, false);
@@ -1225,9 +1225,9 @@ namespace ralrifen
                 {
                     LogInfo($"Clear Registers {register_type}! Reset Type {resetType};");
 
-                    // A USER reset with no user values does nothing, so it neither redraws nor
+                    // A CONFIG reset with no user values does nothing, so it neither redraws nor
                     // sends an event.
-                    if (resetType == RegisterResetType.USER && UserValues == null)
+                    if (resetType == RegisterResetType.CONFIG && UserValues == null)
                     {
                         LogWarning("No User Values available!");
                         return;
@@ -1273,11 +1273,11 @@ namespace ralrifen
             tsi = new ToolStripMenuItem(" Alt "); tsi.Tag = RegisterResetType.ALT;
             toolStripSplitButton_Reset.DropDownItems.Add(tsi);
 
-            tsi = new ToolStripMenuItem("RegNr+"); tsi.Tag = RegisterResetType.RISING;
+            tsi = new ToolStripMenuItem("RegNr+"); tsi.Tag = RegisterResetType.INC;
             toolStripSplitButton_Reset.DropDownItems.Add(tsi);
-            tsi = new ToolStripMenuItem("RegNr-"); tsi.Tag = RegisterResetType.FALLING;
+            tsi = new ToolStripMenuItem("RegNr-"); tsi.Tag = RegisterResetType.DEC;
             toolStripSplitButton_Reset.DropDownItems.Add(tsi);
-            tsi = new ToolStripMenuItem("Config"); tsi.Tag = RegisterResetType.USER;
+            tsi = new ToolStripMenuItem("Config"); tsi.Tag = RegisterResetType.CONFIG;
             toolStripSplitButton_Reset.DropDownItems.Add(tsi);
 
             toolStripTextBox_AddressStart.Text = register_start_address.ToString();
