@@ -297,6 +297,6 @@ public class RalrifenTests
         Assert.Contains("Big Endian: [22136]", text.Text);
         Assert.Equal(RegisterUnitType.UINT16, cmd.DefaultUnit);
         Select((ToolStripComboBox)Item(form, "toolStripComboBox_MbSwap"), "WORD");
-        Assert.Contains("Value 0 [10 - 10] [56 78]", text.Text);
+        Assert.True(text.Text.IndexOf("Big Endian: [22136]") < text.Text.IndexOf("Big Endian: [4660]"));
     }
 }

@@ -149,18 +149,31 @@ namespace dalvaria
         }
 
         /// <summary>
-        /// Decodes register bytes as a value of the unit type, in host byte order.
+        /// Decodes register bytes as they lie in memory (host order) as a value of the unit type.
         /// </summary>
         public static object RegisterValueByUnitType(byte[] bytes, RegisterUnitType type)
         {
-            return RegisterValueByUnitType(bytes, type, !BitConverter.IsLittleEndian);
+            return unitValue(bytes, type, !BitConverter.IsLittleEndian);
         }
 
         /// <summary>
-        /// Decodes register bytes as a value of the unit type; with bigEndian the first byte is the
-        /// most significant. A unit narrower than the bytes takes their least significant part.
+        /// Decodes register bytes (words in host order) as a value of the unit type, reading the
+        /// words in Modbus byte order; with bigEndian the first byte is the most significant.
         /// </summary>
         public static object RegisterValueByUnitType(byte[] bytes, RegisterUnitType type, bool bigEndian)
+        {
+            byte[] wire = (byte[])bytes.Clone();
+            for (int i = 0; BitConverter.IsLittleEndian && i + 1 < wire.Length; i += 2)
+            {
+                (wire[i], wire[i + 1]) = (wire[i + 1], wire[i]);
+            }
+            return unitValue(wire, type, bigEndian);
+        }
+
+        /// <summary>
+        /// A unit narrower than the bytes takes their least significant part.
+        /// </summary>
+        private static object unitValue(byte[] bytes, RegisterUnitType type, bool bigEndian)
         {
             int width = type == RegisterUnitType.BOOL || type == RegisterUnitType.BYTE || type == RegisterUnitType.SBYTE
                 ? 1 : UnitTypeRegisterCount(type) * 2;

@@ -456,8 +456,6 @@ namespace dalvaria
 
                 // The written data is read back and returned, so the reply shows the stored
                 // values.
-                // Request words arrive in Modbus byte order; the database keeps them in host order.
-                if (BitConverter.IsLittleEndian) ((ModbusPdu)reqPdu).SwapRegisterValues(ModbusRegisterSwapType.BYTE);
                 regData[type].SetBytesByNumber(startAddress, reqPdu.GetPduData());
                 retPDU.SetPduData(regData[type].GetBytesByNumber(startAddress, writeQuantity));
 
@@ -500,8 +498,6 @@ namespace dalvaria
                     return BuildExceptionPdu(reqPdu.FnCode, ModbusException.EX_ILLEGAL_DATA_ADDR);
                 }
 
-                // Request words arrive in Modbus byte order; the database keeps them in host order.
-                if (BitConverter.IsLittleEndian) ((ModbusPdu)reqPdu).SwapRegisterValues(ModbusRegisterSwapType.BYTE);
                 regData[type].SetBytesByNumber(startAddress, reqPdu.GetPduData());
                 retPDU.SetPduData(regData[type].GetBytesByNumber(startAddress, writeQuantity));
 

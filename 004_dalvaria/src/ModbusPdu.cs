@@ -181,6 +181,7 @@ namespace dalvaria
                 {
                     _status = SetPduData(pduData);
                     SetStatusStr(_status, "");
+                    swapToHostOrder();
                 }
             }
             return _status;
@@ -229,6 +230,7 @@ namespace dalvaria
             if(pduData!=null)
             {
                 SetPduData(pduData);
+                swapToHostOrder();
             }
             return _status;
         }
@@ -348,6 +350,18 @@ namespace dalvaria
                         return 0;
                 default:// Uncnowen FN
                     return pdu_RegData.MbFrameByteLength(pdu_RegData.ByteLength, false);
+            }
+        }
+
+        /// <summary>
+        /// Received words come in Modbus byte order, high byte first; the register data keeps them
+        /// in host order, as ToByteArray expects.
+        /// </summary>
+        protected void swapToHostOrder()
+        {
+            if (BitConverter.IsLittleEndian)
+            {
+                pdu_RegData.SwapRegisterValues(ModbusRegisterSwapType.BYTE);
             }
         }
 
