@@ -686,6 +686,8 @@ namespace dalvaria
                     if (rxadu.SetRequestData(rxadu.RawMbFrameBytes) != ModbusStatusCode.OK)
                     {
                         SetStatusStr(rxadu);
+                        // A request frame that fails its checks (CRC, length) counts as a receive error.
+                        Counter.RxError++;
                         return false;
                     }
                 }

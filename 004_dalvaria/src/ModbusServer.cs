@@ -288,6 +288,12 @@ namespace dalvaria
                         req.SetStatusStr(this);
                         triggerModbusRequestUpdateEvent(req);
                     }
+                    else if ( Status != ModbusStatusCode.OK)
+                    {
+                        // Nothing is answered when the receive failed or the frame fails its checks (CRC, length).
+                        req.SetStatusStr(this);
+                        triggerModbusRequestUpdateEvent(req);
+                    }
                     else
                     {
                         if (Interface.Type == ModbusInterfaceType.UDP && notifiedConnect == false)
