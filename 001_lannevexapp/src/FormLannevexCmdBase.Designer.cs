@@ -72,25 +72,25 @@ namespace lannevex_app
             {
                 try
                 {
-                    if (mbClient.GetContextThreadStatus() == ExecState.active)
+                    if (mbClient.GetContextThreadStatus() == ExecState.RUN)
                     {
                         if (mbClient.IsConnected())
                         {
-                            if (execMode == ModbusCmdExecMode.cmt_sync_request_once)
+                            if (execMode == ModbusCmdExecMode.Once)
                             {
-                                if (mbClient.CmdExecMode == ModbusCmdExecMode.cmt_sync_request_once)
-                                    mbClient.CmdExecMode = ModbusCmdExecMode.cmt_no_request;
+                                if (mbClient.CmdExecMode == ModbusCmdExecMode.Once)
+                                    mbClient.CmdExecMode = ModbusCmdExecMode.Connect;
                                 else
-                                    mbClient.CmdExecMode = ModbusCmdExecMode.cmt_sync_request_once;
+                                    mbClient.CmdExecMode = ModbusCmdExecMode.Once;
                             }
-                            else if (execMode == ModbusCmdExecMode.cmt_sync_request_cyclic)
+                            else if (execMode == ModbusCmdExecMode.Cyclic)
                             {
-                                if (mbClient.CmdExecMode == ModbusCmdExecMode.cmt_sync_request_cyclic)
-                                    mbClient.CmdExecMode = ModbusCmdExecMode.cmt_no_request;
+                                if (mbClient.CmdExecMode == ModbusCmdExecMode.Cyclic)
+                                    mbClient.CmdExecMode = ModbusCmdExecMode.Connect;
                                 else
-                                    mbClient.CmdExecMode = ModbusCmdExecMode.cmt_sync_request_cyclic;
+                                    mbClient.CmdExecMode = ModbusCmdExecMode.Cyclic;
                             }
-                            else if (execMode == ModbusCmdExecMode.cmt_no_request)
+                            else if (execMode == ModbusCmdExecMode.Connect)
                                 mbClient.StopContexThread();
                         }
                         else
@@ -120,11 +120,11 @@ namespace lannevex_app
         public virtual void StartStopEnable(bool start, ModbusCmdExecMode execMode)
         {
             LogDebug($"StartStopEnable({start}, {execMode})");
-            if (execMode == ModbusCmdExecMode.cmt_sync_request_cyclic)
+            if (execMode == ModbusCmdExecMode.Cyclic)
                 StartStopRunCyclicUpdateButton(start);
-            else if (execMode == ModbusCmdExecMode.cmt_sync_request_once)
+            else if (execMode == ModbusCmdExecMode.Once)
                 StartStopRunCmdUpdateButton(start);
-            else if (execMode == ModbusCmdExecMode.cmt_no_request)
+            else if (execMode == ModbusCmdExecMode.Connect)
                 StartStopConnectUpdateButton(start);
             // Inform AnswerForm
             formMbCmdResponseInfo?.StartStopEnable(start);
@@ -275,7 +275,7 @@ namespace lannevex_app
         {
             if (mbClient == null)
                 return false;
-            if (mbClient.ReCreateTransport() != ModbusStatusCode.st_ok)
+            if (mbClient.ReCreateTransport() != ModbusStatusCode.OK)
             {
                 LogCritical("Failed to reinitialize Transport object!");
                 return false;
@@ -309,7 +309,7 @@ namespace lannevex_app
 
             if (mbClient != null)
             {
-                if (mbClient.GetContextThreadStatus() == ExecState.active && e.CloseReason == CloseReason.UserClosing)
+                if (mbClient.GetContextThreadStatus() == ExecState.RUN && e.CloseReason == CloseReason.UserClosing)
                 {
                     // Stop execution
                     if (MessageBox.Show("Modbus Client still running!" + "\nStopping now?", "Exit Form", MessageBoxButtons.YesNo) == DialogResult.No)

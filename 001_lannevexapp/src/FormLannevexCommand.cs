@@ -114,7 +114,7 @@ namespace lannevex_app
             // A transport that was never initialized is left alone, since it is only built when
             // the client first starts.
             if (mbClient.Transport != null && mbClient.Transport.IsInitialized) {
-                if (mbClient.ReCreateTransport() != ModbusStatusCode.mbStatusOK) {
+                if (mbClient.ReCreateTransport() != ModbusStatusCode.OK) {
                     LogCritical("Failed to reinitialize Transport object!");
                     return false;
                 }
@@ -202,9 +202,9 @@ namespace lannevex_app
                 }
                 ConfigMbRegValue rv;
                 if (e.RegData.IsByteRegType)
-                    rv = new ConfigMbRegValue(e.RegisterType, RegisterUnitType.Byte, (UInt16)e.RegisterStart, e.RegData.GetRegValueByte((UInt16)e.RegisterStart));
+                    rv = new ConfigMbRegValue(e.RegisterType, RegisterUnitType.BYTE, (UInt16)e.RegisterStart, e.RegData.GetRegValueByte((UInt16)e.RegisterStart));
                 else
-                    rv = new ConfigMbRegValue(e.RegisterType, RegisterUnitType.Decimal, (UInt16)e.RegisterStart, e.RegData.GetRegValueUInt16((UInt16)e.RegisterStart));
+                    rv = new ConfigMbRegValue(e.RegisterType, RegisterUnitType.UINT16, (UInt16)e.RegisterStart, e.RegData.GetRegValueUInt16((UInt16)e.RegisterStart));
 
                 cmdConfig.SetValue(rv);
             }
@@ -218,9 +218,9 @@ namespace lannevex_app
                     int ai = e.RegData.RegisterIndexToNumber(i);
                     ConfigMbRegValue rv;
                     if (e.RegData.IsByteRegType)
-                        rv = new ConfigMbRegValue(e.RegisterType, RegisterUnitType.Byte, (UInt16)ai, e.RegData.GetRegValueByte((UInt16)ai));
+                        rv = new ConfigMbRegValue(e.RegisterType, RegisterUnitType.BYTE, (UInt16)ai, e.RegData.GetRegValueByte((UInt16)ai));
                     else
-                        rv = new ConfigMbRegValue(e.RegisterType, RegisterUnitType.Decimal, (UInt16)ai, e.RegData.GetRegValueUInt16((UInt16)ai));
+                        rv = new ConfigMbRegValue(e.RegisterType, RegisterUnitType.UINT16, (UInt16)ai, e.RegData.GetRegValueUInt16((UInt16)ai));
                     cmdConfig.SetValue(rv);
                 }
             }
@@ -295,9 +295,9 @@ namespace lannevex_app
             AddToPanel(true, formMbCmdRequestEdit); // Assume to be MASTER ...
 
             // Shows the first request frame as soon as the form loads, before anything is sent.
-            CmdUpdateRequest(formMbCmdRequestEdit.Frame, appendLog: true);
+            CmdUpdateRequest(formMbCmdRequestEdit.Frame, reset: true);
 
-            BuildWindowMainText(CmdConfig.GetFullName(showType: true));
+            BuildWindowMainText(CmdConfig.GetFullName(space: true));
 
             this.ResumeLayout(false);
         }
@@ -305,13 +305,13 @@ namespace lannevex_app
         private void toolStripButton_RunCmd_Click(object sender, EventArgs e)
         {
             LogEvent("Click", sender, e);
-            StartStopClient(ModbusCmdExecMode.CmdSendOnce);
+            StartStopClient(ModbusCmdExecMode.Once);
         }
 
         private void toolStripButton_RunCyclic_Click(object sender, EventArgs e)
         {
             LogEvent("Click", sender, e);
-            StartStopClient(ModbusCmdExecMode.CmdSendCyclic);
+            StartStopClient(ModbusCmdExecMode.Cyclic);
         }
 
         /// <summary>

@@ -117,7 +117,7 @@ namespace lannevex_app
             // rebuilt, so the new target is used.
             mbClient.Interface = CmdSetConfig.Interface;
             if (mbClient.Transport != null && mbClient.Transport.IsInitialized) {
-                if (mbClient.ReCreateTransport() != ModbusStatusCode.mbStatusOK) {
+                if (mbClient.ReCreateTransport() != ModbusStatusCode.OK) {
                     LogCritical("Failed to reinitialize Transport object!");
                     return false;
                 }
@@ -161,9 +161,9 @@ namespace lannevex_app
                 }
                 ConfigMbRegValue rv;
                 if (e.RegData.IsByteRegType)
-                    rv = new ConfigMbRegValue(e.RegisterType, RegisterUnitType.Byte, (UInt16)e.RegisterStart, e.RegData.GetRegValueByte((UInt16)e.RegisterStart));
+                    rv = new ConfigMbRegValue(e.RegisterType, RegisterUnitType.BYTE, (UInt16)e.RegisterStart, e.RegData.GetRegValueByte((UInt16)e.RegisterStart));
                 else
-                    rv = new ConfigMbRegValue(e.RegisterType, RegisterUnitType.Decimal, (UInt16)e.RegisterStart, e.RegData.GetRegValueUInt16((UInt16)e.RegisterStart));
+                    rv = new ConfigMbRegValue(e.RegisterType, RegisterUnitType.UINT16, (UInt16)e.RegisterStart, e.RegData.GetRegValueUInt16((UInt16)e.RegisterStart));
 
                 cmdConfig.SetValue(rv);
             }
@@ -176,9 +176,9 @@ namespace lannevex_app
                     int ai = e.RegData.RegisterIndexToNumber(i);
                     ConfigMbRegValue rv;
                     if (e.RegData.IsByteRegType)
-                        rv = new ConfigMbRegValue(e.RegisterType, RegisterUnitType.Byte, (UInt16)ai, e.RegData.GetRegValueByte((UInt16)ai));
+                        rv = new ConfigMbRegValue(e.RegisterType, RegisterUnitType.BYTE, (UInt16)ai, e.RegData.GetRegValueByte((UInt16)ai));
                     else
-                        rv = new ConfigMbRegValue(e.RegisterType, RegisterUnitType.Decimal, (UInt16)ai, e.RegData.GetRegValueUInt16((UInt16)ai));
+                        rv = new ConfigMbRegValue(e.RegisterType, RegisterUnitType.UINT16, (UInt16)ai, e.RegData.GetRegValueUInt16((UInt16)ai));
                     cmdConfig.SetValue(rv);
                 }
             }
@@ -241,7 +241,7 @@ namespace lannevex_app
             formMbCmdSet = new FormMbCmdSet(cmdSetConfig, null, GetLogger());
             AddToPanel(true, formMbCmdSet); // Assume to be MASTER ...
 
-            BuildWindowMainText(CmdSetConfig.GetFullName(showType: true));
+            BuildWindowMainText(CmdSetConfig.GetFullName(space: true));
 
             this.ResumeLayout(false);
         }

@@ -294,13 +294,13 @@ namespace lannevex_app
         {
             if(enable)
             {
-                _logger.SetLogLevel(LogLevel.SLL_Debug);
+                _logger.SetLogLevel(LogLevel.DEBUG);
                 toolStripButton_SysLogDebug.Checked = true;
                 toolStripButton_SysLogDebug.ToolTipText = "Disable Debug Log";
             }
             else
             {
-                _logger.SetLogLevel(LogLevel.SLL_Info);
+                _logger.SetLogLevel(LogLevel.INFO);
                 toolStripButton_SysLogDebug.Checked = false;
                 toolStripButton_SysLogDebug.ToolTipText = "Enable Debug Log";
             }

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text.Json;
 using System.Windows.Forms;
-using FENSALIX = WinFormCCCextLib.WinFormControlFENSALIX;
+using FENSALIX = WinFormCCCextLib;
 
 using RAD = lannevex_core_lib;
 using RLOG = lannevex_core_lib.Logger;
@@ -150,7 +150,7 @@ namespace lannevex_app
                 {
                     LogWarning("Previous Client already in use! Killing now!", "LoadClientFromConfig");
 
-                    if (mbClient.GetContextThreadStatus() == RAD.ExecState.Execute)
+                    if (mbClient.GetContextThreadStatus() == RAD.ExecState.RUN)
                     {
                         mbClient.StopContexThread(1000);
                     }
@@ -266,7 +266,7 @@ namespace lannevex_app
 
             // A status of None is drawn in normal colours. Its text is replaced only when a status
             // string exists; otherwise the previous text stays.
-            if (mbClient.Counter.LastError != ModbusStatusCode.None)
+            if (mbClient.Counter.LastError != ModbusStatusCode.OK)
             {
                 toolStripStatusLabel_LastIntfStatus.ForeColor = System.Drawing.Color.Red;
                 toolStripStatusLabel_LastIntfStatus.Text = "Error: " + mbClient.Counter.LastError + " : ";
@@ -617,12 +617,12 @@ namespace lannevex_app
                 {
                     StartStopConnectUpdateButton(true);
                 }
-                else if(execMode == ModbusCmdExecMode.RunCyclic)
+                else if(execMode == ModbusCmdExecMode.Cyclic)
                 {
                     StartStopRunCyclicUpdateButton(true);
                     StartStopConnectUpdateButton(true);
                 }
-                else if (execMode != ModbusCmdExecMode.RunCmd)
+                else if (execMode != ModbusCmdExecMode.Once)
                 {
                     StartStopRunCmdUpdateButton(true);
                     StartStopConnectUpdateButton(true);
@@ -783,7 +783,7 @@ namespace lannevex_app
 
                     ModbusClientBase state = (ModbusClientBase)sender;
 
-                    if (e.Status != ModbusStatusCode.None)
+                    if (e.Status != ModbusStatusCode.OK)
                     {
                         ShowErrorMsg(e.Status, e.StatusStr);
                     }
@@ -855,7 +855,7 @@ namespace lannevex_app
                         }
                     }
 
-                    if (e.Status != ModbusStatusCode.None)
+                    if (e.Status != ModbusStatusCode.OK)
                     {
                         ShowErrorMsg(e.Status, e.StatusStr);
                     }
@@ -948,7 +948,7 @@ namespace lannevex_app
 
                     // Any thread state other than None is stopped, with a 1000 ms wait, before
                     // Dispose. LoadClientFromConfig stops the thread only while it is in Execute.
-                    if (mbClient.GetContextThreadStatus() != RAD.ExecState.None)
+                    if (mbClient.GetContextThreadStatus() != RAD.ExecState.STOP)
                     {
                         mbClient.StopContexThread(1000);
                     }
@@ -1015,7 +1015,7 @@ namespace lannevex_app
 
 
             if (!SaveConfigDialog(Config,
-                    Config.GetAsJsonString(include_private: false)))
+                    Config.GetAsJsonString(withnull: false)))
             {
                 return false;
             }
@@ -1300,7 +1300,7 @@ namespace lannevex_app
             // Run Cyclic toggles, because the designer sets CheckOnClick. The button state is
             // forced to running here regardless of what startStop_ClientThread did, and the thread
             // callback corrects it later.
-            startStop_ClientThread(ModbusCmdExecMode.RunCyclic);
+            startStop_ClientThread(ModbusCmdExecMode.Cyclic);
             StartStopRunCyclicUpdateButton(true);
 
         }
@@ -1310,7 +1310,7 @@ namespace lannevex_app
             LogTrace("Event[Click]; " + sender + "; Args: '" + e + "'!", "toolStripButton_RunCmd_Click");
 
 
-            startStop_ClientThread(ModbusCmdExecMode.RunCmd);
+            startStop_ClientThread(ModbusCmdExecMode.Once);
             StartStopRunCmdUpdateButton(true);
         }
 

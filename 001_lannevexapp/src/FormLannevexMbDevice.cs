@@ -312,7 +312,7 @@ namespace lannevex_app
             // A click starts the simulator only when it is STOPPED and the request is STARTED.
             // Every other combination stops it. The 1000 passed to both calls is forwarded
             // unchanged.
-            if (mbDevice.StatusSimulationThread(e.RegisterType) == ExecState.STOPPED && e.RunState == ExecState.STARTED)
+            if (mbDevice.StatusSimulationThread(e.RegisterType) == ExecState.STOP && e.RunState == ExecState.START)
                 mbDevice.StartSimulationThread(e.RegisterType, 1000);
             else
                 mbDevice.StopSimulationThread(e.RegisterType, 1000);
@@ -335,7 +335,7 @@ namespace lannevex_app
 
                 // Only the RUNNING to WAITING transition resets the pause button. Other
                 // transitions refresh only the group box caption.
-                if (e.OldRunState == ExecState.RUNNING && e.NewRunState == ExecState.WAITING)
+                if (e.OldRunState == ExecState.RUN && e.NewRunState == ExecState.PAUS)
                 {
                     StartStopPausClientUpdateButton(false);
                 }
@@ -365,11 +365,11 @@ namespace lannevex_app
                 return;
             }
 
-            // IDLE, STARTED and WAITING count as running for the button, and STOPPED and SUSPENDED
+            // RUN, START and PAUS count as running for the button, and STOP and STOPPING
             // count as stopped. Any other state leaves the button as it is.
-            if (e.RunState == ExecState.IDLE || e.RunState == ExecState.STARTED || e.RunState == ExecState.WAITING)
+            if (e.RunState == ExecState.RUN || e.RunState == ExecState.START || e.RunState == ExecState.PAUS)
                 registerView[e.RegisterType].StartStopRunSimButton(true);
-            if (e.RunState == ExecState.STOPPED || e.RunState == ExecState.SUSPENDED)
+            if (e.RunState == ExecState.STOP || e.RunState == ExecState.STOPPING)
                 registerView[e.RegisterType].StartStopRunSimButton(false);
 
         }
@@ -528,14 +528,14 @@ namespace lannevex_app
             // Picking an item also toggles the pause: WAITING goes back to RUNNING and RUNNING
             // goes to WAITING. In any other run state only the button face is reset, and the state
             // is left unchanged.
-            if (mbDevice.RunState == ExecState.WAITING)
+            if (mbDevice.RunState == ExecState.PAUS)
             {
-                mbDevice.RunState = ExecState.RUNNING;
+                mbDevice.RunState = ExecState.RUN;
                 StartStopPausClientUpdateButton(true);
             }
-            else if (mbDevice.RunState == ExecState.RUNNING)
+            else if (mbDevice.RunState == ExecState.RUN)
             {
-                mbDevice.RunState = ExecState.WAITING;
+                mbDevice.RunState = ExecState.PAUS;
                 StartStopPausClientUpdateButton(false);
             }
             else 
@@ -569,10 +569,10 @@ namespace lannevex_app
             {
                 // UNKNOWN is skipped because it has no simulator. Every other register type that
                 // is not STOPPED is stopped.
-                if (rt == ModbusRegisterType.UNKNOWN)
+                if (rt == ModbusRegisterType.UNDEFINED)
                     continue;
 
-                if (mbDevice.StatusSimulationThread(rt) != ExecState.STOPPED)
+                if (mbDevice.StatusSimulationThread(rt) != ExecState.STOP)
                     mbDevice.StopSimulationThread(rt, 1000);
             }
         }

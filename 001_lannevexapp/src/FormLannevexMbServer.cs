@@ -380,7 +380,7 @@ namespace lannevex_app
                     $"Tx[{counter.TxMsg}] Rx[{counter.RxMsg}] E[{counter.Errors}]";
 
                 // Update Error/Status interface
-                if (counter.LastError != ModbusStatusCode.Ok)
+                if (counter.LastError != ModbusStatusCode.OK)
                 {
                     toolStripStatusLabel_LastIntfStatus.ForeColor = System.Drawing.Color.Red;
                     toolStripStatusLabel_LastIntfStatus.Text = $"Error: {counter.LastError} : ";
@@ -422,7 +422,7 @@ namespace lannevex_app
             groupBox_General.Text = "Server: " + mbServer.ConnectionInfoToString(false);
 
             // Update Client info
-            if (mbServer.RunState != ExecState.Running)
+            if (mbServer.RunState != ExecState.RUN)
             {
                 label_ConnInfo.Text = "Server not running!";
             }
@@ -448,7 +448,7 @@ namespace lannevex_app
         {
             // Only TCP connection errors refresh the connection group. Other status codes are not
             // shown by this method.
-            if (status == ModbusStatusCode.TcpConnectionErro)
+            if (status == ModbusStatusCode.DEV_IOERROR)
             {
                 UpdateConnectionInfo();
             }
@@ -521,7 +521,7 @@ namespace lannevex_app
                 {
                     // Any state other than Stopped counts as running, so a click on a starting or
                     // stopping context requests a stop.
-                    if (mbServer.GetContextThreadStatus() == ExecState.Stopped)
+                    if (mbServer.GetContextThreadStatus() == ExecState.STOP)
                     {
                         mbServer.StartContexThread();
                     }
@@ -653,7 +653,7 @@ namespace lannevex_app
                 }
 
                 // Check if context is busy with communication
-                if (mbServer.GetContextThreadStatus() != ExecState.Stopped)
+                if (mbServer.GetContextThreadStatus() != ExecState.STOP)
                 {
                     DialogResult result = MessageBox.Show(
                             "Modbus Server still running!\nStopping now?",
@@ -863,7 +863,7 @@ namespace lannevex_app
                 LogEvent($"OnContextConnectCallback", sender, e);
 
                 // Check if Context returned Errors to be presented ...
-                if (e.Status != ModbusStatusCode.Ok)
+                if (e.Status != ModbusStatusCode.OK)
                 {
                     // Forward to GUI update
                     ShowErrorMsg(e.Status, e.StatusStr);
@@ -898,7 +898,7 @@ namespace lannevex_app
                 }
 
                 // Check if Context returned Errors to be presented ...
-                if (e.Status != ModbusStatusCode.Ok)
+                if (e.Status != ModbusStatusCode.OK)
                 {
                     // Forward to GUI update
                     ShowErrorMsg(e.Status, e.StatusStr);
@@ -931,7 +931,7 @@ namespace lannevex_app
                 LogEvent($"OnContextThreadCallback", sender, e);
 
                 // Check if Context returned Errors to be presented ...
-                if (e.Status != ModbusStatusCode.Ok)
+                if (e.Status != ModbusStatusCode.OK)
                 {
                     // Forward to GUI update
                     ShowErrorMsg(e.Status, e.StatusStr);
@@ -975,7 +975,7 @@ namespace lannevex_app
                 LogEvent($"OnModbusRequestCallback", sender, e);
 
                 // Check if Context returned Warning/Errors to be presented ...
-                if (e.Status != ModbusStatusCode.Ok)
+                if (e.Status != ModbusStatusCode.OK)
                 {
                     // Forward to GUI update
                     ShowErrorMsg(e.Status, e.StatusStr);
@@ -1572,7 +1572,6 @@ namespace lannevex_app
             this.tabControl_Devices.Dock = System.Windows.Forms.DockStyle.Fill;
             this.tabControl_Devices.Location = new System.Drawing.Point(0, 0);
             this.tabControl_Devices.Name = "tabControl_Devices";
-            this.tabControl_Devices.SelectedIndex = 0;
             this.tabControl_Devices.Size = new System.Drawing.Size(769, 393);
             this.tabControl_Devices.TabIndex = 0;
             this.tabControl_Devices.TabPageImage = global::lannevex_app.Properties.Resources.brick_delete;

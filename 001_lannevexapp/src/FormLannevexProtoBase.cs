@@ -78,7 +78,7 @@ namespace lannevex_app
 
             // Update Last State
             //
-            if( counter.LastError != ModbusStatusCode.Good )
+            if( counter.LastError != ModbusStatusCode.OK )
             {
                 toolStripStatusLabel_LastIntfStatus.ForeColor = Color.Red;
                 toolStripStatusLabel_LastIntfStatus.Text = 

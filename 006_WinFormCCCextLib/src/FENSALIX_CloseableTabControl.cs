@@ -228,7 +228,7 @@ namespace WinFormCCCextLib
                     var tabRect = this.GetTabRect(index);
                     // The selected tab is drawn larger, so its button is one pixel bigger and
                     // shifted right to stay aligned with the tab edge.
-                    if (this.SelectedTab == tpCurrent)
+                    if (this.SelectedIndex == index)
                     {
                         btn.Size = new System.Drawing.Size(tabRect.Height - 1, tabRect.Height - 1);
                         btn.Location = new System.Drawing.Point(tabRect.X + tabRect.Width - tabRect.Height, tabRect.Y + 1);

@@ -1,0 +1,192 @@
+using System.Diagnostics;
+using System.Reflection;
+using lannevex_app;
+using lannevex_core_lib;
+using lannevex_core_ui_lib;
+using WinFormCCCextLib;
+using Xunit;
+using Timer = System.Windows.Forms.Timer;
+
+public class AppTests
+{
+    static Exception? dialogFailure;
+
+    /// <summary>The main window as Program builds it, shown.</summary>
+    static FormLannevexMain Start()
+    {
+        var splash = new FormSplashScreen();
+        var main = new FormLannevexMain(Logger.GetSingleton()) { SplashScreen = splash };
+        main.Shown += (s, e) => splash.Close();
+        splash.Show();
+        main.Show();
+        Pump();
+        return main;
+    }
+
+    static void Pump()
+    {
+        for (int i = 0; i < 10; i++) { Application.DoEvents(); Thread.Sleep(10); }
+    }
+
+    static IEnumerable<Control> AllControls(Control root) =>
+        root.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(AllControls(c)));
+
+    static FormLannevexBasePanel Panel(Form main) => AllControls(main).OfType<FormLannevexBasePanel>().Single();
+
+    static T Find<T>(Control root, string name) where T : Control => (T)root.Controls.Find(name, true)[0];
+
+    static ToolStripItem Item(Control root, string name) =>
+        AllControls(root).OfType<ToolStrip>().SelectMany(s => s.Items.Find(name, true)).First();
+
+    static void Menu(Form main, params string[] path)
+    {
+        ToolStripItemCollection items = main.MainMenuStrip?.Items ?? AllControls(main).OfType<MenuStrip>().First().Items;
+        ToolStripMenuItem item = null!;
+        foreach (string text in path)
+        {
+            item = items.OfType<ToolStripMenuItem>().First(i => i.Text == text);
+            items = item.DropDownItems;
+        }
+        item.PerformClick();
+        Pump();
+    }
+
+    /// <summary>Runs act on the next shown form that matches; a failure closes it.</summary>
+    static void WhenShown(Func<Form, bool> match, Action<Form> act)
+    {
+        var timer = new Timer { Interval = 20 };
+        timer.Tick += (s, e) =>
+        {
+            var form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && match(f));
+            if (form == null) return;
+            timer.Stop();
+            try { act(form); }
+            catch (Exception ex) { dialogFailure ??= ex; form.Close(); }
+        };
+        timer.Start();
+    }
+
+    static void WhenShown<T>(Action<T> act) where T : Form => WhenShown(f => f is T, f => act((T)f));
+
+    /// <summary>Mono's file dialog: types the path and presses Open/Save; then closes the "saved" message box.</summary>
+    static void WhenFileDialog(string path, bool thenMessageBox)
+    {
+        WhenShown(f => f.GetType().Name == "DialogForm", f =>
+        {
+            AllControls(f).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+            AllControls(f).OfType<Button>().First(b => b.Text == "Open" || b.Text == "Save").PerformClick();
+        });
+        if (thenMessageBox) WhenShown(f => f.GetType().Name == "MessageBoxForm", f => f.Close());
+    }
+
+    static void ThrowDialogFailure()
+    {
+        var ex = dialogFailure;
+        dialogFailure = null;
+        if (ex != null) throw ex;
+    }
+
+    [Fact]
+    public void Start_OpensClientPanel_ServerWordOpensServer_FileNewSwitches()
+    {
+        using (var main = Start())
+        {
+            Assert.IsType<FormLannevexMbClient>(Panel(main));
+            Menu(main, "File", "New", "Server");
+            Assert.IsType<FormLannevexMbServer>(Panel(main));
+            Assert.StartsWith("lanneVex - MB Server", main.Text);
+            Menu(main, "File", "New", "Client");
+            Assert.IsType<FormLannevexMbClient>(Panel(main));
+        }
+
+        // The start reads its words from the process command line, so the program runs itself.
+        string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        Directory.CreateDirectory(dir);
+        var info = new ProcessStartInfo("mono", $"\"{typeof(FormLannevexMain).Assembly.Location}\" server")
+        { UseShellExecute = false, WorkingDirectory = dir, RedirectStandardOutput = true };
+        using var app = Process.Start(info)!;
+        try
+        {
+            string windows = "";
+            for (int i = 0; i < 150 && !windows.Contains("lanneVex - MB Server"); i++)
+            {
+                Thread.Sleep(100);
+                using var xwininfo = Process.Start(new ProcessStartInfo("xwininfo", "-root -tree") { UseShellExecute = false, RedirectStandardOutput = true })!;
+                windows = xwininfo.StandardOutput.ReadToEnd();
+            }
+            Assert.Contains("\"lanneVex - MB Server - MBServerX", windows);
+        }
+        finally { if (!app.HasExited) app.Kill(); }
+    }
+
+    [Fact]
+    public void ClientConfig_SavedAndOpened_RestoresInterfaceAndCommands()
+    {
+        string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".lannevex");
+        using var main = Start();
+        var client = (FormLannevexMbClient)Panel(main);
+
+        WhenShown<ralrifen.FormInterfaceConfig>(f =>
+        {
+            Find<Control>(f, "fensaLix_iPv4AddressBox").Text = "192.168.1.20";
+            f.ValidateChildren();
+            Find<NumericUpDown>(f, "numericUpDown_TcpPortNumber").Value = 1502;
+            Find<Button>(f, "button_Ok").PerformClick();
+        });
+        Item(client, "toolStripButton_ConfigInterface").PerformClick();
+        WhenShown<FormLannevexSaveCommand>(f =>
+        {
+            Find<TextBox>(f, "textBox_CmdName").Text = "Pump";
+            Find<Button>(f, "button_Ok").PerformClick();
+        });
+        Item(client, "toolStripButton_AddCmd").PerformClick();
+        ThrowDialogFailure();
+        Assert.True(client.Config.CmdSet.CmdExists("Pump"));
+
+        WhenFileDialog(path, true);
+        Menu(main, "File", "Save");
+        ThrowDialogFailure();
+        Assert.True(File.Exists(path));
+
+        Menu(main, "File", "New", "Client");
+        Assert.False(((FormLannevexMbClient)Panel(main)).Config.CmdSet.CmdExists("Pump"));
+
+        WhenFileDialog(path, false);
+        Menu(main, "File", "Open");
+        ThrowDialogFailure();
+        var opened = (FormLannevexMbClient)Panel(main);
+        Assert.NotSame(client, opened);
+        var target = opened.Config.CmdSet.GetCmd("Pump").Target;
+        Assert.Equal("192.168.1.20", target.Tcp.TargetIP);
+        Assert.Equal(1502, target.Tcp.Port);
+        Assert.Contains(opened.CmdTargetList.Values, t => t.IsSameConfig(target));
+        var commands = Find<TreeView>(opened, "treeView_TreePanel").Nodes[0];
+        Assert.Contains(commands.Nodes.Cast<TreeNode>(), n => n.Text == "Pump");
+        File.Delete(path);
+    }
+
+    [Fact]
+    public void ServerDevice_AddOpensTab_CloseButtonRemovesDevice()
+    {
+        using var main = Start();
+        Menu(main, "File", "New", "Server");
+        var server = (FormLannevexMbServer)Panel(main);
+        var tabs = Find<FENSALIX_CloseableTabControl>(server, "tabControl_Devices");
+        int count = tabs.TabPages.Count;
+
+        Item(server, "toolStripButton_AddCmd").PerformClick();
+        Pump();
+        Assert.Equal(count + 1, tabs.TabPages.Count);
+        var page = tabs.SelectedTab;
+        int id = (int)page.Tag;
+        Assert.True(server.Config.DeviceExists(id));
+
+        var closeButton = (Button)typeof(FENSALIX_CloseableTabControl)
+            .GetMethod("CloseButton", BindingFlags.NonPublic | BindingFlags.Instance)!.Invoke(tabs, new object[] { page })!;
+        closeButton.PerformClick();
+        Pump();
+        Assert.Equal(count, tabs.TabPages.Count);
+        Assert.DoesNotContain(page, tabs.TabPages.Cast<TabPage>());
+        Assert.False(server.Config.DeviceExists(id));
+    }
+}
