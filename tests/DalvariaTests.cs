@@ -88,6 +88,16 @@ public class DalvariaTests
         Assert.Equal(ModbusStatusCode.OK, Exchange(device, coils).GetStatus());
         Assert.Equal(new byte[] { 1, 0, 0, 0, 0, 0, 0, 0, 1, 0 }, device.RegCoil.GetBytes());
 
+        device.RegHolding.SetRegValue(2, (ushort)0x12);
+        var mask = Command(ModbusFunctionCode.FN_MASK_WRITE_REGISTER, 2, 2);
+        mask.SetValue(new ConfigMbRegValue(ModbusRegisterType.HOLDING, RegisterUnitType.UINT16, 2, 0xF2));
+        mask.SetValue(new ConfigMbRegValue(ModbusRegisterType.HOLDING, RegisterUnitType.UINT16, 3, 0x25));
+        answer = Exchange(device, mask);
+        Assert.Equal(ModbusStatusCode.OK, answer.GetStatus());
+        // The example of the Modbus specification: (0x12 AND 0xF2) OR (0x25 AND NOT 0xF2) = 0x17.
+        Assert.Equal(0x17, device.RegHolding.GetRegValueUInt16(2));
+        Assert.Equal((ushort)0x25, answer.GetRegisterValueByUnit(3, true));
+
         var readWrite = Command(ModbusFunctionCode.FN_READ_WRITE_REGISTER, 0, 2);
         readWrite.SetValue(new ConfigMbRegValue(ModbusRegisterType.HOLDING, RegisterUnitType.UINT16, 1, 321));
         answer = Exchange(device, readWrite);

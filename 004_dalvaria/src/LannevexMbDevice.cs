@@ -193,6 +193,10 @@ namespace dalvaria
                     retPdu = HandleFC_WriteRegister(reqPdu, ModbusRegisterType.HOLDING);
                     break;
 
+                case ModbusFunctionCode.FN_MASK_WRITE_REGISTER:
+                    retPdu = HandleFC_MaskWriteRegister((ModbusPdu_FN_RW)reqPdu);
+                    break;
+
                 case ModbusFunctionCode.FN_READ_WRITE_REGISTER:
                     // Read-write uses the write address and quantity for both the update and the
                     // returned data.
@@ -511,6 +515,38 @@ namespace dalvaria
             }
 
             retPDU = BuildExceptionPdu(reqPdu.FnCode, ModbusException.EX_ILLEGAL_FUNCTION);
+            return retPDU;
+        }
+
+        /// <summary>
+        /// Holding register = (current AND and-mask) OR (or-mask AND NOT and-mask); the answer
+        /// echoes the request.
+        /// </summary>
+        protected IModbusPDU HandleFC_MaskWriteRegister(ModbusPdu_FN_RW reqPdu)
+        {
+            Counters.UpdateCounter(ModbusRegisterType.HOLDING, true, false);
+
+            ushort address = reqPdu.WriteStartAddress;
+            ModbusRegisterDB holding = regData[ModbusRegisterType.HOLDING];
+            if (!holding.RegisterNumberExists(address + 1))
+            {
+                return BuildExceptionPdu(reqPdu.FnCode, ModbusException.EX_ILLEGAL_DATA_ADDR);
+            }
+            if (reqPdu.RegLength < 2)
+            {
+                return BuildExceptionPdu(reqPdu.FnCode, ModbusException.EX_ILLEGAL_DATA_VAL);
+            }
+
+            ushort andMask = reqPdu.GetRegisterValue(address);
+            ushort orMask = reqPdu.GetRegisterValue((ushort)(address + 1));
+            holding.SetRegValue(address, (ushort)((holding.GetRegValueUInt16(address) & andMask) | (orMask & ~andMask)));
+
+            IModbusPDU retPDU = DalvaRia.GetNewFnPdu(reqPdu.FnCode, false, GetLogger());
+            retPDU.SetRegisterStartAddress(address);
+            retPDU.SetPduData(reqPdu.GetPduData());
+
+            TriggerRegisterChangeEvent(ModbusRegisterType.HOLDING);
+            LogDebug($"Response PDU: {retPDU}");
             return retPDU;
         }
 

@@ -78,6 +78,7 @@ namespace dalvaria
                     return true;
                 case ModbusFunctionCode.FN_WRITE_SINGLE_COIL:
                 case ModbusFunctionCode.FN_WRITE_SINGLE_REGISTER:
+                case ModbusFunctionCode.FN_MASK_WRITE_REGISTER:
                     paramReqByteLength = 3;     // Address (2 byte) + Value (2 byte)
                     paramRespByteLength = 3;    // Address (2 byte) + Value (2 byte)
                     return true;

@@ -1,8 +1,8 @@
 namespace dalvaria
 {
     /// <summary>
-    /// Write-family PDU for mask write; the base class builds and decodes the frame, this class
-    /// only sets the function code.
+    /// Write-family PDU for mask write; request and response both carry the address and then the
+    /// AND and OR masks as its two registers.
     /// </summary>
     public class ModbusPdu_FN_MaskWriteRegister : ModbusPdu_FN_Write
     {
@@ -10,6 +10,14 @@ namespace dalvaria
             : base(param, request, log)
         {
             pdu_Param.FnCode = ModbusFunctionCode.FN_MASK_WRITE_REGISTER;
+        }
+
+        public override byte[] ToByteArray()
+        {
+            byte[] frameData = base.ToByteArray();
+            byte[] masks = pdu_RegData.GetMbFrameBytes();
+            System.Array.ConstrainedCopy(masks, 0, frameData, PduHeaderLength, masks.Length);
+            return frameData;
         }
     }
 }

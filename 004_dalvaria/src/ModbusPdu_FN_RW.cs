@@ -198,6 +198,7 @@ namespace dalvaria
             {
                 case ModbusFunctionCode.FN_WRITE_SINGLE_COIL:
                 case ModbusFunctionCode.FN_WRITE_SINGLE_REGISTER:
+                case ModbusFunctionCode.FN_MASK_WRITE_REGISTER:
                     // fixed data length
                     responseByteCount = 4;
                     // start index for data
@@ -352,6 +353,7 @@ namespace dalvaria
             {
                 case ModbusFunctionCode.FN_WRITE_SINGLE_COIL:
                 case ModbusFunctionCode.FN_WRITE_SINGLE_REGISTER:
+                case ModbusFunctionCode.FN_MASK_WRITE_REGISTER:
                     // fixed data length
                     responseByteCount = 4;
                     // start index for data
