@@ -166,6 +166,33 @@ public class AppTests
     }
 
     [Fact]
+    public void ClientCommand_SavedToSetKeepsItsValues_DeleteRemovesItFromTheSet()
+    {
+        using var main = Start();
+        var client = (FormLannevexMbClient)Panel(main);
+        WhenShown<FormLannevexSaveCommand>(f =>
+        {
+            Find<TextBox>(f, "textBox_CmdName").Text = "Pump";
+            Find<RadioButton>(f, "radioButton_NewCommandSet").Checked = true;
+            Find<Button>(f, "button_Ok").PerformClick();
+        });
+        Item(client, "toolStripButton_AddCmd").PerformClick();
+        ThrowDialogFailure();
+        var set = client.Config.CmdSetDict["CmdSet X"];
+
+        // The work form goes on editing its own command; the saved one keeps its values.
+        AllControls(client).OfType<FormLannevexCommand>().Single().CmdConfig.SetValue(new dalvaria.ConfigMbRegValue(0, 55));
+        Assert.Null(set.GetCmd("Pump").GetValue(0));
+
+        var tree = Find<TreeView>(client, "treeView_TreePanel");
+        var setNode = tree.Nodes[1].Nodes.Cast<TreeNode>().Single(n => n.Text == set.Name);
+        tree.SelectedNode = setNode.Nodes[0];
+        ((ToolStripMenuItem)typeof(FormLannevexMbClient).GetField("toolStripMenuItem_DeleteCmd", BindingFlags.NonPublic | BindingFlags.Instance)!.GetValue(client)!).PerformClick();
+        Assert.False(set.CmdExists("Pump"));
+        Assert.Empty(setNode.Nodes);
+    }
+
+    [Fact]
     public void ServerDevice_AddOpensTab_CloseButtonRemovesDevice()
     {
         using var main = Start();

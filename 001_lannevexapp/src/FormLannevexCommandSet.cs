@@ -238,7 +238,7 @@ namespace lannevex_app
             AddToPanel(false, formMbCmdResponseInfo);
 
             // Command Set View 
-            formMbCmdSet = new FormMbCmdSet(cmdSetConfig, null, GetLogger());
+            formMbCmdSet = new FormMbCmdSet(cmdSetConfig, TargetList, GetLogger());
             AddToPanel(true, formMbCmdSet); // Assume to be MASTER ...
 
             BuildWindowMainText(CmdSetConfig.GetFullName(space: true));

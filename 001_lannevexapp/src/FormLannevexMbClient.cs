@@ -171,6 +171,10 @@ namespace lannevex_app
                 mbClient = new ModbusClient(_configClient, GetLogger(), "MbApp");
                 RegisterMbClientCallbacks();
                 mbClient.LogTxRx = true;
+                if (formLannevexWorkCommand != null)
+                {
+                    formLannevexWorkCommand.MbClient = mbClient;
+                }
 
 
                 // als tree anzeigen .. und add ..
@@ -292,6 +296,7 @@ namespace lannevex_app
         {
             LogTrace("ShowErrorMsg(" + status + ", " + statusStr + ")", "ShowErrorMsg");
             UpdateConnectionStatus(mbClient);
+            formLannevexWorkCommand?.ShowErrorMsg(status, statusStr);
         }
 
 
@@ -1484,17 +1489,15 @@ namespace lannevex_app
 
             if (tag.Tag is ConfigMbCommand)
             {
-                // Removal from config looks only at Config.CmdSet. A command node that sits under
-                // a set is removed only from the tree by the next line.
-                Config.CmdSet.RemoveCmd((ConfigMbCommand)tag.Tag);
-                // Nodes.Remove on the tree's root collection is given a node that may be a child,
-                // not a root. Deletion relies on that call.
-                treeView_TreePanel.Nodes.Remove(treeView_TreePanel.SelectedNode);
+                // A command node under a set is removed from that set, any other from Config.CmdSet.
+                ((treeView_TreePanel.SelectedNode.Parent?.Tag as RUI.WindowTagRefInfo)?.Tag as ConfigMbCmdSet ?? Config.CmdSet).RemoveCmd((ConfigMbCommand)tag.Tag);
+                // The node leaves the collection it sits in, which is not the tree's root one.
+                treeView_TreePanel.SelectedNode.Remove();
             }
             else if (tag.Tag is ConfigMbCmdSet)
             {
                 Config.CmdSetDict.Remove(((ConfigMbCmdSet)tag.Tag).Name);
-                treeView_TreePanel.Nodes.Remove(treeView_TreePanel.SelectedNode);
+                treeView_TreePanel.SelectedNode.Remove();
             }
 
             SetIsModifiedText();

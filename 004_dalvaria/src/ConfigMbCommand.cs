@@ -230,6 +230,7 @@ namespace dalvaria
         {
             ConfigMbCommand cf = (ConfigMbCommand)this.MemberwiseClone();
             cf.Target = this.Target.DeepCopy();
+            cf.RegValueSet = this.RegValueSet.DeepCopy();
 
             // A copy never inherits the live transport, and its counters start fresh.
             cf.Transport = null;

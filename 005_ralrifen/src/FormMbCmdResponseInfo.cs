@@ -240,7 +240,8 @@ namespace ralrifen
 
             InitializeRequestRegView();
 	        // The response panel stays hidden until a response arrives; UpdateResponseView shows
-	        // it again.
+	        // it again. The request panel is shown first: a panel is not collapsed while the other one is.
+	        this.splitContainer_Main.Panel2Collapsed = false;
 	        this.splitContainer_Main.Panel1Collapsed = true;
 
             UpdateCmdCounters();

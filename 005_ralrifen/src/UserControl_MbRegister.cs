@@ -436,6 +436,8 @@ namespace ralrifen
         protected void CreateGridView()
         {
             LogTrace($"CreateGridView(): with {register_quantity} {RegisterType} Register!");
+            // A cell still in edit mode is ended before its columns are cleared.
+            dataGridView.EndEdit();
 
             // Determine column_count from set register_quantity
             int column_count = (gridview_column_count > register_quantity) ? register_quantity : gridview_column_count;
