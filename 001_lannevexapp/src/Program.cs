@@ -20,6 +20,7 @@ namespace lannevex_app
 
             FormSplashScreen splashScreen = new FormSplashScreen();
             splashScreen.Show();
+            Application.DoEvents();
 
             FormLannevexMain mainForm = new FormLannevexMain(logger);
             mainForm.SplashScreen = splashScreen;
