@@ -464,10 +464,10 @@ namespace lannevex_app
         {
             LogDebug($"Event[Click]; {sender}; Args: '{e}'!");
 
-            // The close result is ignored here. If the panel refused to close, it stays on screen,
-            // but the title text is cleared anyway.
-            CloseMainPanelForm();
-            BuildWindowMainText("", true);
+            if(CloseMainPanelForm())
+            {
+                BuildWindowMainText("", true);
+            }
         }
 
         private void exitToolStripMenuItem_Click(object sender, EventArgs e)
