@@ -102,6 +102,22 @@ public class RalrifenTests
     }
 
     [Fact]
+    public void InterfaceDialog_ComTakesThePortTheListShows()
+    {
+        using var dlg = new FormInterfaceConfig(new ConfigInterface(ModbusInterfaceType.TCP), true, log);
+        object? shown = null;
+        WhenShown<FormInterfaceConfig>(f =>
+        {
+            Select(Find<ComboBox>(f, "comboBox_IntfTypeSelect"), "COM");
+            shown = ((lannevex_core_ui_lib.ComboBoxItem?)Find<ComboBox>(f, "ComPortIFaceComboBox").SelectedItem)?.Value;
+            Find<Button>(f, "button_Ok").PerformClick();
+        });
+        Assert.Equal(DialogResult.OK, dlg.ShowDialog());
+        ThrowDialogFailure();
+        if (SerialPort.GetPortNames().Length > 0) Assert.Equal(shown, dlg.NewConfig.Com.PortName);
+    }
+
+    [Fact]
     public void RegisterView_ShowsEditsFormatsResetsAndSimulates()
     {
         var db = new ModbusRegisterDB(ModbusRegisterType.HOLDING, 100, 12, log);

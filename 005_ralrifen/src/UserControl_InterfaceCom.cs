@@ -69,7 +69,8 @@ namespace ralrifen
                 newConfig.IsModified = false;
             }
             // The select methods match against initConfig; when nothing matches, the earlier
-            // selection stays, which after createComPanel is that list's default.
+            // selection stays, which after createComPanel is that list's default. A port shown
+            // that way is taken into newConfig below.
             selectComPortIFaceComboBox();
             selectBaudRateComboBox();
             selectDataBitsComboBox();
@@ -81,6 +82,10 @@ namespace ralrifen
             // ComConfig fails here.
             RtuInterCharacterTimeoutNumericUpDown.Value = initConfig.InterCharTimeout;
             RtuInterFrameDelayNumericUpDown.Value = initConfig.InterFrameTimeout;
+            ComboBoxItem port = (ComboBoxItem)ComPortIFaceComboBox.SelectedItem;
+            if (port != null && (string)port.Value != newConfig.PortName) {
+                configurationChanged(this, EventArgs.Empty);
+            }
         }
 
         private void createComPanel()
