@@ -106,6 +106,29 @@ public class DalvariaTests
         Assert.Equal((ushort)321, answer.GetRegisterValueByUnit(1, true));
     }
 
+    /// <summary>
+    /// Decodes a request PDU in a TCP frame as the server receives it and returns the device's answer PDU.
+    /// </summary>
+    static byte[] Answer(LannevexMbDevice device, params byte[] pdu)
+    {
+        var received = new LannevexModbusFrame(ModbusType.TCP, ModbusFunctionCode.FN_UNDEFINED, true, Log);
+        Assert.Equal(ModbusStatusCode.OK, received.ADU.SetRequestData(new byte[] { 0, 1, 0, 0, 0, (byte)(pdu.Length + 1), 1 }.Concat(pdu).ToArray()));
+        return ((ModbusPdu)device.HandleRequest(received.ADU.PDU)).ToByteArray();
+    }
+
+    [Fact]
+    public void ReadWriteRegisters_WritesTheWriteRangeAndAnswersTheReadRange()
+    {
+        var device = NewDevice();
+        device.RegHolding.SetRegValue(4, (ushort)0x0A0B);
+        // Read 4..6, write 0..1.
+        Assert.Equal(new byte[] { 0x17, 6, 0x0A, 0x0B, 0, 0, 0, 0 }, Answer(device, 0x17, 0, 4, 0, 3, 0, 0, 0, 2, 4, 0x11, 0x11, 0x22, 0x22));
+        Assert.Equal(0x2222, device.RegHolding.GetRegValueUInt16(1));
+        // Read 9..10 lies past the ten registers: exception 02 and nothing written.
+        Assert.Equal(new byte[] { 0x97, 2 }, Answer(device, 0x17, 0, 9, 0, 2, 0, 0, 0, 1, 2, 0x33, 0x33));
+        Assert.Equal(0x1111, device.RegHolding.GetRegValueUInt16(0));
+    }
+
     [Fact]
     public void ExceptionStatusDiagnosticsAndDeviceIdentification_Answer()
     {

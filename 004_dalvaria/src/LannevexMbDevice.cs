@@ -198,8 +198,7 @@ namespace dalvaria
                     break;
 
                 case ModbusFunctionCode.FN_READ_WRITE_REGISTER:
-                    // Read-write uses the write address and quantity for both the update and the
-                    // returned data.
+                    // Read-write updates the write range, then returns the read range.
                     retPdu = HandleFC_ReadWriteRegister(reqPdu, ModbusRegisterType.HOLDING);
                     break;
 
@@ -489,21 +488,22 @@ namespace dalvaria
             if (regData.ContainsKey(type))
             {
                 ushort startAddress = ((ModbusPdu_FN_RW)reqPdu).WriteStartAddress;
-                ushort writeQuantity = ((ModbusPdu_FN_RW)reqPdu).WriteQuantity;
+                ushort readStartAddress = ((ModbusPdu_FN_RW)reqPdu).ReadStartAddress;
+                ushort readQuantity = ((ModbusPdu_FN_RW)reqPdu).ReadQuantity;
 
                 retPDU = DalvaRia.GetNewFnPdu(reqPdu.FnCode, false, GetLogger());
-                retPDU.SetRegisterQuantity(writeQuantity);
-                retPDU.SetRegisterStartAddress(startAddress);
+                retPDU.SetRegisterQuantity(readQuantity);
+                retPDU.SetRegisterStartAddress(readStartAddress);
 
                 LogTrace($"Check Register End Number {reqPdu.RegEndNumber}");
 
-                if (!regData[type].RegisterNumberExists(reqPdu.RegEndNumber))
+                if (!regData[type].RegisterNumberExists(reqPdu.RegEndNumber) || !regData[type].RegisterNumberExists(retPDU.RegEndNumber))
                 {
                     return BuildExceptionPdu(reqPdu.FnCode, ModbusException.EX_ILLEGAL_DATA_ADDR);
                 }
 
                 regData[type].SetBytesByNumber(startAddress, reqPdu.GetPduData());
-                retPDU.SetPduData(regData[type].GetBytesByNumber(startAddress, writeQuantity));
+                retPDU.SetPduData(regData[type].GetBytesByNumber(readStartAddress, readQuantity));
 
                 TriggerRegisterChangeEvent(type);
                 LogDebug($"Response PDU: {retPDU}");

@@ -488,9 +488,9 @@ namespace dalvaria
                     ((MbPduFrameParamFnRW)pdu_Param).WriteQuantity = DalvaRia.ReverseEndiannessUInt16(data, 6);
 
                     // Register data is sized for the write half, since that is the only data the
-                    // request carries.
-                    SetRegisterStartAddress(((MbPduFrameParamFnRW)pdu_Param).WriteStartAddress);
-                    SetRegisterQuantity(((MbPduFrameParamFnRW)pdu_Param).WriteQuantity);
+                    // request carries; the base setters leave the read range as decoded.
+                    base.SetRegisterStartAddress(((MbPduFrameParamFnRW)pdu_Param).WriteStartAddress);
+                    base.SetRegisterQuantity(((MbPduFrameParamFnRW)pdu_Param).WriteQuantity);
 
                     LogDebug($"Decoding: Byte Count {responseByteCount}; data.Length {data.Length} Quantity {((MbPduFrameParamFnRW)pdu_Param).WriteQuantity}");
                     break;
