@@ -119,6 +119,18 @@ public class TcpTests : IDisposable
     }
 
     [Fact]
+    public void UnsupportedFunctionWithData_GetsIllegalFunction()
+    {
+        using var tcp = new TcpClient("127.0.0.1", target.Tcp.Port);
+        var stream = tcp.GetStream();
+        stream.ReadTimeout = 3000;
+        stream.Write(new byte[] { 0, 1, 0, 0, 0, 5, 1, 0x41, 1, 2, 3 }, 0, 11);
+        var answer = new byte[9];
+        Assert.Equal(9, stream.Read(answer, 0, 9));
+        Assert.Equal(new byte[] { 0, 1, 0, 0, 0, 3, 1, 0xC1, 0x01 }, answer);
+    }
+
+    [Fact]
     public void Connect_WithoutServerFailsWithAStatus()
     {
         server.StopContexThread(1000);

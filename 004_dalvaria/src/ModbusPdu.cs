@@ -281,15 +281,15 @@ namespace dalvaria
                 LogCritical(_statusStr);
                 return _status;
             }
-            // Byte-type registers take one byte each. Word registers take two, so an odd trailing
-            // byte does not get its own register when sizing.
+            // Byte-type registers take one byte each. Other registers take the byte length of their
+            // type, so an odd trailing byte of a word register does not get its own register.
             if(pdu_RegData.IsByteRegType)
             {
                 pdu_RegData.ResizeRegister(data.Length);
             }
             else
             {
-                pdu_RegData.ResizeRegister(data.Length / 2);
+                pdu_RegData.ResizeRegister(data.Length / DalvaRia.GetRegisterByteLength(pdu_RegData.RegisterType));
             }
             pdu_RegData.SetBytes(data);
             LogDebug($"New PDU Data[{data.Length} Bytes]: {BitConverter.ToString(pdu_RegData.GetBytes()).Replace("-", " ")}");

@@ -676,7 +676,7 @@ namespace dalvaria
         public void SwapRegisterValues(ModbusRegisterSwapType swapType)
         {
             // Bit and byte databases are never swapped.
-            if(IsByteRegType) { return; } // No need for Bit Registers (Coil, Discrete)
+            if(byteRegCount == 1) { return; } // No need for Bit Registers (Coil, Discrete)
 
             switch (swapType)
             {
