@@ -44,7 +44,7 @@ namespace dalvaria
     public interface IModbusPDU
     {
         ModbusFunctionCode FnCode { get; }
-        UInt16 RegEndNumber { get; }
+        int RegEndNumber { get; }
         ModbusStatusCode SetPduData(byte[] data);
         byte[] GetPduData();
         IMbPduFrameParam GetFrameFnParam();
@@ -81,7 +81,7 @@ namespace dalvaria
         public ModbusException Exception { get => mb_exception_code; }
         public IMbPduFrameParam Param { get => pdu_Param; }
         public UInt16 RegStartNumber { get => (UInt16)pdu_RegData.RegStartNumber; }
-        public UInt16 RegEndNumber { get => (UInt16)pdu_RegData.MaxRegNumber; }
+        public int RegEndNumber { get => pdu_RegData.MaxRegNumber; }
         public UInt16 RegLength { get => (UInt16)pdu_RegData.Length; }
 
 
