@@ -193,6 +193,13 @@ public class DalvariaTests
     }
 
     [Fact]
+    public void DeviceIdentificationRequest_IsFourPduBytes()
+    {
+        byte[] bytes = DalvaRia.GetRequestFrameTemplate(Command(ModbusFunctionCode.FN_ENCAP_INTERFACE_TRANSPORT, 0, 2), Log).ToByteArray();
+        Assert.Equal(new byte[] { 0, 5, 1, 0x2B, 0x0E, 0x01, 0x00 }, bytes.Skip(4).ToArray());
+    }
+
+    [Fact]
     public void RtuAdu_ChecksTheCrc()
     {
         var cmd = Command(ModbusFunctionCode.FN_READ_HOLDING_REGISTER, 0, 10, ModbusType.RTU);

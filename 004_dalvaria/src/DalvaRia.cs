@@ -253,8 +253,8 @@ namespace dalvaria
         }
 
         /// <summary>
-        /// Request frame of a command: header fields, register address and quantity (function 7
-        /// has none), and the command's register values that fall inside the frame.
+        /// Request frame of a command: header fields, register address and quantity (functions 7
+        /// and 43 have none), and the command's register values that fall inside the frame.
         /// </summary>
         public static LannevexModbusFrame GetRequestFrameTemplate(ConfigMbCommand cmd, Logger log)
         {
@@ -267,7 +267,7 @@ namespace dalvaria
             };
             frame.SetAduHeaderFields(cmd.DeviceID, cmd.TransactionID, cmd.ProtocolID);
 
-            if (cmd.FunctionCode != ModbusFunctionCode.FN_READ_EXCEPTION_STATUS)
+            if (cmd.FunctionCode != ModbusFunctionCode.FN_READ_EXCEPTION_STATUS && cmd.FunctionCode != ModbusFunctionCode.FN_ENCAP_INTERFACE_TRANSPORT)
             {
                 frame.ADU.PDU.SetRegisterStartAddress(cmd.RegisterAddress);
                 frame.ADU.PDU.SetRegisterQuantity(cmd.Quantity);
