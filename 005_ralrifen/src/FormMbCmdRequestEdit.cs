@@ -591,6 +591,7 @@ public class FormMbCmdRequestEdit : FormLannevexBase {
             this.cmdConfig.Quantity = 1;
             break;
         case ModbusFunctionCode.FN_READ_COILS:
+        case ModbusFunctionCode.FN_READ_DISCRETE_INPUTS:
         case ModbusFunctionCode.FN_ENCAP_INTERFACE_TRANSPORT:
         case ModbusFunctionCode.FN_READ_INPUT_REGISTER:
         case ModbusFunctionCode.FN_READ_HOLDING_REGISTER:
