@@ -189,4 +189,28 @@ public class AppTests
         Assert.DoesNotContain(page, tabs.TabPages.Cast<TabPage>());
         Assert.False(server.Config.DeviceExists(id));
     }
+
+    [Fact]
+    public void ServerDevice_IdChangedThenTabClosed_RemovesTheDevice()
+    {
+        using var main = Start();
+        Menu(main, "File", "New", "Server");
+        var server = (FormLannevexMbServer)Panel(main);
+        var tabs = Find<FENSALIX_CloseableTabControl>(server, "tabControl_Devices");
+        Item(server, "toolStripButton_AddCmd").PerformClick();
+        Pump();
+        var page = tabs.SelectedTab;
+        Find<NumericUpDown>(page, "numericUpDown_DeviceID").Value = 10;
+        Assert.True(server.Config.DeviceExists(10));
+
+        // The changed device asks before it closes.
+        WhenShown(f => f.GetType().Name == "MessageBoxForm", f => AllControls(f).OfType<Button>().First(b => b.Text.Contains("Yes")).PerformClick());
+        var closeButton = (Button)typeof(FENSALIX_CloseableTabControl)
+            .GetMethod("CloseButton", BindingFlags.NonPublic | BindingFlags.Instance)!.Invoke(tabs, new object[] { page })!;
+        closeButton.PerformClick();
+        Pump();
+        ThrowDialogFailure();
+        Assert.DoesNotContain(page, tabs.TabPages.Cast<TabPage>());
+        Assert.False(server.Config.DeviceExists(10));
+    }
 }

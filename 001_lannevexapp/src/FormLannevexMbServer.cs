@@ -327,6 +327,9 @@ namespace lannevex_app
                 return false;
             }
 
+            // The device the form holds; its ID may have changed since the tab was opened
+            LannevexMbDevice device = formMbDevice[deviceId].Device;
+
             // Fully removed Form
             formMbDevice.Remove(deviceId);
 
@@ -346,7 +349,7 @@ namespace lannevex_app
             if (removeDevice == true)
             {
                 // The server takes device IDs as bytes, so IDs here stay within 0 to 255.
-                mbServer.RemoveDevice((byte)deviceId);
+                mbServer.RemoveDevice((byte)device.DeviceID);
             }
 
             return (true);
