@@ -165,6 +165,23 @@ public class RalrifenTests
     }
 
     [Fact]
+    public void RegisterView_SizeTypedIsKeptInTheRegisterConfig()
+    {
+        var db = new ModbusRegisterDB(new ConfigRegisterDB(ModbusRegisterType.HOLDING, 0, 10), log);
+        var view = new UserControl_MbRegister(log);
+        using var host = Host(view);
+        view.SetRegisterData(db);
+        var size = (ToolStripTextBox)Item(view, "toolStripTextBox_Size");
+        size.Focus();
+        size.Text = "16";
+        Find<DataGridView>(view, "dataGridView").Focus();
+        Application.DoEvents();
+        Assert.Equal(16, db.Length);
+        // A table built again from the config, as a saved file is opened, keeps the new size.
+        Assert.Equal(16, new ModbusRegisterDB(db.Config, log).Length);
+    }
+
+    [Fact]
     public void UserValue_AddedThenEditedAndDeletedInManageDialog()
     {
         var db = new ModbusRegisterDB(ModbusRegisterType.HOLDING, 100, 12, log);

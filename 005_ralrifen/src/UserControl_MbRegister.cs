@@ -386,6 +386,7 @@ namespace ralrifen
             
             if(regData.ResizeRegister(newSize))
             {
+                regData.Config.RegSize = newSize;
                 CreateGridView();
                 triggerRegisterConfigChangeEvent();
             }
