@@ -255,7 +255,7 @@ namespace lannevex_app
         protected bool RemoveModbusDevices()
         {
             LogTrace($"Loading {mbServer.Devices.Count} Modbus Devices for Server {Config}!");
-            foreach (KeyValuePair<int, LannevexMbDevice> item in mbServer.Devices)
+            foreach (KeyValuePair<int, LannevexMbDevice> item in mbServer.Devices.ToList())
             {
                 CloseModbusDeviceForm(item.Key, true);
             }
@@ -678,7 +678,7 @@ namespace lannevex_app
                 mbServer.StopContexThread(1000);
 
                 // Clean all Device Form Panels
-                foreach (KeyValuePair<int, FormLannevexMbDevice> item in formMbDevice)
+                foreach (KeyValuePair<int, FormLannevexMbDevice> item in formMbDevice.ToList())
                 {
                     if (!CloseModbusDeviceForm(item.Value.Device.DeviceID, true)) 
                     {
