@@ -674,17 +674,19 @@ namespace lannevex_app
                 // Clean Thread Callbacks to prevent shutdown exceptions
                 UnregisterMbServerCallbacks();
 
-                // Shutdown thread
-                mbServer.StopContexThread(1000);
-
                 // Clean all Device Form Panels
+                //  - before the thread stops, so no device run state event reaches a form
+                //    or a device list that is being changed
                 foreach (KeyValuePair<int, FormLannevexMbDevice> item in formMbDevice.ToList())
                 {
-                    if (!CloseModbusDeviceForm(item.Value.Device.DeviceID, true)) 
+                    if (!CloseModbusDeviceForm(item.Key, true)) 
                     {
                         LogInfo($"Closing Form '{item.Value.Text}' canceled! Ignoring");
                     }
                 }
+
+                // Shutdown thread
+                mbServer.StopContexThread(1000);
 
                 // Finnally clean context
                 mbServer.Dispose();
