@@ -333,9 +333,9 @@ namespace lannevex_app
 
                 UpdateConnectionState(false);
 
-                // Only the RUNNING to WAITING transition resets the pause button. Other
-                // transitions refresh only the group box caption.
-                if (e.OldRunState == ExecState.RUN && e.NewRunState == ExecState.PAUS)
+                // Only the WAITING to RUNNING transition (the pause has ended) resets the pause
+                // button. Other transitions refresh only the group box caption.
+                if (e.OldRunState == ExecState.PAUS && e.NewRunState == ExecState.RUN)
                 {
                     StartStopPausClientUpdateButton(false);
                 }
@@ -531,12 +531,12 @@ namespace lannevex_app
             if (mbDevice.RunState == ExecState.PAUS)
             {
                 mbDevice.RunState = ExecState.RUN;
-                StartStopPausClientUpdateButton(true);
+                StartStopPausClientUpdateButton(false);
             }
             else if (mbDevice.RunState == ExecState.RUN)
             {
                 mbDevice.RunState = ExecState.PAUS;
-                StartStopPausClientUpdateButton(false);
+                StartStopPausClientUpdateButton(true);
             }
             else 
             {
