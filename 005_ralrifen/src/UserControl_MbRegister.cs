@@ -1061,6 +1061,9 @@ namespace ralrifen
                 return;
             }
 
+            // A cell edit still open would write its old text back over the new value
+            dView.EndEdit();
+
             LogDebug($"Trying to increment Value on Register Index {reg_ix}!");
 
             ushort value = dataGridView_GetCellValueUInt16(dView, displayFormat, e.RowIndex, e.ColumnIndex);
@@ -1105,6 +1108,9 @@ namespace ralrifen
                     LogError($"Register {reg_nb}; DataDB not set! {regData}");
                     return;
                 }
+
+                // A cell edit still open would write its old text back over the user value
+                dataGridView.EndEdit();
 
                 ConfigMbRegValue cfg_reg = null;
                 if (UserValues != null)
@@ -1238,6 +1244,8 @@ namespace ralrifen
                     // and the owner notified.
                     if (!RegisterReadOnly)
                     {
+                        // A cell edit still open would write its old text back over the reset
+                        dataGridView.EndEdit();
                         regData.ResetRegisterValues(resetType, UserValues);
                     }
                     RefreshRegisterView();
