@@ -421,7 +421,7 @@ namespace ralrifen
         /// </summary>
         private void FormMbUserValueConfig_Load(object sender, EventArgs e) {
             LogTrace($"Event[Load]; {sender}; Args: '{e}'!");
-            button_Ok.DialogResult = DialogResult.OK;
+            button_Ok.DialogResult = DialogResult.None;
             button_Cancel.DialogResult = DialogResult.Cancel;
 
             this.FormBorderStyle = FormBorderStyle.FixedDialog;
@@ -565,14 +565,13 @@ namespace ralrifen
             if (!initialization_done) {
                 return;
             }
-            // Sets OK again before validating, because an earlier failed check may have left
-            // DialogResult as None. A failed check now sets it back to None and keeps the dialog
-            // open.
-            this.AcceptButton.DialogResult = DialogResult.OK;
-            // A fresh args object is used, so checks cancelled on an earlier click still run. Only
-            // the DialogResult side effect matters here.
+            // A fresh args object is used, so checks cancelled on an earlier click still run. OK
+            // is set only once every check has passed; a failed check keeps the dialog open.
             CancelEventArgs args = new CancelEventArgs();
             ValidateUserInput(args);
+            if (!args.Cancel) {
+                this.DialogResult = DialogResult.OK;
+            }
         }
     }
 }
