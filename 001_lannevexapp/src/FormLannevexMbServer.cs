@@ -255,7 +255,7 @@ namespace lannevex_app
         protected bool RemoveModbusDevices()
         {
             LogTrace($"Loading {mbServer.Devices.Count} Modbus Devices for Server {Config}!");
-            foreach (KeyValuePair<int, LannevexMbDevice> item in mbServer.Devices)
+            foreach (KeyValuePair<int, LannevexMbDevice> item in mbServer.Devices.ToList())
             {
                 CloseModbusDeviceForm(item.Key, true);
             }
@@ -327,6 +327,9 @@ namespace lannevex_app
                 return false;
             }
 
+            // The device the form holds; its ID may have changed since the tab was opened
+            LannevexMbDevice device = formMbDevice[deviceId].Device;
+
             // Fully removed Form
             formMbDevice.Remove(deviceId);
 
@@ -346,7 +349,7 @@ namespace lannevex_app
             if (removeDevice == true)
             {
                 // The server takes device IDs as bytes, so IDs here stay within 0 to 255.
-                mbServer.RemoveDevice((byte)deviceId);
+                mbServer.RemoveDevice((byte)device.DeviceID);
             }
 
             return (true);
@@ -671,17 +674,19 @@ namespace lannevex_app
                 // Clean Thread Callbacks to prevent shutdown exceptions
                 UnregisterMbServerCallbacks();
 
-                // Shutdown thread
-                mbServer.StopContexThread(1000);
-
                 // Clean all Device Form Panels
-                foreach (KeyValuePair<int, FormLannevexMbDevice> item in formMbDevice)
+                //  - before the thread stops, so no device run state event reaches a form
+                //    or a device list that is being changed
+                foreach (KeyValuePair<int, FormLannevexMbDevice> item in formMbDevice.ToList())
                 {
-                    if (!CloseModbusDeviceForm(item.Value.Device.DeviceID, true)) 
+                    if (!CloseModbusDeviceForm(item.Key, true)) 
                     {
                         LogInfo($"Closing Form '{item.Value.Text}' canceled! Ignoring");
                     }
                 }
+
+                // Shutdown thread
+                mbServer.StopContexThread(1000);
 
                 // Finnally clean context
                 mbServer.Dispose();

@@ -386,6 +386,7 @@ namespace ralrifen
             
             if(regData.ResizeRegister(newSize))
             {
+                regData.Config.RegSize = newSize;
                 CreateGridView();
                 triggerRegisterConfigChangeEvent();
             }
@@ -1062,6 +1063,9 @@ namespace ralrifen
                 return;
             }
 
+            // A cell edit still open would write its old text back over the new value
+            dView.EndEdit();
+
             LogDebug($"Trying to increment Value on Register Index {reg_ix}!");
 
             ushort value = dataGridView_GetCellValueUInt16(dView, displayFormat, e.RowIndex, e.ColumnIndex);
@@ -1106,6 +1110,9 @@ namespace ralrifen
                     LogError($"Register {reg_nb}; DataDB not set! {regData}");
                     return;
                 }
+
+                // A cell edit still open would write its old text back over the user value
+                dataGridView.EndEdit();
 
                 ConfigMbRegValue cfg_reg = null;
                 if (UserValues != null)
@@ -1239,6 +1246,8 @@ namespace ralrifen
                     // and the owner notified.
                     if (!RegisterReadOnly)
                     {
+                        // A cell edit still open would write its old text back over the reset
+                        dataGridView.EndEdit();
                         regData.ResetRegisterValues(resetType, UserValues);
                     }
                     RefreshRegisterView();
