@@ -79,6 +79,11 @@ public class AppTests
         if (thenMessageBox) WhenShown(f => f.GetType().Name == "MessageBoxForm", f => f.Close());
     }
 
+    /// <summary>Clicks the close button the tab control placed on the page's tab.</summary>
+    static void ClickCloseButton(FENSALIX_CloseableTabControl tabs, TabPage page) =>
+        ((Button)typeof(FENSALIX_CloseableTabControl)
+            .GetMethod("CloseButton", BindingFlags.NonPublic | BindingFlags.Instance)!.Invoke(tabs, new object[] { page })!).PerformClick();
+
     static void ThrowDialogFailure()
     {
         var ex = dialogFailure;
@@ -208,9 +213,7 @@ public class AppTests
         int id = (int)page.Tag;
         Assert.True(server.Config.DeviceExists(id));
 
-        var closeButton = (Button)typeof(FENSALIX_CloseableTabControl)
-            .GetMethod("CloseButton", BindingFlags.NonPublic | BindingFlags.Instance)!.Invoke(tabs, new object[] { page })!;
-        closeButton.PerformClick();
+        ClickCloseButton(tabs, page);
         Pump();
         Assert.Equal(count, tabs.TabPages.Count);
         Assert.DoesNotContain(page, tabs.TabPages.Cast<TabPage>());
@@ -232,9 +235,7 @@ public class AppTests
 
         // The changed device asks before it closes.
         WhenShown(f => f.GetType().Name == "MessageBoxForm", f => AllControls(f).OfType<Button>().First(b => b.Text.Contains("Yes")).PerformClick());
-        var closeButton = (Button)typeof(FENSALIX_CloseableTabControl)
-            .GetMethod("CloseButton", BindingFlags.NonPublic | BindingFlags.Instance)!.Invoke(tabs, new object[] { page })!;
-        closeButton.PerformClick();
+        ClickCloseButton(tabs, page);
         Pump();
         ThrowDialogFailure();
         Assert.DoesNotContain(page, tabs.TabPages.Cast<TabPage>());
