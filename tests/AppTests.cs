@@ -84,6 +84,16 @@ public class AppTests
         ((Button)typeof(FENSALIX_CloseableTabControl)
             .GetMethod("CloseButton", BindingFlags.NonPublic | BindingFlags.Instance)!.Invoke(tabs, new object[] { page })!).PerformClick();
 
+    /// <summary>Answers Yes to every message box until the returned timer is disposed.</summary>
+    static Timer AnswerYes()
+    {
+        var timer = new Timer { Interval = 20 };
+        timer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.GetType().Name == "MessageBoxForm").ToList()
+            .ForEach(f => AllControls(f).OfType<Button>().FirstOrDefault(b => b.Text.Contains("Yes"))?.PerformClick());
+        timer.Start();
+        return timer;
+    }
+
     static void ThrowDialogFailure()
     {
         var ex = dialogFailure;
@@ -240,5 +250,76 @@ public class AppTests
         ThrowDialogFailure();
         Assert.DoesNotContain(page, tabs.TabPages.Cast<TabPage>());
         Assert.False(server.Config.DeviceExists(10));
+    }
+
+    [Fact]
+    public void ServerDevice_IdChanged_AddAndToolbarLoadFindTheirPanels()
+    {
+        string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".lannevex");
+        using var main = Start();
+        Menu(main, "File", "New", "Server");
+        var server = (FormLannevexMbServer)Panel(main);
+        var tabs = Find<FENSALIX_CloseableTabControl>(server, "tabControl_Devices");
+        IEnumerable<int> ids() => tabs.TabPages.Cast<TabPage>().Select(p => (int)p.Tag).OrderBy(id => id);
+        Item(server, "toolStripButton_AddCmd").PerformClick();
+        ClickCloseButton(tabs, tabs.TabPages[0]);
+        Pump();
+
+        // Device 2 takes ID 1, so the next device gets ID 2 again.
+        Find<NumericUpDown>(tabs.TabPages[0], "numericUpDown_DeviceID").Value = 1;
+        Item(server, "toolStripButton_AddCmd").PerformClick();
+        Pump();
+        Assert.Equal(new[] { 1, 2 }, ids());
+
+        WhenFileDialog(path, true);
+        Menu(main, "File", "Save");
+        ThrowDialogFailure();
+        Find<NumericUpDown>(tabs.SelectedTab, "numericUpDown_DeviceID").Value = 10;
+        using (AnswerYes())
+        {
+            WhenFileDialog(path, false);
+            Item(server, "toolStripButton_LoadConfig").PerformClick();
+            Pump();
+        }
+        ThrowDialogFailure();
+        Assert.Equal(new[] { 1, 2 }, ids());
+        Assert.Equal(ids(), server.Config.Devices.Keys.OrderBy(id => id));
+        File.Delete(path);
+    }
+
+    [Fact]
+    public void ServerRunning_ToolbarLoad_ShowsTheServerStopped()
+    {
+        string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".lannevex");
+        var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        using var main = Start();
+        Menu(main, "File", "New", "Server");
+        var server = (FormLannevexMbServer)Panel(main);
+        WhenShown<ralrifen.FormInterfaceConfig>(f =>
+        {
+            Find<NumericUpDown>(f, "numericUpDown_TcpPortNumber").Value = port;
+            Find<Button>(f, "button_Ok").PerformClick();
+        });
+        Item(server, "toolStripButton_ConfigInterface").PerformClick();
+        WhenFileDialog(path, true);
+        Menu(main, "File", "Save");
+        ThrowDialogFailure();
+
+        var run = Item(server, "toolStripButton_RunServer");
+        run.PerformClick();
+        for (int i = 0; i < 50 && run.Text != "Stop Server"; i++) Pump();
+        Assert.Equal("Stop Server", run.Text);
+
+        WhenFileDialog(path, false);
+        Item(server, "toolStripButton_LoadConfig").PerformClick();
+        Pump();
+        ThrowDialogFailure();
+        Assert.Equal("Start Server", run.Text);
+        Assert.True(Find<TextBox>(server, "textBox_Name").Enabled);
+        Assert.True(Item(server, "toolStripButton_ConfigInterface").Enabled);
+        File.Delete(path);
     }
 }

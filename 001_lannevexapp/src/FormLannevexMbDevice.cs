@@ -333,9 +333,9 @@ namespace lannevex_app
 
                 UpdateConnectionState(false);
 
-                // Only the WAITING to RUNNING transition (the pause has ended) resets the pause
-                // button. Other transitions refresh only the group box caption.
-                if (e.OldRunState == ExecState.PAUS && e.NewRunState == ExecState.RUN)
+                // Only a transition out of WAITING (the pause has ended, or the server stopped)
+                // resets the pause button. Other transitions refresh only the group box caption.
+                if (e.OldRunState == ExecState.PAUS && e.NewRunState != ExecState.PAUS)
                 {
                     StartStopPausClientUpdateButton(false);
                 }
@@ -469,6 +469,9 @@ namespace lannevex_app
                     numericUpDown_DeviceID.Value = Config.DeviceID;
                     return;
                 }
+                // The server panel files this panel and its tab under the new ID
+                if (ParentForm != null && ParentForm is FormLannevexMbServer)
+                    ((FormLannevexMbServer)ParentForm).ReAssingDeviceForm(this);
             }
             else
             {

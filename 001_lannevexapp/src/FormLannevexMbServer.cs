@@ -220,6 +220,8 @@ namespace lannevex_app
 
                 BuildWindowMainText(Config.Name);
                 UpdateConnectionInfo();
+                // The new server is stopped; the old one was killed without a stop event
+                StartStopEnable(false);
 
                 // A freshly loaded configuration counts as unchanged, so saving stays disabled
                 // until the next edit.
@@ -327,9 +329,6 @@ namespace lannevex_app
                 return false;
             }
 
-            // The device the form holds; its ID may have changed since the tab was opened
-            LannevexMbDevice device = formMbDevice[deviceId].Device;
-
             // Fully removed Form
             formMbDevice.Remove(deviceId);
 
@@ -349,10 +348,21 @@ namespace lannevex_app
             if (removeDevice == true)
             {
                 // The server takes device IDs as bytes, so IDs here stay within 0 to 255.
-                mbServer.RemoveDevice((byte)device.DeviceID);
+                mbServer.RemoveDevice((byte)deviceId);
             }
 
             return (true);
+        }
+
+        /// <summary>
+        /// File a Modbus Device Form Panel and its Tab under the new ID of its Device
+        /// </summary>
+        /// <param name="form"> The Device Form Panel whose Device ID was changed </param>
+        public void ReAssingDeviceForm(FormLannevexMbDevice form)
+        {
+            formMbDevice.Remove(formMbDevice.First(item => item.Value == form).Key);
+            formMbDevice.Add(form.Device.DeviceID, form);
+            form.Parent.Tag = form.Device.DeviceID;
         }
 
         /// <summary>
@@ -679,7 +689,7 @@ namespace lannevex_app
                 //    or a device list that is being changed
                 foreach (KeyValuePair<int, FormLannevexMbDevice> item in formMbDevice.ToList())
                 {
-                    if (!CloseModbusDeviceForm(item.Key, true)) 
+                    if (!CloseModbusDeviceForm(item.Value.Device.DeviceID, true)) 
                     {
                         LogInfo($"Closing Form '{item.Value.Text}' canceled! Ignoring");
                     }

@@ -200,6 +200,11 @@ namespace WinFormCCCextLib
                     dicButtons.Remove(btn);
                     this.TabPages.Remove(selectedTab);
                     btn.Dispose();
+                    // Under Mono a removed selected tab leaves the tab now at its index hidden;
+                    // selecting that index again shows it
+                    int index = this.SelectedIndex;
+                    this.SelectedIndex = -1;
+                    this.SelectedIndex = index;
                     this.Repos();
                 }
             }
