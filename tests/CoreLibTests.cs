@@ -1,5 +1,6 @@
 using System.Text;
 using lannevex_core_lib;
+using lannevex_core_ui_lib;
 using Xunit;
 
 public class CoreLibTests
@@ -57,5 +58,32 @@ public class CoreLibTests
 
         Assert.Contains("warning message", writer.Text.ToString());
         Assert.DoesNotContain("info message", writer.Text.ToString());
+    }
+
+    [Fact]
+    public void LogView_BackgroundAndUiThreadWriteAtOnce_NeitherHangs()
+    {
+        // The log view as the main window builds it: the UI thread owns the box, the logger's
+        // loop writes from another thread while the UI thread writes too.
+        string text = "";
+        var ui = new Thread(() =>
+        {
+            using var box = new RichTextBox();
+            box.CreateControl();
+            var writer = new LogWriterRitchTextBox(new LogFormatter(), box);
+            var background = new Thread(() => writer.Write(new LogEntry("INFO", "from loop", "T", "", 0)));
+            background.Start();
+            Thread.Sleep(300);
+            writer.Write(new LogEntry("INFO", "from ui", "T", "", 0));
+            for (int i = 0; i < 20; i++) { Application.DoEvents(); Thread.Sleep(10); }
+            background.Join();
+            text = box.Text;
+        });
+        ui.IsBackground = true;
+        ui.SetApartmentState(ApartmentState.STA);
+        ui.Start();
+        Assert.True(ui.Join(10000), "log view writers hang");
+        Assert.Contains("from loop", text);
+        Assert.Contains("from ui", text);
     }
 }

@@ -206,7 +206,7 @@ namespace lannevex_core_lib
         {
             try
             {
-                var jdoc = JsonDocument.Parse(this.JsonString);
+                using var jdoc = JsonDocument.Parse(this.JsonString);
                 JsonElement jele = jdoc.RootElement;
                 // The root must be an object with a string "Context" property. Otherwise this
                 // throws, and Context is set to null.

@@ -121,11 +121,13 @@ namespace lannevex_core_lib
 
     public class LogWriterWinTrace : LogWriter
     {
+        private static readonly TextWriterTraceListener listener = new TextWriterTraceListener(Console.Out);
+
         public LogWriterWinTrace(LogFormatter fm) : base(fm)
         {
-            // Each instance adds one more console listener. Building several trace writers makes
-            // every line appear once per instance.
-            Trace.Listeners.Add(new TextWriterTraceListener(Console.Out));
+            // All instances share one console listener, added once, so several trace writers
+            // write each line once.
+            if (!Trace.Listeners.Contains(listener)) Trace.Listeners.Add(listener);
             Trace.AutoFlush = true;
         }
 

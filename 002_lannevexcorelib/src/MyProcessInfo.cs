@@ -99,12 +99,17 @@ namespace lannevex_core_lib
             catch (Exception e)
             {
                 LogException("MyProcessInfo", e, false);
+                // A failed lookup leaves no name, so the counters are cleared, not rebuilt on a
+                // name that may be gone.
+                this.tempProcessName = string.Empty;
                 return;
             }
             finally
             {
                 // Counter creation runs in finally, so it happens after both the normal return and
                 // the caught exception. An empty name clears the counters.
+                cpu?.Dispose();
+                ram?.Dispose();
                 if (string.IsNullOrEmpty(tempProcessName) == false)
                 {
                     cpu = new PerformanceCounter("Process", "% Processor Time", tempProcessName, true);

@@ -76,7 +76,7 @@ namespace lannevex_core_ui_lib
                     if (withDialog)
                     {
                         LogDebug("Saveing Configuration with Dialog");
-                        SaveFileDialog saveFileDialog = new SaveFileDialog();
+                        using SaveFileDialog saveFileDialog = new SaveFileDialog();
                         saveFileDialog.Filter = "lanneVex Config files (*.lannevex)|*.lannevex|All files (*.*)|*.*";
                         saveFileDialog.FilterIndex = 1;
                         saveFileDialog.RestoreDirectory = true;
@@ -163,7 +163,7 @@ namespace lannevex_core_ui_lib
                 if (withDialog)
                 {
                     LogDebug($"Loading configuration with Dialog!");
-                    OpenFileDialog of = new OpenFileDialog();
+                    using OpenFileDialog of = new OpenFileDialog();
                     of.Filter = "lanneVex Config files (*.lannevex)|*.lannevex|All files (*.*)|*.*";
                     of.FilterIndex = 1;
                     of.RestoreDirectory = true;

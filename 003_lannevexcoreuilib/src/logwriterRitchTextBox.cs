@@ -19,8 +19,8 @@ namespace lannevex_core_ui_lib
         }
 
         /// <summary>
-        /// Writes from a non-UI thread are marshalled with a blocking Invoke. Holding the lock
-        /// while waiting means writers run one at a time.
+        /// Writes from a non-UI thread are posted to the UI thread with BeginInvoke, so a writer
+        /// never waits for the UI thread while it holds the lock.
         /// </summary>
         protected override void WriteOut(string msg)
         {
@@ -30,7 +30,7 @@ namespace lannevex_core_ui_lib
             {
                 if (textBox.InvokeRequired)
                 {
-                    textBox.Invoke(new MethodInvoker(delegate
+                    textBox.BeginInvoke(new MethodInvoker(delegate
                     {
                         execWrite(msg);
                     }));

@@ -134,7 +134,7 @@ namespace WinFormCCCextLib
 
         #region overrides
 
-        [DefaultValue(true)]
+        [DefaultValue(false)]
         [Browsable(true)]
         [EditorBrowsable(EditorBrowsableState.Always)]
         public override bool AutoSize
@@ -531,9 +531,10 @@ namespace WinFormCCCextLib
             OnTextChanged(ctrl.FieldIndex, Convert.ToInt32(ctrl.Value), false);
 
             //ボックスが埋まったら次のIPアドレスを入力できるようにする
-            if ((int)ctrl.Tag < fieldControls.Count)
+            if ((int)ctrl.Tag < fieldControls.Count - 1)
             {
-                // Moves on automatically once three digits are typed, matching MaxLength.
+                // Moves on automatically once three digits are typed, matching MaxLength; the last
+                // field keeps the focus.
                 if (ctrl.Text.Length >= ctrl.MaxLength)
                 {
                     this.ProcessTabKey(true);
@@ -579,6 +580,7 @@ namespace WinFormCCCextLib
             {
                 components.Dispose();
             }
+            if (disposing) _contextMenu.Dispose();
             base.Dispose(disposing);
         }
 
