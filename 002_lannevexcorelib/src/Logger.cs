@@ -167,7 +167,7 @@ namespace lannevex_core_lib
             // waiting a full interval.
             delayToken.Cancel();
             // The wait is tried twice, up to four intervals in total. If the loop still runs, the
-            // flush below may race with it.
+            // flush below waits for the loop's flush to end.
             if (writingTask?.Wait(interval * 2) == false)
             {
                 writingTask?.Wait(interval * 2);
@@ -278,6 +278,8 @@ namespace lannevex_core_lib
             loggingStarted = false;
         }
 
+        // One flush at a time: SetLogWriter and Stop flush from their own thread while the loop may.
+        [MethodImpl(MethodImplOptions.Synchronized)]
         private void WriteOut()
         {
             LogEntry logMsg;
