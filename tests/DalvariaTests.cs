@@ -240,6 +240,35 @@ public class DalvariaTests
         Assert.Equal(ModbusFunctionCode.FN_WRITE_MULTI_COILS, loadedCommand.FunctionCode);
     }
 
+    [Fact]
+    public void RegisterTableNotStartingAtZero_AnswersItsOwnRange()
+    {
+        var config = new ConfigMbDevice("Dev");
+        config.RegHolding.StartNumber = 100;
+        var device = new LannevexMbDevice(null, config, Log);
+
+        Assert.Equal(new byte[] { 0x06, 0, 100, 0x12, 0x34 }, Answer(device, 0x06, 0, 100, 0x12, 0x34));
+        Assert.Equal(new byte[] { 0x03, 4, 0x12, 0x34, 0, 0 }, Answer(device, 0x03, 0, 100, 0, 2));
+        // Start 98 lies below the table, its end inside: exception 02 for a read, a write and a
+        // mask write.
+        Assert.Equal(new byte[] { 0x83, 2 }, Answer(device, 0x03, 0, 98, 0, 4));
+        Assert.Equal(new byte[] { 0x90, 2 }, Answer(device, 0x10, 0, 98, 0, 4, 8, 1, 1, 2, 2, 3, 3, 4, 4));
+        Assert.Equal(new byte[] { 0x96, 2 }, Answer(device, 0x16, 0, 99, 0xFF, 0xFF, 0, 0));
+        Assert.Equal(0x1234, device.RegHolding.GetRegValueUInt16(100));
+    }
+
+    [Fact]
+    public void UserValueJustPastTheTable_IsSkipped()
+    {
+        var config = new ConfigRegisterDB(ModbusRegisterType.HOLDING, 0, 10) { UserValues = new ConfigMbRegValueSet() };
+        config.UserValues.AddValue(new ConfigMbRegValue(ModbusRegisterType.HOLDING, RegisterUnitType.UINT16, 3, 0x33));
+        config.UserValues.AddValue(new ConfigMbRegValue(ModbusRegisterType.HOLDING, RegisterUnitType.UINT16, 10, 0x1010));
+
+        var registers = new ModbusRegisterDB(config, Log);
+        Assert.Equal(0x33, registers.GetRegValueUInt16(3));
+        Assert.False(registers.RegisterNumberExists(10));
+    }
+
     static string SaveAndLoad(string json, string context)
     {
         string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".lannevex");

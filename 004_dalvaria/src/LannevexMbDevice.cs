@@ -411,9 +411,9 @@ namespace dalvaria
 
                 LogTrace($"Check Register End Number {retPDU.RegEndNumber}");
 
-                // Checking only the end register number assumes the start is valid when the end
-                // is; for example, start 10 with quantity 5 checks register 14.
-                if (!regData[type].RegisterNumberExists(retPDU.RegEndNumber))
+                // The start must be a register of the table and the exclusive end may be one
+                // past its last register; for example, start 10 with quantity 5 checks 10 and 15.
+                if (!regData[type].RegisterNumberExists(startAddress) || !regData[type].IsRegisterNumberInRange(retPDU.RegEndNumber))
                 {
                     return BuildExceptionPdu(reqPdu.FnCode, ModbusException.EX_ILLEGAL_DATA_ADDR);
                 }
@@ -452,7 +452,7 @@ namespace dalvaria
 
                 // Here the end number comes from the request PDU, while the read handler uses the
                 // freshly built response PDU.
-                if (!regData[type].RegisterNumberExists(reqPdu.RegEndNumber))
+                if (!regData[type].RegisterNumberExists(startAddress) || !regData[type].IsRegisterNumberInRange(reqPdu.RegEndNumber))
                 {
                     return BuildExceptionPdu(reqPdu.FnCode, ModbusException.EX_ILLEGAL_DATA_ADDR);
                 }
@@ -497,7 +497,7 @@ namespace dalvaria
 
                 LogTrace($"Check Register End Number {reqPdu.RegEndNumber}");
 
-                if (!regData[type].RegisterNumberExists(reqPdu.RegEndNumber) || !regData[type].RegisterNumberExists(retPDU.RegEndNumber))
+                if (!regData[type].RegisterNumberExists(startAddress) || !regData[type].IsRegisterNumberInRange(reqPdu.RegEndNumber) || !regData[type].RegisterNumberExists(readStartAddress) || !regData[type].IsRegisterNumberInRange(retPDU.RegEndNumber))
                 {
                     return BuildExceptionPdu(reqPdu.FnCode, ModbusException.EX_ILLEGAL_DATA_ADDR);
                 }
@@ -528,7 +528,7 @@ namespace dalvaria
 
             ushort address = reqPdu.WriteStartAddress;
             ModbusRegisterDB holding = regData[ModbusRegisterType.HOLDING];
-            if (!holding.RegisterNumberExists(address + 1))
+            if (!holding.RegisterNumberExists(address))
             {
                 return BuildExceptionPdu(reqPdu.FnCode, ModbusException.EX_ILLEGAL_DATA_ADDR);
             }

@@ -63,7 +63,7 @@ namespace dalvaria {
         /// <param name="conf">Register Database Configuration</param>
         /// <param name="log">Reference to common Log System</param>
         public ModbusRegisterDB(ConfigRegisterDB conf, Logger log)
-            : base(1, 0, 0, log, "RegDB")
+            : base(1, conf.StartNumber, 0, log, "RegDB")
         {
             regConfig = conf;
             // Same order as the other constructor: the byte width has to be known before

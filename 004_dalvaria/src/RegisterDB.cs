@@ -196,9 +196,7 @@ namespace dalvaria
                 return false;
             }
 
-            // Accepts an index equal to the register count, so exclusive end indexes, as in
-            // GetBytes, pass this check.
-            if (byteDB.Length / byteRegCount >= reg_ix)
+            if (byteDB.Length / byteRegCount > reg_ix)
             {
                 return true;
             }
@@ -230,9 +228,9 @@ namespace dalvaria
         public bool IsRegisterNumberInRange(int reg_nr, RegisterUnitType type)
         {
             int reg_ix = RegisterNumberToIndex(reg_nr);
-            // The index just past the value must also pass the check, e.g. a 2-register type at
-            // index 4 needs index 6 to exist.
-            if (!RegisterIndexExists(reg_ix + DalvaRia.UnitTypeRegisterCount(type)))
+            // The value's last register must also exist, e.g. a 2-register type at index 4 needs
+            // index 5 to exist.
+            if (!RegisterIndexExists(reg_ix + DalvaRia.UnitTypeRegisterCount(type) - 1))
             {
                 return false;
             }
@@ -311,7 +309,7 @@ namespace dalvaria
 
             // Exclusive end. It is cast to ushort, so starts plus counts beyond 65535 wrap.
             ushort end_ix = (ushort)(reg_ix + quantity);
-            if(!RegisterIndexExists(end_ix))
+            if(end_ix > Length)
             {
                 throw new ArgumentOutOfRangeException($"GetBytes({reg_ix},{quantity}) End Register Number {end_ix} out of range!", nameof(reg_ix));
             }
