@@ -1,3 +1,4 @@
+using System.Collections.Concurrent;
 using lannevex_core_lib;
 
 namespace dalvaria
@@ -38,11 +39,11 @@ namespace dalvaria
 
         /// <summary>
         /// Simulation bookkeeping is keyed by register type; the three dictionaries are accessed
-        /// without locking from the caller and from each simulation task.
+        /// from the caller and from each simulation task, so they are concurrent dictionaries.
         /// </summary>
-        protected IDictionary<ModbusRegisterType, ExecState> simRunMode = new Dictionary<ModbusRegisterType, ExecState>();
-        protected IDictionary<ModbusRegisterType, CancellationTokenSource> simCancelToken = new Dictionary<ModbusRegisterType, CancellationTokenSource>();
-        protected IDictionary<ModbusRegisterType, Task> simRunTask = new Dictionary<ModbusRegisterType, Task>();
+        protected IDictionary<ModbusRegisterType, ExecState> simRunMode = new ConcurrentDictionary<ModbusRegisterType, ExecState>();
+        protected IDictionary<ModbusRegisterType, CancellationTokenSource> simCancelToken = new ConcurrentDictionary<ModbusRegisterType, CancellationTokenSource>();
+        protected IDictionary<ModbusRegisterType, Task> simRunTask = new ConcurrentDictionary<ModbusRegisterType, Task>();
 
         protected IDictionary<ModbusRegisterType, ModbusRegisterDB> regData = new Dictionary<ModbusRegisterType, ModbusRegisterDB>();
         protected DeviceCounter deviceCounter = new DeviceCounter();
@@ -301,8 +302,8 @@ namespace dalvaria
                 LogCritical($"{type} Simulation Thread not treminated! Remove resouces anyway!");
             }
 
-            // The token source stays in simCancelToken after this; the next start puts a new one
-            // in its place.
+            // The token source is disposed here; the next start puts a new one in its place.
+            simCancelToken[type].Dispose();
             TriggerSimulatorUpdateEvent(type, simRunMode[type]);
             simRunTask.Remove(type);
             simRunMode.Remove(type);
@@ -688,10 +689,11 @@ namespace dalvaria
             simRunMode[regType] = ExecState.STOP;
             LogDebug($"Exit {regType} Register simulation loop! {simRunMode[regType]}");
             // The final notification runs on a thread pool thread, so handlers must not expect to
-            // be called on the simulation thread.
+            // be called on the simulation thread. It reports the STOP set above and does not read
+            // the mode entry, which StopSimulationThread may have removed by then.
             ThreadPool.QueueUserWorkItem(delegate
             {
-                TriggerSimulatorUpdateEvent(regType, simRunMode[regType]);
+                TriggerSimulatorUpdateEvent(regType, ExecState.STOP);
             });
         }
 
