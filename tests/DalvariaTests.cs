@@ -269,6 +269,21 @@ public class DalvariaTests
         Assert.False(registers.RegisterNumberExists(10));
     }
 
+    [Fact]
+    public void Responses_DecodeAsReceived()
+    {
+        // A diagnostic echo of sub-function 1 encodes as it was received.
+        var diagnose = Command(ModbusFunctionCode.FN_DIAGNOSE, 0, 2);
+        var echo = DalvaRia.GetResponseFrameTemplate(DalvaRia.GetRequestFrameTemplate(diagnose, Log));
+        byte[] received = { 0, 1, 0, 0, 0, 6, 1, 0x08, 0x00, 0x01, 0xFF, 0x00 };
+        Assert.Equal(ModbusStatusCode.OK, echo.ADU.SetResponseData(received));
+        Assert.Equal(received, echo.ToByteArray());
+
+        // A read answer with byte count 4 but three data bytes is refused.
+        var read = DalvaRia.GetResponseFrameTemplate(DalvaRia.GetRequestFrameTemplate(Command(ModbusFunctionCode.FN_READ_HOLDING_REGISTER, 0, 2), Log));
+        Assert.Equal(ModbusStatusCode.FRAME_ERROR, read.ADU.SetResponseData(new byte[] { 0, 1, 0, 0, 0, 6, 1, 0x03, 4, 0, 1, 0 }));
+    }
+
     static string SaveAndLoad(string json, string context)
     {
         string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".lannevex");

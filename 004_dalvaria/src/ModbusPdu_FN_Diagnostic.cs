@@ -65,6 +65,9 @@ namespace dalvaria
                 byte[] frameData = new byte[GetPduSize()];
 
                 frameData[0] = GetFnCode();
+                // The response echoes the sub-function code after the function code.
+                frameData[1] = (byte)(SubFnCode >> 8);
+                frameData[2] = (byte)SubFnCode;
 
                 // Both branches copy the register data after the header, so responses are encoded
                 // the same whichever way IsReadPdu points.

@@ -317,7 +317,7 @@ namespace dalvaria
                     responseByteCount = (byte)data.Length;
                     startIndex = 0;
                     break;
-                // Checks only the byte count itself, not count plus the leading byte.
+                // Checks the byte count plus the leading count byte.
                 default:
                     // correct response byte count is at index 0
                     responseByteCount = data[0];
@@ -325,7 +325,7 @@ namespace dalvaria
                     startIndex = 1;
 
                     // validate the data Length
-                    if (!validteRxDataMinLenght(data, responseByteCount))
+                    if (!validteRxDataMinLenght(data, responseByteCount + startIndex))
                         return null;
 
                     break;
