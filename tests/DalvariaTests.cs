@@ -284,6 +284,40 @@ public class DalvariaTests
         Assert.Equal(ModbusStatusCode.FRAME_ERROR, read.ADU.SetResponseData(new byte[] { 0, 1, 0, 0, 0, 6, 1, 0x03, 4, 0, 1, 0 }));
     }
 
+    [Fact]
+    public void Configurations_CompareEverySerialSettingAndRefuseATakenDeviceId()
+    {
+        var com = new ConfigInterface(ModbusInterfaceType.COM);
+        var sevenBits = com.DeepCopy();
+        sevenBits.Com.DataBit = 7;
+        var rs485 = com.DeepCopy();
+        rs485.Com.Rs485 = true;
+        var rs485Manual = com.DeepCopy();
+        rs485Manual.Com.Rs485Auto = false;
+        Assert.True(com.IsSameConfig(com.DeepCopy()));
+        Assert.False(com.IsSameConfig(sevenBits));
+        Assert.False(com.IsSameConfig(rs485));
+        Assert.False(com.IsSameConfig(rs485Manual));
+
+        var server = new ConfigMbServer("Server");
+        Assert.False(server.AddDevice(new ConfigMbDevice("Second")));
+        Assert.Equal("Device", server.GetDevice(1).Name);
+    }
+
+    [Fact]
+    public void DeviceCounter_ResetsTheRegisterCountersItHas()
+    {
+        var holding = new RegisterDBCounter();
+        var counter = new DeviceCounter();
+        counter.SetRegisterDBRef(ModbusRegisterType.HOLDING, holding);
+        counter.UpdateCounter(ModbusRegisterType.HOLDING, true, false);
+        counter.UpdateCounterRxTx(true, ModbusStatusCode.TIMEOUT);
+
+        counter.ResetCounter();
+        Assert.Equal(0u, holding.Write);
+        Assert.Equal(0u, counter.Errors);
+    }
+
     static string SaveAndLoad(string json, string context)
     {
         string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".lannevex");

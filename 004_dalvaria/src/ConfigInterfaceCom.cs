@@ -46,8 +46,7 @@ namespace dalvaria
         }
 
         /// <summary>
-        /// Compares DataBit, Rs485 and Rs485Auto nowhere, so configs differing only in those count
-        /// as the same, while differing timeouts make them unequal.
+        /// Compares every setting, the two timeouts included.
         /// </summary>
         public bool IsSameConfig(ConfigInterfaceCom other)
         {
@@ -76,7 +75,22 @@ namespace dalvaria
                 return false;
             }
 
+            if (DataBit != other.DataBit)
+            {
+                return false;
+            }
+
             if (FlowControl != other.FlowControl)
+            {
+                return false;
+            }
+
+            if (Rs485 != other.Rs485)
+            {
+                return false;
+            }
+
+            if (Rs485Auto != other.Rs485Auto)
             {
                 return false;
             }

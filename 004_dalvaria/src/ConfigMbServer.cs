@@ -39,7 +39,7 @@ namespace dalvaria
             // Keyed by DeviceID, so at most one device per ID.
             this.Devices = new Dictionary<int, ConfigMbDevice>();
 
-            // The default device gets ID 1, so adding another device with ID 1 throws.
+            // The default device gets ID 1, so adding another device with ID 1 returns false.
             this.AddDevice(new ConfigMbDevice("Device"));
         }
 
@@ -69,8 +69,8 @@ namespace dalvaria
         /// <returns>True if successful</returns>
         public bool AddDevice(ConfigMbDevice device)
         {
-            // Dictionary.Add throws on a duplicate DeviceID instead of returning false, so the
-            // return value is always true.
+            // A duplicate DeviceID is not added.
+            if (this.DeviceExists(device.DeviceID)) { return false; }
             this.Devices.Add(device.DeviceID, device);
             return true;
         }

@@ -108,10 +108,11 @@ namespace dalvaria
         public void ResetCounter(bool all = true)
         {
             RxMsg = TxMsg = ReadMsg = WriteMsg = OtherMsg = 0;
-            Holding.ResetCounter(all);
-            Input.ResetCounter(all);
-            Coil.ResetCounter(all);
-            Discrete.ResetCounter(all);
+            // Only the register types set by SetRegisterDBRef have a counter to reset.
+            foreach (RegisterDBCounter counter in regCounter.Values)
+            {
+                counter.ResetCounter(all);
+            }
             if (all)
             {
                 Errors = Exceptions = 0;
