@@ -59,13 +59,13 @@ namespace dalvaria
         public override int GetMinReceiveLength()
         {
             // 5 bytes is the shortest RTU reply: device ID, function code, exception code and a
-            // 2-byte CRC. The maximum currently returns the same value.
+            // 2-byte CRC.
             return 5; //5 -> ErrorResponse(response)
         }
 
         public override int GetMaxReceiveLength()
         {
-            return 5; //5 -> ErrorResponse(response)
+            return 256; // RTU frame limit, as SetResponseData and SetRequestData accept
         }
 
         public override ModbusStatusCode SetResponseData(byte[] data)

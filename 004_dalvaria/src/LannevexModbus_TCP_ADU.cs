@@ -44,7 +44,7 @@ namespace dalvaria
 
         public override int GetMaxReceiveLength()
         {
-            return 6; 
+            return 260; // 7 Bytes header + 253 Bytes PDU, as SetResponseData and SetRequestData accept
         }
 
         public override ModbusStatusCode SetResponseData(byte[] data)

@@ -231,9 +231,9 @@ namespace dalvaria
 
         protected ushort ByteToUInt16(byte[] data, bool endian_swap = true)
         {
-            // Reverses the caller's array in place, so the bytes passed in are modified. It reads
-            // the first two bytes as a big-endian word when endian_swap is true.
-            if (endian_swap && BitConverter.IsLittleEndian) Array.Reverse(data);
+            // Reads the first two bytes, as a big-endian word when endian_swap is true; the
+            // caller's array is left as it is.
+            if (endian_swap && BitConverter.IsLittleEndian) return System.Buffers.Binary.BinaryPrimitives.ReverseEndianness(BitConverter.ToUInt16(data, 0));
             return BitConverter.ToUInt16(data, 0);
         }
     }

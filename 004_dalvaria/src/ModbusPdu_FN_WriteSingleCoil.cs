@@ -70,9 +70,8 @@ namespace dalvaria
             catch (Exception ex)
             {
                 LogException($"{GetType()}.ToByteArray() ", ex);
-                // Unlike the other encoders, a failure here returns a zero-filled frame of full
-                // size rather than an empty array.
-                return new byte[GetPduSize()];
+                // An empty array signals that encoding failed.
+                return new byte[0];
             }
         }
 
