@@ -775,7 +775,9 @@ namespace dalvaria
             LogTrace($"Create New Transport object {Interface}, IsClient {_isClient}");
 
             // Client or server and the link type both come from the current configuration.
-            // Changing either later requires a new transport object.
+            // Changing either later requires a new transport object; a transport already made
+            // is disposed first, so its port or socket is released.
+            transport?.Dispose();
             transport = DalvaRia.GetNewTransport(Interface, _isClient, GetLogger());
             // The logging flag is copied into the new transport so the setting survives a
             // recreate.

@@ -148,6 +148,7 @@ namespace dalvaria
                 throw new InvalidOperationException(this._statusStr);
             }
             intfConfig = config;
+            intfType = intfConfig.Type;
         }
 
         public ConfigInterface Interface

@@ -168,8 +168,10 @@ namespace dalvaria
                 case ModbusStatusCode.DEV_IOERROR:
                 case ModbusStatusCode.FRAME_ERROR:
                 case ModbusStatusCode.FRAME_IDERROR:
-                case ModbusStatusCode.FRAME_CRCERROR:
                     FrameError++;
+                    break;
+                case ModbusStatusCode.FRAME_CRCERROR:
+                    CrcError++;
                     break;
                 case ModbusStatusCode.TIMEOUT:
                     Timeouts++;
