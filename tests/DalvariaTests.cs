@@ -240,6 +240,84 @@ public class DalvariaTests
         Assert.Equal(ModbusFunctionCode.FN_WRITE_MULTI_COILS, loadedCommand.FunctionCode);
     }
 
+    [Fact]
+    public void RegisterTableNotStartingAtZero_AnswersItsOwnRange()
+    {
+        var config = new ConfigMbDevice("Dev");
+        config.RegHolding.StartNumber = 100;
+        var device = new LannevexMbDevice(null, config, Log);
+
+        Assert.Equal(new byte[] { 0x06, 0, 100, 0x12, 0x34 }, Answer(device, 0x06, 0, 100, 0x12, 0x34));
+        Assert.Equal(new byte[] { 0x03, 4, 0x12, 0x34, 0, 0 }, Answer(device, 0x03, 0, 100, 0, 2));
+        // Start 98 lies below the table, its end inside: exception 02 for a read, a write and a
+        // mask write.
+        Assert.Equal(new byte[] { 0x83, 2 }, Answer(device, 0x03, 0, 98, 0, 4));
+        Assert.Equal(new byte[] { 0x90, 2 }, Answer(device, 0x10, 0, 98, 0, 4, 8, 1, 1, 2, 2, 3, 3, 4, 4));
+        Assert.Equal(new byte[] { 0x96, 2 }, Answer(device, 0x16, 0, 99, 0xFF, 0xFF, 0, 0));
+        Assert.Equal(0x1234, device.RegHolding.GetRegValueUInt16(100));
+    }
+
+    [Fact]
+    public void UserValueJustPastTheTable_IsSkipped()
+    {
+        var config = new ConfigRegisterDB(ModbusRegisterType.HOLDING, 0, 10) { UserValues = new ConfigMbRegValueSet() };
+        config.UserValues.AddValue(new ConfigMbRegValue(ModbusRegisterType.HOLDING, RegisterUnitType.UINT16, 3, 0x33));
+        config.UserValues.AddValue(new ConfigMbRegValue(ModbusRegisterType.HOLDING, RegisterUnitType.UINT16, 10, 0x1010));
+
+        var registers = new ModbusRegisterDB(config, Log);
+        Assert.Equal(0x33, registers.GetRegValueUInt16(3));
+        Assert.False(registers.RegisterNumberExists(10));
+    }
+
+    [Fact]
+    public void Responses_DecodeAsReceived()
+    {
+        // A diagnostic echo of sub-function 1 encodes as it was received.
+        var diagnose = Command(ModbusFunctionCode.FN_DIAGNOSE, 0, 2);
+        var echo = DalvaRia.GetResponseFrameTemplate(DalvaRia.GetRequestFrameTemplate(diagnose, Log));
+        byte[] received = { 0, 1, 0, 0, 0, 6, 1, 0x08, 0x00, 0x01, 0xFF, 0x00 };
+        Assert.Equal(ModbusStatusCode.OK, echo.ADU.SetResponseData(received));
+        Assert.Equal(received, echo.ToByteArray());
+
+        // A read answer with byte count 4 but three data bytes is refused.
+        var read = DalvaRia.GetResponseFrameTemplate(DalvaRia.GetRequestFrameTemplate(Command(ModbusFunctionCode.FN_READ_HOLDING_REGISTER, 0, 2), Log));
+        Assert.Equal(ModbusStatusCode.FRAME_ERROR, read.ADU.SetResponseData(new byte[] { 0, 1, 0, 0, 0, 6, 1, 0x03, 4, 0, 1, 0 }));
+    }
+
+    [Fact]
+    public void Configurations_CompareEverySerialSettingAndRefuseATakenDeviceId()
+    {
+        var com = new ConfigInterface(ModbusInterfaceType.COM);
+        var sevenBits = com.DeepCopy();
+        sevenBits.Com.DataBit = 7;
+        var rs485 = com.DeepCopy();
+        rs485.Com.Rs485 = true;
+        var rs485Manual = com.DeepCopy();
+        rs485Manual.Com.Rs485Auto = false;
+        Assert.True(com.IsSameConfig(com.DeepCopy()));
+        Assert.False(com.IsSameConfig(sevenBits));
+        Assert.False(com.IsSameConfig(rs485));
+        Assert.False(com.IsSameConfig(rs485Manual));
+
+        var server = new ConfigMbServer("Server");
+        Assert.False(server.AddDevice(new ConfigMbDevice("Second")));
+        Assert.Equal("Device", server.GetDevice(1).Name);
+    }
+
+    [Fact]
+    public void DeviceCounter_ResetsTheRegisterCountersItHas()
+    {
+        var holding = new RegisterDBCounter();
+        var counter = new DeviceCounter();
+        counter.SetRegisterDBRef(ModbusRegisterType.HOLDING, holding);
+        counter.UpdateCounter(ModbusRegisterType.HOLDING, true, false);
+        counter.UpdateCounterRxTx(true, ModbusStatusCode.TIMEOUT);
+
+        counter.ResetCounter();
+        Assert.Equal(0u, holding.Write);
+        Assert.Equal(0u, counter.Errors);
+    }
+
     static string SaveAndLoad(string json, string context)
     {
         string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".lannevex");

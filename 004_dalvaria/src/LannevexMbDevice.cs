@@ -1,3 +1,4 @@
+using System.Collections.Concurrent;
 using lannevex_core_lib;
 
 namespace dalvaria
@@ -38,11 +39,11 @@ namespace dalvaria
 
         /// <summary>
         /// Simulation bookkeeping is keyed by register type; the three dictionaries are accessed
-        /// without locking from the caller and from each simulation task.
+        /// from the caller and from each simulation task, so they are concurrent dictionaries.
         /// </summary>
-        protected IDictionary<ModbusRegisterType, ExecState> simRunMode = new Dictionary<ModbusRegisterType, ExecState>();
-        protected IDictionary<ModbusRegisterType, CancellationTokenSource> simCancelToken = new Dictionary<ModbusRegisterType, CancellationTokenSource>();
-        protected IDictionary<ModbusRegisterType, Task> simRunTask = new Dictionary<ModbusRegisterType, Task>();
+        protected IDictionary<ModbusRegisterType, ExecState> simRunMode = new ConcurrentDictionary<ModbusRegisterType, ExecState>();
+        protected IDictionary<ModbusRegisterType, CancellationTokenSource> simCancelToken = new ConcurrentDictionary<ModbusRegisterType, CancellationTokenSource>();
+        protected IDictionary<ModbusRegisterType, Task> simRunTask = new ConcurrentDictionary<ModbusRegisterType, Task>();
 
         protected IDictionary<ModbusRegisterType, ModbusRegisterDB> regData = new Dictionary<ModbusRegisterType, ModbusRegisterDB>();
         protected DeviceCounter deviceCounter = new DeviceCounter();
@@ -301,8 +302,8 @@ namespace dalvaria
                 LogCritical($"{type} Simulation Thread not treminated! Remove resouces anyway!");
             }
 
-            // The token source stays in simCancelToken after this; the next start puts a new one
-            // in its place.
+            // The token source is disposed here; the next start puts a new one in its place.
+            simCancelToken[type].Dispose();
             TriggerSimulatorUpdateEvent(type, simRunMode[type]);
             simRunTask.Remove(type);
             simRunMode.Remove(type);
@@ -411,9 +412,9 @@ namespace dalvaria
 
                 LogTrace($"Check Register End Number {retPDU.RegEndNumber}");
 
-                // Checking only the end register number assumes the start is valid when the end
-                // is; for example, start 10 with quantity 5 checks register 14.
-                if (!regData[type].RegisterNumberExists(retPDU.RegEndNumber))
+                // The start must be a register of the table and the exclusive end may be one
+                // past its last register; for example, start 10 with quantity 5 checks 10 and 15.
+                if (!regData[type].RegisterNumberExists(startAddress) || !regData[type].IsRegisterNumberInRange(retPDU.RegEndNumber))
                 {
                     return BuildExceptionPdu(reqPdu.FnCode, ModbusException.EX_ILLEGAL_DATA_ADDR);
                 }
@@ -452,7 +453,7 @@ namespace dalvaria
 
                 // Here the end number comes from the request PDU, while the read handler uses the
                 // freshly built response PDU.
-                if (!regData[type].RegisterNumberExists(reqPdu.RegEndNumber))
+                if (!regData[type].RegisterNumberExists(startAddress) || !regData[type].IsRegisterNumberInRange(reqPdu.RegEndNumber))
                 {
                     return BuildExceptionPdu(reqPdu.FnCode, ModbusException.EX_ILLEGAL_DATA_ADDR);
                 }
@@ -497,7 +498,7 @@ namespace dalvaria
 
                 LogTrace($"Check Register End Number {reqPdu.RegEndNumber}");
 
-                if (!regData[type].RegisterNumberExists(reqPdu.RegEndNumber) || !regData[type].RegisterNumberExists(retPDU.RegEndNumber))
+                if (!regData[type].RegisterNumberExists(startAddress) || !regData[type].IsRegisterNumberInRange(reqPdu.RegEndNumber) || !regData[type].RegisterNumberExists(readStartAddress) || !regData[type].IsRegisterNumberInRange(retPDU.RegEndNumber))
                 {
                     return BuildExceptionPdu(reqPdu.FnCode, ModbusException.EX_ILLEGAL_DATA_ADDR);
                 }
@@ -528,7 +529,7 @@ namespace dalvaria
 
             ushort address = reqPdu.WriteStartAddress;
             ModbusRegisterDB holding = regData[ModbusRegisterType.HOLDING];
-            if (!holding.RegisterNumberExists(address + 1))
+            if (!holding.RegisterNumberExists(address))
             {
                 return BuildExceptionPdu(reqPdu.FnCode, ModbusException.EX_ILLEGAL_DATA_ADDR);
             }
@@ -688,10 +689,11 @@ namespace dalvaria
             simRunMode[regType] = ExecState.STOP;
             LogDebug($"Exit {regType} Register simulation loop! {simRunMode[regType]}");
             // The final notification runs on a thread pool thread, so handlers must not expect to
-            // be called on the simulation thread.
+            // be called on the simulation thread. It reports the STOP set above and does not read
+            // the mode entry, which StopSimulationThread may have removed by then.
             ThreadPool.QueueUserWorkItem(delegate
             {
-                TriggerSimulatorUpdateEvent(regType, simRunMode[regType]);
+                TriggerSimulatorUpdateEvent(regType, ExecState.STOP);
             });
         }
 
