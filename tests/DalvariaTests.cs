@@ -58,6 +58,18 @@ public class DalvariaTests
     }
 
     [Fact]
+    public void UserValue_ConvertsByteTypes_AndDescribesAValueNotReadYet()
+    {
+        Assert.Equal((byte)200, new ConfigMbRegValue(RegisterUnitType.BYTE, 0, 200).GetValueByUnitType());
+        Assert.Equal((sbyte)-5, new ConfigMbRegValue(RegisterUnitType.SBYTE, 0, -5).GetValueByUnitType());
+
+        var value = new ConfigMbRegValue(RegisterUnitType.UINT16, 3, 0x1234);
+        string info = value.ToInfoStr(value.CurrentValue);
+        Assert.Contains("Config Value : 4660\nHex: 3412 ", info);
+        Assert.Contains("Actual Value : \nHex: \n", info);
+    }
+
+    [Fact]
     public void WriteFunctions_ChangeTheDeviceAndEchoTheRequest()
     {
         var device = NewDevice();

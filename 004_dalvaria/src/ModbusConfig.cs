@@ -160,15 +160,17 @@ namespace dalvaria
 
         public object GetValueByUnitType(object? value = null)
         {
-            // Passing no argument converts the stored Value. Unlike GetValue, this switch has no
-            // BYTE or SBYTE case, so those unit types fall to the default branch and throw.
+            // Passing no argument converts the stored Value.
             if (value == null) value = Value;
 
             if (value != null)
             {
                 switch (UnitType)
                 {
-
+                    case RegisterUnitType.BYTE:
+                        return GetValueByte(value);
+                    case RegisterUnitType.SBYTE:
+                        return GetValueSByte(value);
                     case RegisterUnitType.UINT16:
                         return GetValueUInt16(value);
                     case RegisterUnitType.INT16:
@@ -592,18 +594,18 @@ namespace dalvaria
             }
 
             info += $"\nActual Value : {currentValue}\nHex: ";
-            // currentValue must not be null; ToString is called on it directly. The "On" and "Off"
-            // texts are shown as a single boolean byte instead of register words.
-            if (currentValue.ToString() == BoolTrueToStr)
+            // A null currentValue (nothing read yet) leaves the hex section empty. The "On" and
+            // "Off" texts are shown as a single boolean byte instead of register words.
+            if (currentValue?.ToString() == BoolTrueToStr)
             {
                 info += "01";
             }
             else
-            if (currentValue.ToString() == BoolFalseToStr)
+            if (currentValue?.ToString() == BoolFalseToStr)
             {
                 info += "00";
             }
-            else
+            else if (currentValue != null)
             {
                 // A current value that cannot be converted to double simply leaves the hex section
                 // empty.
