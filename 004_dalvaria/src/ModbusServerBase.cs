@@ -128,7 +128,7 @@ namespace dalvaria
             try
             {
                 // Remove and dispose all devices
-                foreach (var i in this.mbDevices)
+                foreach (var i in this.mbDevices.ToList())
                 {
                     // false leaves the configuration untouched, so a server rebuilt from it still
                     // knows its devices.
@@ -136,12 +136,13 @@ namespace dalvaria
                     i.Value.Dispose();
                 }
             }
-            catch (Exception)
+            catch (Exception exc)
             {
+                LogException($"Dispose ", exc, false);
             }
             
             // The base cleanup runs even when removing the devices throws, because that exception
-            // is caught and discarded above.
+            // is caught and logged above.
             base.Dispose();
         }
         /// <summary>
@@ -294,8 +295,11 @@ namespace dalvaria
                 return false;
             }
 
-            LannevexMbDevice dev = RemoveDevice(oldID);
-            if(dev == null) 
+            // The device only moves, so it is taken out under its old ID without RemoveDevice,
+            // which would dispose it (and stop its simulations) before it is added again.
+            LannevexMbDevice dev = GetDevice(oldID);
+            this.Config.RemoveDevice(dev.Config);
+            if(!this.Devices.Remove(oldID)) 
             {
                 LogError($"Failed to reassing device ID {oldID}");
                 return false;
