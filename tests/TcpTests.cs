@@ -118,6 +118,94 @@ public class TcpTests : IDisposable
         client.Dispose();
     }
 
+    /// <summary>
+    /// A Modbus TCP peer that closes its first connection unanswered and answers the holding
+    /// register reads of the later ones with 1234s.
+    /// </summary>
+    static Thread DroppingPeer(TcpListener listener) => new Thread(() =>
+    {
+        try
+        {
+            using (var first = listener.AcceptTcpClient()) first.GetStream().Read(new byte[260], 0, 260);
+            while (true)
+            {
+                using var tcp = listener.AcceptTcpClient();
+                var stream = tcp.GetStream();
+                var request = new byte[12];
+                while (stream.Read(request, 0, 12) == 12)
+                {
+                    byte count = (byte)(request[11] * 2);
+                    var answer = new byte[9 + count];
+                    Array.Copy(request, answer, 2);
+                    answer[5] = (byte)(3 + count);
+                    answer[6] = request[6];
+                    answer[7] = 3;
+                    answer[8] = count;
+                    for (int i = 9; i < answer.Length; i += 2) { answer[i] = 0x04; answer[i + 1] = 0xD2; }
+                    stream.Write(answer, 0, answer.Length);
+                }
+            }
+        }
+        catch (Exception) { }
+    }) { IsBackground = true };
+
+    [Fact]
+    public void CommandSet_KeepsRunningAfterADroppedConnectionAndAQuickRestart()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        DroppingPeer(listener).Start();
+        var peer = new ConfigInterface(ModbusInterfaceType.TCP);
+        peer.Tcp.LocalIP = "127.0.0.1";
+        peer.Tcp.Port = ((IPEndPoint)listener.LocalEndpoint).Port;
+
+        var client = NewClient();
+        var statuses = new BlockingCollection<ModbusStatusCode>();
+        client.OnModbusCommandCallback += (sender, args) => statuses.Add(args.Status);
+        client.WorkingCmdSet = new ConfigMbCmdSet("Set") { Interface = peer, Interval = 100, Timeout = 3000 };
+        client.WorkingCmdSet.AddCmd(Command(ModbusFunctionCode.FN_READ_HOLDING_REGISTER));
+
+        // The dropped connection is an I/O error; the cyclic run connects again.
+        Assert.True(client.StartContexThread(ModbusCmdExecMode.Cyclic));
+        Assert.True(statuses.TryTake(out var dropped, 10000));
+        Assert.Equal(ModbusStatusCode.DEV_IOERROR, dropped);
+        Assert.True(statuses.TryTake(out var again, 10000));
+        Assert.Equal(ModbusStatusCode.OK, again);
+
+        // Busy pool threads hold back the stopped context thread's exit event until the new
+        // context thread runs.
+        var gate = new ManualResetEventSlim();
+        for (int i = 0; i < 20; i++) ThreadPool.QueueUserWorkItem(state => gate.Wait());
+        client.StopContexThread(1000);
+        Assert.True(client.StartContexThread(ModbusCmdExecMode.Cyclic));
+        gate.Set();
+        Thread.Sleep(3000);
+        while (statuses.TryTake(out _)) { }
+        Assert.Equal(ExecState.RUN, client.GetContextThreadStatus());
+        Assert.True(statuses.TryTake(out var restarted, 5000));
+        Assert.Equal(ModbusStatusCode.OK, restarted);
+
+        client.StopContexThread(1000);
+        client.Dispose();
+        listener.Stop();
+    }
+
+    [Fact]
+    public void Devices_KeepRunningUnderANewId_AndAreAllReleasedOnDispose()
+    {
+        var device = server.GetDevice(1);
+        Assert.True(server.ReAssingDeviceID(1, 5));
+        Assert.Same(device, server.GetDevice(5));
+        Assert.False(device.IsDisposed);
+
+        var second = server.AddDevice(2);
+        server.StopContexThread(1000);
+        server.Dispose();
+        Assert.Empty(server.Devices);
+        Assert.True(device.IsDisposed);
+        Assert.True(second.IsDisposed);
+    }
+
     [Fact]
     public void UnsupportedFunctionWithData_GetsIllegalFunction()
     {

@@ -79,7 +79,7 @@ namespace dalvaria
                 return ModbusStatusCode.ERROR;
             }
 
-            while (contextThr != null && contextThr.IsAlive)
+            while (contextThr?.IsAlive == true)
             {
                 if (System.Console.KeyAvailable)
                 {
@@ -110,7 +110,7 @@ namespace dalvaria
                 else
                 {
                     // Join with a timeout keeps key polling responsive while the thread runs.
-                    contextThr.Join(1000);
+                    contextThr?.Join(1000);
                 }
             }
             
@@ -160,7 +160,9 @@ namespace dalvaria
             // The wait is at least 3 s; for example, 1000 or less gives 3000 ms per join, and a
             // request of 2000 gives 6000 ms.
             int safe_timeout = Math.Max(1000, waittimeout) * 3;
-            if (contextThr == null)
+            // The exit event may clear contextThr at any time, so the thread is read once.
+            Thread thr = contextThr;
+            if (thr == null)
             {
                 LogError("Invalid Context Thread! Object not found");
                 return false;
@@ -168,13 +170,13 @@ namespace dalvaria
 
             // Joins first so the loops can see the abort flag; Interrupt is used only if the
             // thread is still running after that.
-            if (contextThr.IsAlive) {
-                contextThr.Join(safe_timeout);
+            if (thr.IsAlive) {
+                thr.Join(safe_timeout);
             }
-            if (contextThr != null && contextThr.IsAlive) { 
+            if (thr.IsAlive) { 
                 LogDebug("Thread Still running, try Interrupt()");
-                contextThr.Interrupt();
-                contextThr.Join(safe_timeout); 
+                thr.Interrupt();
+                thr.Join(safe_timeout); 
             }
             if (GetContextThreadStatus() == ExecState.RUN) { 
                 LogCritical("Context Thread not treminated! "); 
@@ -190,10 +192,11 @@ namespace dalvaria
 
         public ExecState GetContextThreadStatus()
         {
-            if (contextThr != null)
+            Thread thr = contextThr;
+            if (thr != null)
             {
                 // A finished thread reads as Idle, whatever state was last stored.
-                if (!contextThr.IsAlive) { 
+                if (!thr.IsAlive) { 
                     contextThrState = ExecState.STOP;
                 }
             }
@@ -212,6 +215,7 @@ namespace dalvaria
                 CmdExecMode = cmdExecMode,
                 MainThread = true
             };
+            Thread self = Thread.CurrentThread;
 
             contextThrState = ExecState.RUN;
             // Events are raised on the thread pool so slow handlers do not hold up this loop; the
@@ -230,7 +234,7 @@ namespace dalvaria
                     LogDebug($"Stopped Main Context Workig Loop!");
                     ThreadPool.QueueUserWorkItem((state) =>
                     {
-                        triggerContextThrExitEvent(ti);
+                        triggerContextThrExitEvent(ti, self);
                     });
                     Thread.Sleep(10);
                     return;
@@ -258,7 +262,10 @@ namespace dalvaria
 
                     if (!anyAlive) break;
 
-                    triggerContextThrUpdateEvent(ti);
+                    ThreadPool.QueueUserWorkItem((state) =>
+                    {
+                        triggerContextThrUpdateEvent(ti);
+                    });
                     Thread.Sleep(1000);
                 }
 
@@ -283,7 +290,7 @@ namespace dalvaria
             // thread.
             ThreadPool.QueueUserWorkItem((state) =>
             {
-                triggerContextThrExitEvent(ti);
+                triggerContextThrExitEvent(ti, self);
             });
         }
 
@@ -334,9 +341,11 @@ namespace dalvaria
                     if (cmdExecMode != ModbusCmdExecMode.Connect)
                     {
                         ti.Status = RunDoCmdSetWork(cmdSet);
-                        // DEV_NOTREADY keeps the loop alive, since the command loop disconnected
-                        // and the next pass will reconnect. Any other non-OK status stops it.
-                        if (ti.Status != ModbusStatusCode.OK && ti.Status != ModbusStatusCode.DEV_NOTREADY)
+                        // DEV_NOTREADY, DEV_BUSY and DEV_IOERROR keep the loop alive, since the
+                        // command loop disconnected and the next pass will reconnect. Any other
+                        // non-OK status stops it.
+                        if (ti.Status != ModbusStatusCode.OK && ti.Status != ModbusStatusCode.DEV_NOTREADY &&
+                            ti.Status != ModbusStatusCode.DEV_BUSY && ti.Status != ModbusStatusCode.DEV_IOERROR)
                         {
                             LogDebug($"Initiate Context Thread Loop Abort");
                             contextThrRunAbort = true;
@@ -504,20 +513,21 @@ namespace dalvaria
         }
 
         /// <summary>
-        /// Called from the pool after the context loop returns. The thread is normally already
-        /// finished, and clearing contextThr allows a restart.
+        /// Called from the pool after the context loop of thread thr returns. The thread is
+        /// normally already finished, and clearing contextThr allows a restart; a context thread
+        /// started since then is left running.
         /// </summary>
-        protected virtual void triggerContextThrExitEvent(ModbusThreadEventArgs args)
+        protected virtual void triggerContextThrExitEvent(ModbusThreadEventArgs args, Thread thr)
         {
-            if (contextThr != null)
+            if (contextThr == thr)
             {
-                if (contextThr.IsAlive)
+                if (thr.IsAlive)
                 {
                     LogWarning("Working Thread still alive!");
-                    contextThr.Interrupt();
-                    contextThr.Join(2000);
+                    thr.Interrupt();
+                    thr.Join(2000);
                 }
-                contextThr = null;
+                Interlocked.CompareExchange(ref contextThr, null, thr);
             }
 
             triggerContextThreadEvent(false, args);
