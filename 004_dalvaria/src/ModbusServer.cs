@@ -64,9 +64,9 @@ namespace dalvaria
             }
 
 
-            while( contextThr!=null && contextThr.IsAlive)
+            while( contextThr?.IsAlive == true)
             {
-                contextThr.Join(1000);
+                contextThr?.Join(1000);
             }
 
             return ModbusStatusCode.OK;
@@ -74,9 +74,10 @@ namespace dalvaria
 
         public ExecState GetContextThreadStatus()
         {
-            if ( contextThr != null )
+            System.Threading.Thread thr = contextThr;
+            if ( thr != null )
             {
-                if (contextThr.IsAlive == false)
+                if (thr.IsAlive == false)
                 {
                     contextThrState = ExecState.STOP;
                 }
@@ -126,22 +127,24 @@ namespace dalvaria
             LogDebug("Stopping Context Thread ...", "StopContexThread", 348);
             contextThrRunAbort = true;
             int waitj = Math.Max( 1000, waittimeout)*3;
-            if (contextThr == null)
+            // The exit event may clear contextThr at any time, so the thread is read once.
+            System.Threading.Thread thr = contextThr;
+            if (thr == null)
             {
                 LogError("Invalid Context Thread! Object not found", "StopContexThread", 353);
                 return false;
             }
 
-            if (contextThr.IsAlive)
+            if (thr.IsAlive)
             {
-                contextThr.Join(waitj);
+                thr.Join(waitj);
             }
 
-            if (contextThr != null && contextThr.IsAlive)
+            if (thr.IsAlive)
             {
                 LogDebug("Thread Still running, try Interrupt()", "StopContexThread", 362);
-                contextThr.Interrupt();
-                contextThr.Join(waitj);
+                thr.Interrupt();
+                thr.Join(waitj);
             }
 
             if (GetContextThreadStatus() == ExecState.RUN)
@@ -160,6 +163,7 @@ namespace dalvaria
             cmdExecMode = ModbusCmdExecMode.Cyclic;
             ModbusThreadEventArgs info = new ModbusThreadEventArgs();
             info.CmdExecMode = cmdExecMode;
+            System.Threading.Thread self = System.Threading.Thread.CurrentThread;
 
             RunState = contextThrState = ExecState.RUN;
             System.Threading.ThreadPool.QueueUserWorkItem((object state) =>
@@ -227,7 +231,7 @@ namespace dalvaria
 
             System.Threading.ThreadPool.QueueUserWorkItem((object state) =>
             {
-                triggerContextThrExitEvent(info);
+                triggerContextThrExitEvent(info, self);
             });
         }
 
@@ -419,18 +423,19 @@ namespace dalvaria
             OnContextThreadCallback?.Invoke(this, args);
         }
 
-        protected virtual void triggerContextThrExitEvent(ModbusThreadEventArgs args)
+        // Only the context thread thr is cleared; one started since then is left running.
+        protected virtual void triggerContextThrExitEvent(ModbusThreadEventArgs args, System.Threading.Thread thr)
         {
-            if ( contextThr != null)
+            if ( contextThr == thr)
             {
-                if (contextThr.IsAlive)
+                if (thr.IsAlive)
                 {
                     LogWarning("Working Thread still alive!", "triggerContextThrExitEvent", 617);
-                    contextThr.Interrupt();
-                    contextThr.Join(2000);
+                    thr.Interrupt();
+                    thr.Join(2000);
                 }
 
-                contextThr = null;
+                System.Threading.Interlocked.CompareExchange(ref contextThr, null, thr);
             }
 
             triggerContextThreadEvent(false, args);
