@@ -201,7 +201,10 @@ namespace dalvaria
                     if (threadsrunning == false)
                         break;
 
-                    triggerContextThrUpdateEvent(info);
+                    System.Threading.ThreadPool.QueueUserWorkItem((object state) =>
+                    {
+                        triggerContextThrUpdateEvent(info);
+                    });
 
                     System.Threading.Thread.Sleep(1000);
                 }
