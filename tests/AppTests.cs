@@ -181,6 +181,45 @@ public class AppTests
     }
 
     [Fact]
+    public void ConfigFile_ThatDoesNotFitTheConfig_LeavesAWorkingPanel()
+    {
+        // Well-formed JSON with a known context whose Name is a number: the context decodes, the
+        // client configuration does not.
+        string bad = "{\"Context\":\"mb_client\",\"Name\":5}";
+        string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".lannevex");
+        File.WriteAllText(path, bad);
+        using (var main = Start())
+        {
+            WhenFileDialog(path, false);
+            Menu(main, "File", "Open");
+            ThrowDialogFailure();
+            Assert.IsType<FormLannevexMbClient>(Panel(main));
+        }
+        File.Delete(path);
+
+        // The same content as the default file the start reads from its working directory.
+        string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        Directory.CreateDirectory(dir);
+        File.WriteAllText(Path.Combine(dir, "MBClientX.lannevex"), bad);
+        var info = new ProcessStartInfo("mono", $"\"{typeof(FormLannevexMain).Assembly.Location}\" client")
+        { UseShellExecute = false, WorkingDirectory = dir, RedirectStandardOutput = true };
+        using var app = Process.Start(info)!;
+        try
+        {
+            string windows = "";
+            for (int i = 0; i < 150 && !windows.Contains("lanneVex - MB Client"); i++)
+            {
+                Thread.Sleep(100);
+                using var xwininfo = Process.Start(new ProcessStartInfo("xwininfo", "-root -tree") { UseShellExecute = false, RedirectStandardOutput = true })!;
+                windows = xwininfo.StandardOutput.ReadToEnd();
+            }
+            Assert.Contains("\"lanneVex - MB Client - MBClientX", windows);
+        }
+        finally { if (!app.HasExited) app.Kill(); }
+        Directory.Delete(dir, true);
+    }
+
+    [Fact]
     public void ClientCommand_SavedToSetKeepsItsValues_DeleteRemovesItFromTheSet()
     {
         using var main = Start();

@@ -102,7 +102,8 @@ namespace lannevex_app
                     case "mb_server":
                         if(conf != null)
                         {
-                            config = JsonSerializer.Deserialize<ConfigMbServer>(conf.JsonString);
+                            try { config = JsonSerializer.Deserialize<ConfigMbServer>(conf.JsonString); }
+                            catch (JsonException ex) { LogException("OpenMainPanelForm ", ex, false); }
                             if(config == null)
                             {
                                 LogError("Failed to decode configuration file!");
@@ -127,7 +128,8 @@ namespace lannevex_app
                                 defaultConf.DecodeContext();
                                 if(defaultConf.Context == "mb_server")
                                 {
-                                    config = JsonSerializer.Deserialize<ConfigMbServer>(defaultConf.JsonString);
+                                    try { config = JsonSerializer.Deserialize<ConfigMbServer>(defaultConf.JsonString); }
+                                    catch (JsonException ex) { LogException("OpenMainPanelForm ", ex, false); }
 
                                     if((config != null) && (!string.IsNullOrEmpty(defaultConf.GetFullPath)))
                                     {
@@ -148,7 +150,8 @@ namespace lannevex_app
                     case "mb_client":
                         if(conf != null)
                         {
-                            config = JsonSerializer.Deserialize<ConfigMbClient>(conf.JsonString);
+                            try { config = JsonSerializer.Deserialize<ConfigMbClient>(conf.JsonString); }
+                            catch (JsonException ex) { LogException("OpenMainPanelForm ", ex, false); }
                             if(config == null)
                             {
                                 LogError("Failed to decode configuration file!");
@@ -172,7 +175,8 @@ namespace lannevex_app
                                 defaultConf.DecodeContext();
                                 if(defaultConf.Context == "mb_client")
                                 {
-                                    config = JsonSerializer.Deserialize<ConfigMbClient>(defaultConf.JsonString);
+                                    try { config = JsonSerializer.Deserialize<ConfigMbClient>(defaultConf.JsonString); }
+                                    catch (JsonException ex) { LogException("OpenMainPanelForm ", ex, false); }
 
                                     if((config != null) && (!string.IsNullOrEmpty(defaultConf.GetFullPath)))
                                     {
@@ -481,7 +485,7 @@ namespace lannevex_app
         {
             LogDebug($"Event[Click]; {sender}; Args: '{e}'!");
 
-            AboutBoxMain aboutBox = new AboutBoxMain();
+            using AboutBoxMain aboutBox = new AboutBoxMain();
             aboutBox.ShowDialog();
         }
 
