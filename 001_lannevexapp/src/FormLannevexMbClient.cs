@@ -141,8 +141,8 @@ namespace lannevex_app
             
             LogTrace("Loading Client Configuration " + config + "!", "LoadClientFromConfig");
 
-            // A failure in this block is only logged, and the method still returns true.
-            // LoadConfiguration therefore reports success even when the client was not rebuilt.
+            // A failure in this block is logged and returns false, so LoadConfiguration does not
+            // report success when the client was not rebuilt.
             try
             {
                 //Clear old Connection !!
@@ -188,6 +188,7 @@ namespace lannevex_app
             catch (Exception e)
             {
                 LogException("LoadClientFromConfig(" + config + ")", e);
+                return false;
             }
 
             return true;
@@ -551,7 +552,7 @@ namespace lannevex_app
         {
             if (formLannevexWorkCommand != null)
             {
-                CloseCommandWorkItem();
+                if (!CloseCommandWorkItem()) { return; }
             }
 
             formLannevexWorkCommand = new FormLannevexCommandSet(config, CmdTargetList, GetLogger());
@@ -627,7 +628,7 @@ namespace lannevex_app
                     StartStopRunCyclicUpdateButton(true);
                     StartStopConnectUpdateButton(true);
                 }
-                else if (execMode != ModbusCmdExecMode.Once)
+                else if (execMode == ModbusCmdExecMode.Once)
                 {
                     StartStopRunCmdUpdateButton(true);
                     StartStopConnectUpdateButton(true);
@@ -1054,7 +1055,7 @@ namespace lannevex_app
             TreeNode treeNodeExist = treeNodeFindCmdSetByName(newConfigCmdSet, treeViewCmdSetNode);
             if (treeNodeExist != null)
             {
-                Config.IsModified = newConfigCmdSet.IsModified;
+                Config.IsModified |= newConfigCmdSet.IsModified;
                 // Remove and then Add replaces the stored set under the same name. Add alone would
                 // throw for a duplicate key.
                 Config.CmdSetDict.Remove(newConfigCmdSet.Name);
@@ -1068,7 +1069,7 @@ namespace lannevex_app
             }
             else
             {
-                Config.IsModified = newConfigCmdSet.IsModified;
+                Config.IsModified |= newConfigCmdSet.IsModified;
 
                 if (!Config.CmdSetDict.ContainsKey(newConfigCmdSet.Name))
                 {
@@ -1419,7 +1420,8 @@ namespace lannevex_app
                 LogDebug("Event[DoubleClick]; " + cmdSet + ";!", "treeView_TreePanel_DoubleClick");
 
                 // Unlike the command branch, this branch does not check the result of
-                // CloseCommandWorkItem. OpenCmdSetWorkItem closes the current form itself.
+                // CloseCommandWorkItem. OpenCmdSetWorkItem closes the current form itself and
+                // keeps it when it refuses to close.
                 ConfigMbCmdSet newSet = cmdSet.DeepCopy();
                 OpenCmdSetWorkItem(newSet);
             }
