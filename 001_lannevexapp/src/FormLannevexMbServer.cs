@@ -230,6 +230,7 @@ namespace lannevex_app
             catch (Exception ex)
             {
                 LogException($"LoadServerFromConfig({config})", ex);
+                return (false);
             }
             return (true);
         }
@@ -1090,7 +1091,7 @@ namespace lannevex_app
                 // Reset the flag
                 Config.Interface.IsModified = false;
 
-                FormInterfaceConfig interfaceDlg = new FormInterfaceConfig(Config.Interface, false, GetLogger());
+                using FormInterfaceConfig interfaceDlg = new FormInterfaceConfig(Config.Interface, false, GetLogger());
 
                 // Disable fields not allowed at Device Server Mode ...
                 interfaceDlg.SetInterfaceToRunningMode(false);
@@ -1111,9 +1112,9 @@ namespace lannevex_app
 
                     // Reconfigure Modbus context
                     mbServer.Interface = interfaceDlg.NewConfig.DeepCopy();
-                    // The config is marked dirty directly, without SetIsModifiedText, so the title
-                    // mark and save button are not refreshed here.
-                    Config.IsModified = true;
+                    // SetIsModifiedText marks the config dirty and refreshes the title mark and save
+                    // button.
+                    SetIsModifiedText();
 
                     UpdateConnectionInfo();
                 }
