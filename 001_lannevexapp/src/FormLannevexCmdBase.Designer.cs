@@ -95,9 +95,10 @@ namespace lannevex_app
                         }
                         else
                         {    // Connection went lost
+                            ModbusClient client = mbClient;
                             ThreadPool.QueueUserWorkItem(state =>
                             {
-                                mbClient.StopContexThread();
+                                client.StopContexThread();
                             });
                         }
                     }

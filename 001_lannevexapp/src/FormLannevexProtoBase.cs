@@ -549,6 +549,7 @@ namespace lannevex_app
             this.toolStripStatusLabel_LastIntfStatusStr.Size = new Size(18, 20);
             this.toolStripStatusLabel_LastIntfStatusStr.Text = "...";
             this.timer_UpdateConnectionStatus.Interval = 1000;
+            this.timer_UpdateConnectionStatus.Tick += new EventHandler(this.timer_UpdateConnectionStatus_Tick);
 
             this.splitContainer_Main.BorderStyle = BorderStyle.Fixed3D;
             this.splitContainer_Main.Dock = DockStyle.Fill;

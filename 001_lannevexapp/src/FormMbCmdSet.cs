@@ -124,7 +124,7 @@ namespace lannevex_app
                 // then comes from this dialog session rather than earlier edits.
                 configCmdSet.Interface.IsModified = false;
 
-                FormInterfaceConfig ConfigF = new FormInterfaceConfig(configCmdSet.Interface, true, GetLogger());
+                using FormInterfaceConfig ConfigF = new FormInterfaceConfig(configCmdSet.Interface, true, GetLogger());
                 ConfigF.SetInterfaceToRunningMode(false);
                 ConfigF.StartPosition = FormStartPosition.CenterParent;
 
