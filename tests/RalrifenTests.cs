@@ -299,6 +299,10 @@ public class RalrifenTests
         quantity.Text = "";
         form.ValidateChildren();
         Assert.Equal(2, cmd.Quantity);
+        Find<NumericUpDown>(form, "numericUpDown_Timeout").Text = "70000";
+        Find<NumericUpDown>(form, "numericUpDown_Interval").Text = "70000";
+        form.ValidateChildren();
+        Assert.Equal((65535, 65535), (cmd.Timeout, cmd.Interval));
 
         // A single write carries exactly one item.
         Select(Find<ComboBox>(form, "comboBox_MbFunctions"), "FN_WRITE_SINGLE_REGISTER");

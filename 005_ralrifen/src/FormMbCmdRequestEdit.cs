@@ -1257,7 +1257,7 @@ public class FormMbCmdRequestEdit : FormLannevexBase {
         // numericUpDown_Interval
         // 
         numericUpDown_Interval.Location = new Point(299, 86);
-        numericUpDown_Interval.Maximum = new decimal(new int[] { 100000, 0, 0, 0 });
+        numericUpDown_Interval.Maximum = new decimal(new int[] { 65535, 0, 0, 0 });
         numericUpDown_Interval.Name = "numericUpDown_Interval";
         numericUpDown_Interval.Size = new Size(60, 27);
         numericUpDown_Interval.TabIndex = 9;
@@ -1267,11 +1267,11 @@ public class FormMbCmdRequestEdit : FormLannevexBase {
         // 
         numericUpDown_Timeout.Increment = new decimal(new int[] { 10, 0, 0, 0 });
         numericUpDown_Timeout.Location = new Point(76, 86);
-        numericUpDown_Timeout.Maximum = new decimal(new int[] { 100000, 0, 0, 0 });
+        numericUpDown_Timeout.Maximum = new decimal(new int[] { 65535, 0, 0, 0 });
         numericUpDown_Timeout.Name = "numericUpDown_Timeout";
         numericUpDown_Timeout.Size = new Size(68, 27);
         numericUpDown_Timeout.TabIndex = 8;
-        numericUpDown_Timeout.Value = new decimal(new int[] { 99999, 0, 0, 0 });
+        numericUpDown_Timeout.Value = new decimal(new int[] { 65535, 0, 0, 0 });
         numericUpDown_Timeout.ValueChanged += numericUpDown_Timeout_ValueChanged;
         // 
         // label_Interval
