@@ -204,7 +204,7 @@ public class FormMbCmdRequestEdit : FormLannevexBase {
             // edits made in this dialog session.
             cmdConfig.Target!.IsModified = false;
 
-            FormInterfaceConfig f = new FormInterfaceConfig(cmdConfig.Target!, true, GetLogger());
+            using FormInterfaceConfig f = new FormInterfaceConfig(cmdConfig.Target!, true, GetLogger());
             // The dialog opens in non-running mode, so its settings can be edited.
             f.SetInterfaceToRunningMode(false);
 
@@ -228,8 +228,8 @@ public class FormMbCmdRequestEdit : FormLannevexBase {
                 cmdConfig.IsModified = true;
 
                 // replace it in our collection
-                if (TargetList != null && !TargetList.ContainsKey(cmdConfig.Target.ToString())) {
-                    TargetList.Add(cmdConfig.Target.ToString(), cmdConfig.Target);
+                if (TargetList != null) {
+                    TargetList[cmdConfig.Target.ToString()] = cmdConfig.Target;
                 }
 
                 // The combo box is rebuilt before selection because the new target may have just
