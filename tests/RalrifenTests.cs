@@ -118,6 +118,33 @@ public class RalrifenTests
     }
 
     [Fact]
+    public void InterfaceDialog_ReloadKeepsTheEditsAndComListsOnlyStopBitsAPortTakes()
+    {
+        using var dlg = new FormInterfaceConfig(new ConfigInterface(ModbusInterfaceType.TCP), true, log);
+        WhenShown<FormInterfaceConfig>(f =>
+        {
+            var port = Find<NumericUpDown>(f, "numericUpDown_TcpPortNumber");
+            port.Value = 1502;
+            Find<Button>(f, "button_IntfReload_TCP").PerformClick();
+            Assert.Equal(1502, port.Value);
+
+            Select(Find<ComboBox>(f, "comboBox_IntfTypeSelect"), "COM");
+            var baud = Find<ComboBox>(f, "SerialBaudRateComboBox");
+            Select(baud, "19200");
+            Find<Button>(f, "button_IntfReload_RTU").PerformClick();
+            Assert.Equal("19200", baud.SelectedItem!.ToString());
+            // Every stop bits entry offered is one a serial port takes.
+            foreach (lannevex_core_ui_lib.ComboBoxItem item in Find<ComboBox>(f, "SerialStopBitsComboBox").Items)
+                new SerialPort().StopBits = (StopBits)item.Value!;
+            Find<Button>(f, "button_Ok").PerformClick();
+        });
+        var answer = dlg.ShowDialog();
+        ThrowDialogFailure();
+        Assert.Equal(DialogResult.OK, answer);
+        Assert.Equal((1502, 19200), (dlg.NewConfig.Tcp.Port, dlg.NewConfig.Com.BaudRate));
+    }
+
+    [Fact]
     public void RegisterView_ShowsEditsFormatsResetsAndSimulates()
     {
         var db = new ModbusRegisterDB(ModbusRegisterType.HOLDING, 100, 12, log);

@@ -64,7 +64,7 @@ namespace ralrifen
             if (conf != null) {
                 initConfig = conf;
                 // Edits go to a deep copy, so initConfig keeps the values the panel was opened
-                // with and the select methods below can restore them.
+                // with (or a reload kept) and the select methods below can restore them.
                 newConfig = initConfig.DeepCopy();
                 newConfig.IsModified = false;
             }
@@ -194,11 +194,11 @@ namespace ralrifen
         private void initStopBitsComboBox()
         {
             SerialStopBitsComboBox.Items.Clear();
-            SerialStopBitsComboBox.Items.Add(new ComboBoxItem(StopBits.None.ToString(), StopBits.None));
+            // StopBits.None is not listed: a serial port rejects it.
             SerialStopBitsComboBox.Items.Add(new ComboBoxItem(StopBits.One.ToString(), StopBits.One));
             SerialStopBitsComboBox.Items.Add(new ComboBoxItem(StopBits.Two.ToString(), StopBits.Two));
-            // Index 1 is StopBits.One; None stays listed but is only the default if chosen.
-            SerialStopBitsComboBox.SelectedIndex = 1;
+            // Index 0 is StopBits.One, the default.
+            SerialStopBitsComboBox.SelectedIndex = 0;
         }
 
         private void selectStopBitsComboBox()
@@ -255,6 +255,9 @@ namespace ralrifen
         {
             LogTrace($"Event[Click]; {sender}; Args: '{e}'!");
             // Rebuilding the port list picks up ports added or removed since the panel loaded.
+            // The lists are reselected from a copy of the edited config, taken before the refill
+            // overwrites it, so edits not yet confirmed stay.
+            initConfig = newConfig.DeepCopy();
             createComPanel();
             initComPanel(null);
         }

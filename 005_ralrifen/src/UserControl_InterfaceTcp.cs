@@ -30,7 +30,7 @@ public partial class UserControl_InterfaceTcp : UserControl_LannevexBase
     public delegate void OnConfigChangeHandler(object sender, ConfigTcpEventArgs e );
 
     /// <summary>
-    /// Started with this configuration
+    /// Started with this configuration (or the edited one a reload kept)
     /// </summary>
     private ConfigInterfaceTcp initConfig;
     /// <summary>
@@ -287,9 +287,12 @@ public partial class UserControl_InterfaceTcp : UserControl_LannevexBase
     {
         LogDebug($"Event[Index]; {sender}; Args: '{e}'!");
 
+        // The controls are reselected from a copy of the edited config, taken before the list
+        // refill overwrites it, so edits not yet confirmed stay.
+        initConfig = newConfig.DeepCopy();
         createNetworkComboBox();
 
-        // Reloading restores the config's saved LocalIP if that address still exists.
+        // Reloading restores the edited LocalIP if that address still exists.
         initTcpPanel(null);
     }
 
