@@ -123,9 +123,9 @@ namespace ralrifen
             label_TypeMinValue.Text = NewConfig.MinUnitValue.ToString();
             label_TypeMaxValue.Text = NewConfig.MaxUnitValue.ToString();
 
-            // The text length limit is taken from the printed type maximum. For example, a maximum
-            // of 65535 gives a length of 5.
-            numberBox_MinValue.MaxLength = label_TypeMaxValue.Text.Length;
+            // The text length limit is taken from the longer of the printed type minimum and
+            // maximum. For example, INT16 gives 6 for -32768, UINT16 gives 5 for 65535.
+            numberBox_MinValue.MaxLength = Math.Max(label_TypeMinValue.Text.Length, label_TypeMaxValue.Text.Length);
             numberBox_MinValue.DecimalPlaces = NewConfig.GetUnitDecimals();
             numberBox_MinValue.Minimum = Convert.ToDouble(NewConfig.MinUnitValue);
             numberBox_MinValue.Maximum = Convert.ToDouble(NewConfig.MaxUnitValue);
@@ -446,9 +446,9 @@ namespace ralrifen
             if (!initialization_done) {
                 return;
             }
-            LogDebug($"Register Name changed! Old {initConfig.Name}; New {NewConfig.Name}");
             NewConfig.Name = ((TextBox)sender).Text;
             NewConfig.IsModified = true;
+            LogDebug($"Register Name changed! Old {initConfig.Name}; New {NewConfig.Name}");
         }
 
         private void button_Color_Click(object sender, EventArgs e) {
@@ -549,6 +549,7 @@ namespace ralrifen
             NewConfig.Value = ((FENSALIX_DoubleNumberBox)sender).Value;
             NewConfig.IsModified = true;
             LogDebug($"Register Value changed! Old {initConfig.Value}; New {NewConfig.Value}");
+            UpdateRegisterValuesHex();
         }
 
         private void FormMbUserValueConfig_Validating(object sender, CancelEventArgs e) {
