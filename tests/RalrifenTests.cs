@@ -225,6 +225,21 @@ public class RalrifenTests
     }
 
     [Fact]
+    public void RegisterView_UserValueReachingPastTheTableEnd_ColoursItsCellInTheTable()
+    {
+        // A two-register value at the last register, as after the table was made one shorter.
+        var db = new ModbusRegisterDB(ModbusRegisterType.HOLDING, 100, 10, log);
+        var values = new ConfigMbRegValueSet();
+        values.SetValue(new ConfigMbRegValue(ModbusRegisterType.HOLDING, RegisterUnitType.UINT32, 109, 1));
+        db.SetUserValues(values, false);
+        var view = new UserControl_MbRegister(log);
+        using var host = Host(view);
+        view.SetRegisterData(db);
+        var grid = Find<DataGridView>(view, "dataGridView");
+        Assert.Equal(values.GetValue(109)!.GetColor(), grid.Rows[0].Cells[9].Style.BackColor);
+    }
+
+    [Fact]
     public void UserValue_AddedThenEditedAndDeletedInManageDialog()
     {
         var db = new ModbusRegisterDB(ModbusRegisterType.HOLDING, 100, 12, log);

@@ -311,9 +311,9 @@ namespace ralrifen
 
             int reg_nr = regData.RegisterIndexToNumber(reg_ix);
 
-            // For byte registers the value is cut to its low 8 bits before it is stored, but the
-            // event below reports the full value as given.
-            if (regData.IsByteRegType) { regData.SetRegValue(reg_nr, (byte)reg_value); }
+            // For byte registers the value is cut to its low 8 bits before it is stored, and the
+            // event below reports that stored value.
+            if (regData.IsByteRegType) { reg_value = (byte)reg_value; regData.SetRegValue(reg_nr, (byte)reg_value); }
             else { regData.SetRegValue(reg_nr, reg_value); }
 
             // Every single-cell write notifies the owner with size 1 and the absolute register
@@ -629,9 +629,10 @@ namespace ralrifen
             for (int i = 0; i < userValue.RegisterCount; i++)
             {
                 // The start address of a user value is absolute, so it is turned into a grid index
-                // before the row and column are worked out. Only the first register is checked for
-                // existence; the later registers of a multi-register value are not checked.
+                // before the row and column are worked out. Registers of a multi-register value
+                // that lie past the end of this view have no cell and are skipped.
                 int reg_ix = RegisterNumberToIndex(userValue.StartAddress + i);
+                if (reg_ix >= register_quantity) { break; }
                 int row = CalcGridViewRowByRegNb(gridView, reg_ix);
                 int column = CalcGridViewColumnByRegNb(gridView, reg_ix);
 
@@ -1130,7 +1131,7 @@ namespace ralrifen
 
                 cfg_reg.CurrentValue = regData.GetRegValue(cfg_reg.StartAddress, cfg_reg.UnitType);
 
-                FormMbUserValueConfig NewCfg = new FormMbUserValueConfig(cfg_reg, regData.Config, GetLogger());
+                using FormMbUserValueConfig NewCfg = new FormMbUserValueConfig(cfg_reg, regData.Config, GetLogger());
                 NewCfg.StartPosition = FormStartPosition.CenterParent;
                 if (NewCfg.ShowDialog() == DialogResult.OK)
                 {
@@ -1184,7 +1185,7 @@ namespace ralrifen
                     return;
                 }
 
-                FormMbManageUserValues NewCfg = new FormMbManageUserValues(regData.UserValues, GetLogger());
+                using FormMbManageUserValues NewCfg = new FormMbManageUserValues(regData.UserValues, GetLogger());
                 NewCfg.StartPosition = FormStartPosition.CenterParent;
                 if (NewCfg.ShowDialog() == DialogResult.OK)
                 {
@@ -1519,10 +1520,11 @@ namespace ralrifen
                 ConfigMbRegValue cfg_reg = UserValues.SearchValue((ushort)reg_nb);
                 if (cfg_reg != null)
                 {
-                    // This removes the value and clears its colour, but it raises no config event
-                    // and does not set IsModified.
+                    // This removes the value, clears its colour and tells the owner, as an edit does.
                     UserValues.Remove(cfg_reg);
                     UpdateRegisterUserValueGridViewStyle(dataGridView, cfg_reg, true);
+                    UserValues.IsModified = true;
+                    triggerRegisterConfigChangeEvent();
                 }
             }
         }
