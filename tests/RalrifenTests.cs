@@ -118,6 +118,33 @@ public class RalrifenTests
     }
 
     [Fact]
+    public void InterfaceDialog_ReloadKeepsTheEditsAndComListsOnlyStopBitsAPortTakes()
+    {
+        using var dlg = new FormInterfaceConfig(new ConfigInterface(ModbusInterfaceType.TCP), true, log);
+        WhenShown<FormInterfaceConfig>(f =>
+        {
+            var port = Find<NumericUpDown>(f, "numericUpDown_TcpPortNumber");
+            port.Value = 1502;
+            Find<Button>(f, "button_IntfReload_TCP").PerformClick();
+            Assert.Equal(1502, port.Value);
+
+            Select(Find<ComboBox>(f, "comboBox_IntfTypeSelect"), "COM");
+            var baud = Find<ComboBox>(f, "SerialBaudRateComboBox");
+            Select(baud, "19200");
+            Find<Button>(f, "button_IntfReload_RTU").PerformClick();
+            Assert.Equal("19200", baud.SelectedItem!.ToString());
+            // Every stop bits entry offered is one a serial port takes.
+            foreach (lannevex_core_ui_lib.ComboBoxItem item in Find<ComboBox>(f, "SerialStopBitsComboBox").Items)
+                new SerialPort().StopBits = (StopBits)item.Value!;
+            Find<Button>(f, "button_Ok").PerformClick();
+        });
+        var answer = dlg.ShowDialog();
+        ThrowDialogFailure();
+        Assert.Equal(DialogResult.OK, answer);
+        Assert.Equal((1502, 19200), (dlg.NewConfig.Tcp.Port, dlg.NewConfig.Com.BaudRate));
+    }
+
+    [Fact]
     public void RegisterView_ShowsEditsFormatsResetsAndSimulates()
     {
         var db = new ModbusRegisterDB(ModbusRegisterType.HOLDING, 100, 12, log);
@@ -195,6 +222,21 @@ public class RalrifenTests
         Assert.Equal(16, db.Length);
         // A table built again from the config, as a saved file is opened, keeps the new size.
         Assert.Equal(16, new ModbusRegisterDB(db.Config, log).Length);
+    }
+
+    [Fact]
+    public void RegisterView_UserValueReachingPastTheTableEnd_ColoursItsCellInTheTable()
+    {
+        // A two-register value at the last register, as after the table was made one shorter.
+        var db = new ModbusRegisterDB(ModbusRegisterType.HOLDING, 100, 10, log);
+        var values = new ConfigMbRegValueSet();
+        values.SetValue(new ConfigMbRegValue(ModbusRegisterType.HOLDING, RegisterUnitType.UINT32, 109, 1));
+        db.SetUserValues(values, false);
+        var view = new UserControl_MbRegister(log);
+        using var host = Host(view);
+        view.SetRegisterData(db);
+        var grid = Find<DataGridView>(view, "dataGridView");
+        Assert.Equal(values.GetValue(109)!.GetColor(), grid.Rows[0].Cells[9].Style.BackColor);
     }
 
     [Fact]
@@ -299,6 +341,10 @@ public class RalrifenTests
         quantity.Text = "";
         form.ValidateChildren();
         Assert.Equal(2, cmd.Quantity);
+        Find<NumericUpDown>(form, "numericUpDown_Timeout").Text = "70000";
+        Find<NumericUpDown>(form, "numericUpDown_Interval").Text = "70000";
+        form.ValidateChildren();
+        Assert.Equal((65535, 65535), (cmd.Timeout, cmd.Interval));
 
         // A single write carries exactly one item.
         Select(Find<ComboBox>(form, "comboBox_MbFunctions"), "FN_WRITE_SINGLE_REGISTER");
