@@ -264,6 +264,27 @@ public class RalrifenTests
         // 70000 = 0x00011170, low word first
         Assert.Equal(new ushort[] { 0x1170, 1 }, new[] { db.GetRegValueUInt16(105), db.GetRegValueUInt16(106) });
 
+        // A value reaching into Speed's registers is refused: the dialog says so and stays open.
+        grid.CurrentCell = grid.Rows[0].Cells[4];
+        WhenShown<FormMbUserValueConfig>(f =>
+        {
+            var closer = new Timer { Interval = 20 };
+            closer.Tick += (s, e) =>
+            {
+                var box = Application.OpenForms.Cast<Form>().FirstOrDefault(m => m.GetType().Name == "MessageBoxForm");
+                if (box != null) { closer.Stop(); box.Close(); }
+            };
+            closer.Start();
+            Find<TextBox>(f, "textBox_Name").Text = "Overlap";
+            Select(Find<ComboBox>(f, "comboBox_UnitType"), "UINT32");
+            Find<TextBox>(f, "numberBox_MaxValue").Text = "100000";
+            Find<Button>(f, "button_Ok").PerformClick();
+            f.Close();
+        });
+        Item(view, "toolStripButton_AddUserValue").PerformClick();
+        ThrowDialogFailure();
+        Assert.Null(view.UserValues.GetValue(104));
+
         WhenShown<FormMbManageUserValues>(m =>
         {
             var list = Find<DataGridView>(m, "dataGridView");

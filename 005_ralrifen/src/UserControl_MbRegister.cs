@@ -1132,6 +1132,7 @@ namespace ralrifen
                 cfg_reg.CurrentValue = regData.GetRegValue(cfg_reg.StartAddress, cfg_reg.UnitType);
 
                 using FormMbUserValueConfig NewCfg = new FormMbUserValueConfig(cfg_reg, regData.Config, GetLogger());
+                NewCfg.UserValueList = UserValues;
                 NewCfg.StartPosition = FormStartPosition.CenterParent;
                 if (NewCfg.ShowDialog() == DialogResult.OK)
                 {
