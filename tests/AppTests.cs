@@ -68,6 +68,27 @@ public class AppTests
 
     static void WhenShown<T>(Action<T> act) where T : Form => WhenShown(f => f is T, f => act((T)f));
 
+    /// <summary>Runs the program itself in dir with the word given; returns the X window tree once a
+    /// window titled title shows (or after 15 s).</summary>
+    static string RunProgram(string dir, string word, string title)
+    {
+        var info = new ProcessStartInfo("mono", $"\"{typeof(FormLannevexMain).Assembly.Location}\" {word}")
+        { UseShellExecute = false, WorkingDirectory = dir, RedirectStandardOutput = true };
+        using var app = Process.Start(info)!;
+        try
+        {
+            string windows = "";
+            for (int i = 0; i < 150 && !windows.Contains(title); i++)
+            {
+                Thread.Sleep(100);
+                using var xwininfo = Process.Start(new ProcessStartInfo("xwininfo", "-root -tree") { UseShellExecute = false, RedirectStandardOutput = true })!;
+                windows = xwininfo.StandardOutput.ReadToEnd();
+            }
+            return windows;
+        }
+        finally { if (!app.HasExited) app.Kill(); }
+    }
+
     /// <summary>Mono's file dialog: types the path and presses Open/Save; then closes the "saved" message box.</summary>
     static void WhenFileDialog(string path, bool thenMessageBox)
     {
@@ -117,21 +138,7 @@ public class AppTests
         // The start reads its words from the process command line, so the program runs itself.
         string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
         Directory.CreateDirectory(dir);
-        var info = new ProcessStartInfo("mono", $"\"{typeof(FormLannevexMain).Assembly.Location}\" server")
-        { UseShellExecute = false, WorkingDirectory = dir, RedirectStandardOutput = true };
-        using var app = Process.Start(info)!;
-        try
-        {
-            string windows = "";
-            for (int i = 0; i < 150 && !windows.Contains("lanneVex - MB Server"); i++)
-            {
-                Thread.Sleep(100);
-                using var xwininfo = Process.Start(new ProcessStartInfo("xwininfo", "-root -tree") { UseShellExecute = false, RedirectStandardOutput = true })!;
-                windows = xwininfo.StandardOutput.ReadToEnd();
-            }
-            Assert.Contains("\"lanneVex - MB Server - MBServerX", windows);
-        }
-        finally { if (!app.HasExited) app.Kill(); }
+        Assert.Contains("\"lanneVex - MB Server - MBServerX", RunProgram(dir, "server", "lanneVex - MB Server"));
     }
 
     [Fact]
@@ -201,21 +208,7 @@ public class AppTests
         string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
         Directory.CreateDirectory(dir);
         File.WriteAllText(Path.Combine(dir, "MBClientX.lannevex"), bad);
-        var info = new ProcessStartInfo("mono", $"\"{typeof(FormLannevexMain).Assembly.Location}\" client")
-        { UseShellExecute = false, WorkingDirectory = dir, RedirectStandardOutput = true };
-        using var app = Process.Start(info)!;
-        try
-        {
-            string windows = "";
-            for (int i = 0; i < 150 && !windows.Contains("lanneVex - MB Client"); i++)
-            {
-                Thread.Sleep(100);
-                using var xwininfo = Process.Start(new ProcessStartInfo("xwininfo", "-root -tree") { UseShellExecute = false, RedirectStandardOutput = true })!;
-                windows = xwininfo.StandardOutput.ReadToEnd();
-            }
-            Assert.Contains("\"lanneVex - MB Client - MBClientX", windows);
-        }
-        finally { if (!app.HasExited) app.Kill(); }
+        Assert.Contains("\"lanneVex - MB Client - MBClientX", RunProgram(dir, "client", "lanneVex - MB Client"));
         Directory.Delete(dir, true);
     }
 
