@@ -125,10 +125,9 @@ namespace lannevex_core_lib
 
         virtual public string GetAsJsonString(bool withnull = false)
         {
-            string jsonString = JsonSerializer.Serialize(
+            return JsonSerializer.Serialize(
                 this,
                 GetAsJsonStringOptions(withnull));
-            return jsonString;
         }
     }
     // -------------------------------------------------------------

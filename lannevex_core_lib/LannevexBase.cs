@@ -28,7 +28,7 @@ namespace lannevex_core_lib
     public class LannevexBase : ILannevexBase
     {
         /// <summary>
-        /// This flag is never set in the shown code, so LogEvent writes nothing.
+        /// This flag is never set, so LogEvent writes nothing.
         /// </summary>
         bool _debug = false;
         protected Logger _logger;
