@@ -274,10 +274,9 @@ namespace WinFormCCCextLib
         /// </summary>
         protected Button CloseButton(TabPage tpCurrent)
         {
-            var dict = dicButtons
+            return dicButtons
                 .Where(item => item.Value == tpCurrent)
-                .Select(item => item.Key);
-            return dict
+                .Select(item => item.Key)
                 .FirstOrDefault();
         }
 

@@ -110,12 +110,12 @@ namespace WinFormCCCextLib
                 if (value == null)
                     return;
 
-                var usys = new List<string>();
+                var separators = new List<string>();
                 foreach (var item in dotControls)
                 {
-                    usys.Add(item.Text);
+                    separators.Add(item.Text);
                 }
-                var texts = Parse(value, usys.ToArray());
+                var texts = Parse(value, separators.ToArray());
                 for (int i = 0; i < Math.Min(fieldControls.Count, texts.Length); ++i)
                 {
                     // A part that is not a number sets that field to the default value instead of
@@ -268,7 +268,7 @@ namespace WinFormCCCextLib
 
         private System.Windows.Forms.Label createDotField(int index)
         {
-            var lblDot = new System.Windows.Forms.Label
+            return new System.Windows.Forms.Label
             {
                 Text = _fieldSeperator.ToString(),
                 Name = "sepLabel" + index.ToString(System.Globalization.CultureInfo.InvariantCulture),
@@ -280,8 +280,6 @@ namespace WinFormCCCextLib
                 TextAlign = System.Drawing.ContentAlignment.MiddleCenter,
                 ContextMenuStrip = _contextMenu,
             };
-
-            return lblDot;
         }
         private void InitilizeNumberBoxControls()
         {
@@ -295,7 +293,6 @@ namespace WinFormCCCextLib
                 nbox.CreateControl();
 
                 fieldControls.Add(nbox);
-                var idx = fieldControls.IndexOf(nbox);
 
                 this.Controls.Add(nbox);
 
@@ -303,7 +300,6 @@ namespace WinFormCCCextLib
                 {
                     var fld1 = createDotField(ifld);
                     dotControls.Add(fld1);
-                    dotControls.IndexOf(fld1);
 
                     this.Controls.Add(fld1);
                 }
@@ -627,8 +623,8 @@ namespace WinFormCCCextLib
         {
             DecimalPlaces = 0;
             Hexadecimal = false;
-            Minimum = (decimal)0;
-            Maximum = (decimal)255;
+            Minimum = 0;
+            Maximum = 255;
             PlaceholderText = "0";
         }
     }
