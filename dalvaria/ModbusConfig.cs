@@ -465,22 +465,22 @@ namespace dalvaria
                         bytearr = BitConverter.GetBytes((Int16)GetValueSByte(sval));
                         break;
                     case RegisterUnitType.UINT16:
-                        bytearr = BitConverter.GetBytes((UInt16)GetValueUInt16(sval));
+                        bytearr = BitConverter.GetBytes(GetValueUInt16(sval));
                         break;
                     case RegisterUnitType.INT16:
-                        bytearr = BitConverter.GetBytes((Int16)GetValueInt16(sval));
+                        bytearr = BitConverter.GetBytes(GetValueInt16(sval));
                         break;
                     case RegisterUnitType.UINT32:
-                        bytearr = BitConverter.GetBytes((UInt32)GetValueUInt32(sval));
+                        bytearr = BitConverter.GetBytes(GetValueUInt32(sval));
                         break;
                     case RegisterUnitType.INT32:
-                        bytearr = BitConverter.GetBytes((Int32)GetValueInt32(sval));
+                        bytearr = BitConverter.GetBytes(GetValueInt32(sval));
                         break;
                     case RegisterUnitType.UINT64:
-                        bytearr = BitConverter.GetBytes((UInt64)GetValueUInt64(sval));
+                        bytearr = BitConverter.GetBytes(GetValueUInt64(sval));
                         break;
                     case RegisterUnitType.INT64:
-                        bytearr = BitConverter.GetBytes((Int64)GetValueInt64(sval));
+                        bytearr = BitConverter.GetBytes(GetValueInt64(sval));
                         break;
                     case RegisterUnitType.FLOAT32:
                         bytearr = BitConverter.GetBytes(GetValueSingle(sval));
@@ -645,8 +645,7 @@ namespace dalvaria
         {
             // MemberwiseClone copies fields only, so CurrentValue, if it holds a reference object,
             // is shared with the copy.
-            var other = (ConfigMbRegValue)this.MemberwiseClone();
-            return other;
+            return (ConfigMbRegValue)this.MemberwiseClone();
         }
 
         private bool ToBool(string value)
@@ -775,16 +774,16 @@ namespace dalvaria
 
         public ConfigMbRegValueSet DeepCopy()
         {
-            var pdu = (ConfigMbRegValueSet)this.MemberwiseClone();
+            var cf = (ConfigMbRegValueSet)this.MemberwiseClone();
 
             // Gives the copy its own dictionary so that adding or removing entries does not affect
             // the source. Copying back through AddValue keeps the same overlap rules.
-            pdu.ValueList = new Dictionary<UInt16, ConfigMbRegValue>();
+            cf.ValueList = new Dictionary<UInt16, ConfigMbRegValue>();
             foreach (var item in ValueList)
             {
-                pdu.AddValue(item.Value.DeepCopy());
+                cf.AddValue(item.Value.DeepCopy());
             }
-            return pdu;
+            return cf;
         }
     }
 }

@@ -249,7 +249,7 @@ namespace dalvaria {
                             {
                                 ushort usrValue = regSim.GetRegValue(c, regSimValue);
                                 int regNumber = regSim.GetRegNumber(c);
-                                SetRegValue(regNumber, (ushort)usrValue);
+                                SetRegValue(regNumber, usrValue);
                             }
                             // Skips the registers this user value has just written, so the
                             // increment step below does not change them again in this pass.

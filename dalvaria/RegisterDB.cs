@@ -416,10 +416,10 @@ namespace dalvaria
             {
                 throw new ArgumentOutOfRangeException($"SetRegValue({reg_nb}, {value}) Register out of range!", nameof(reg_nb));
             }
-            int reg_ix = toDBIndex(RegisterNumberToIndex(reg_nb));
+            int db_ix = toDBIndex(RegisterNumberToIndex(reg_nb));
             // Both bytes of the word must lie within storage; otherwise this throws instead of
             // writing part of the value.
-            if (!hasTypeSizeLength(2, reg_ix))
+            if (!hasTypeSizeLength(2, db_ix))
             {
 
                 throw new ArgumentOutOfRangeException($"SetRegValue({reg_nb}) Register size does not match unit type {typeof(ushort)}!", nameof(reg_nb));
@@ -499,15 +499,14 @@ namespace dalvaria
                 throw new ArgumentOutOfRangeException($"GetRegValueXXX({reg_nb}) Register out of range!", nameof(reg_nb));
             }
 
-            // This is a byte offset, and it is passed straight to BitConverter.
-            int reg_ix = toDBIndex(RegisterNumberToIndex(reg_nb));
-            if (!hasTypeSizeLength(2, reg_ix))
+            int db_ix = toDBIndex(RegisterNumberToIndex(reg_nb));
+            if (!hasTypeSizeLength(2, db_ix))
             {
 
                 throw new ArgumentOutOfRangeException($"GetRegValueXXX({reg_nb}) Register size does not match unit type {typeof(ushort)}!", nameof(reg_nb));
             }
             // Read in host byte order, to match how SetRegValue stores words.
-            return BitConverter.ToInt16(byteDB, reg_ix);
+            return BitConverter.ToInt16(byteDB, db_ix);
         }
         public UInt16 GetRegValueUInt16(int reg_nb)
         {

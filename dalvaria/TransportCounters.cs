@@ -90,8 +90,7 @@ namespace dalvaria
             long rxl = this.lastRxMsgTime.ToFileTime();
             long txl = this.lastTxMsgTime.ToFileTime();
 
-            int mu = (int)((rxl-txl)/10000);
-            return mu;
+            return (int)((rxl-txl)/10000);
         }
 
         public string TxRxRoundTripToString()
