@@ -563,7 +563,7 @@ namespace dalvaria
             {
                 // Only sub-function 0 is answered, and its request data is returned unchanged; any
                 // other sub-function gives an illegal-data-value exception.
-                case 0x00:
+                case MbPduFrameParamFnDiagnostic.SubFnCode_ReturnQueryData:
                     retPDU = DalvaRia.GetNewFnPdu(reqPdu.FnCode, false, GetLogger());
                     ((MbPduFrameParamFnDiagnostic)retPDU.GetFrameFnParam()).SubFnCode = subFN;
                     retPDU.SetPduData(reqPdu.GetPduData());

@@ -64,7 +64,7 @@ namespace dalvaria
             transactionId = ByteToUInt16(data[..2]);
             protocolId    = ByteToUInt16(data[2..4]);
             aduParamLength= ByteToUInt16(data[4..6]);
-            deviceID = data[6];
+            deviceID = data[IndexDeviceId];
             // The PDU gets everything after the header, starting with its function code byte.
             _status = pdu.SetResponseData(data[(GetHeaderLength())..]);
             SetStatusStr(pdu.GetStatus(), pdu.GetStatusStr());
@@ -86,11 +86,11 @@ namespace dalvaria
             transactionId = ByteToUInt16(data[..2]);
             protocolId = ByteToUInt16(data[2..4]);
             aduParamLength = ByteToUInt16(data[4..6]);
-            deviceID = data[6];
+            deviceID = data[IndexDeviceId];
 
             // The old PDU is disposed and replaced with one built for the received function code,
             // so a request of any function can be parsed into this ADU.
-            ModbusFunctionCode fn = (ModbusFunctionCode) data[7];
+            ModbusFunctionCode fn = (ModbusFunctionCode) data[IndexFnCode];
             pdu.Dispose();
             pdu = DalvaRia.GetNewFnPdu(fn, IsRequestPdu, GetLogger());
             _status = pdu.SetRequestData(data[(GetHeaderLength())..]);
@@ -132,30 +132,30 @@ namespace dalvaria
             {
                 var x = BitConverter.GetBytes(transactionId);
                 Array.Reverse(x);
-                x.CopyTo(arr, 0);
+                x.CopyTo(arr, IndexTransactionId);
 
                 var p = BitConverter.GetBytes(protocolId);
                 Array.Reverse(p);
-                p.CopyTo(arr, 2);
+                p.CopyTo(arr, IndexProtocolId);
 
                 // GetAduParamLength fills in the length if it is still 0, so the field matches the
                 // PDU being written.
                 var p2 = BitConverter.GetBytes(GetAduParamLength());
                 Array.Reverse(p2);
-                p2.CopyTo(arr, 4);
+                p2.CopyTo(arr, IndexParamLenght);
             }
             else
             {
-                BitConverter.GetBytes(transactionId).CopyTo(arr, 0);
-                BitConverter.GetBytes(protocolId).CopyTo(arr, 2);
+                BitConverter.GetBytes(transactionId).CopyTo(arr, IndexTransactionId);
+                BitConverter.GetBytes(protocolId).CopyTo(arr, IndexProtocolId);
                 // This branch writes the stored field directly and does not go through
                 // GetAduParamLength, so a 0 length stays 0 here.
-                BitConverter.GetBytes(aduParamLength).CopyTo(arr, 4);
+                BitConverter.GetBytes(aduParamLength).CopyTo(arr, IndexParamLenght);
             }
 
-            arr[6] = DeviceID;
+            arr[IndexDeviceId] = DeviceID;
             // The PDU bytes follow right after the device id at index 7.
-            pdu.ToByteArray().CopyTo(arr, 7);
+            pdu.ToByteArray().CopyTo(arr, IndexFnCode);
             return arr;
         }
         public override string ToString()

@@ -203,7 +203,7 @@ namespace dalvaria
                         rxindex += stream.Read(rxbuf, rxindex, rxExpect - rxindex);
                         if (rxindex >= MbapLengthEnd)
                         {
-                            rxExpect = Math.Min(rxbuf.Length, Math.Max(rxExpect, MbapLengthEnd + DalvaRia.ReverseEndiannessUInt16(rxbuf, 4)));
+                            rxExpect = Math.Min(rxbuf.Length, Math.Max(rxExpect, MbapLengthEnd + DalvaRia.ReverseEndiannessUInt16(rxbuf, LannevexModbus_TCP_ADU.IndexParamLenght)));
                         }
                         continue;
                     }
