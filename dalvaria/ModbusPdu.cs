@@ -92,7 +92,7 @@ namespace dalvaria
         {
             pdu_Param = validateParamType(param);
             pdu_req_frame = request;
-            pdu_RegData = new ModbusRegisterDB(RegisterType, 0, (ushort)0, log);
+            pdu_RegData = new ModbusRegisterDB(RegisterType, 0, 0, log);
         }
 
         public virtual bool SetFrameFnParam(IMbPduFrameParam param)
@@ -171,7 +171,7 @@ namespace dalvaria
                 return _status;
             }
             // Setting FnCode on the param also recomputes its header lengths and register type.
-            pdu_Param.FnCode = (ModbusFunctionCode)data[0];
+            pdu_Param.FnCode = (ModbusFunctionCode)data[IndexFnCode];
 
             // A request that holds only the function code leaves the register data as it was.
             if (data.Length > 1)
@@ -212,8 +212,8 @@ namespace dalvaria
 
             // A set high bit marks an exception reply. The low 7 bits still carry the function
             // code, and the next byte is the exception code.
-            byte fncode = (byte) (data[0] & 0x7F);
-            int pdu_exception = (data[0] & 0x80) == 0x80 ? 1 : 0;
+            byte fncode = (byte) (data[IndexFnCode] & 0x7F);
+            int pdu_exception = (data[IndexFnCode] & 0x80) == 0x80 ? 1 : 0;
             pdu_Param.FnCode = (ModbusFunctionCode)fncode;
             // This is overwritten by the byte count in decodeResponseData for non-exception
             // replies.
@@ -237,7 +237,6 @@ namespace dalvaria
 
         protected virtual byte[] decodeResponseData(byte[] data)
         {
-            ModbusFunctionCode fn_code = this.FnCode;
             // The first data byte is the response's byte count, and the register bytes follow it.
             responseByteCount = data[0];
             int offset = 1;
@@ -250,7 +249,6 @@ namespace dalvaria
         /// </summary>
         protected virtual byte[] decodeRequestData(byte[] data)
         {
-            ModbusFunctionCode fn_code = this.FnCode;
             int offset = 1;
             return data[offset..];
         }
@@ -311,7 +309,7 @@ namespace dalvaria
         public virtual byte[] ToByteArray()
         {
             byte[] ret = new byte[GetPduSize()];
-            ret[0] = GetFnCode();
+            ret[IndexFnCode] = GetFnCode();
             // The register bytes go right after the function code byte.
             if (PduDataLength > 0)
             {
@@ -411,7 +409,7 @@ namespace dalvaria
             try
             {
                 byte[] ret = new byte[GetPduSize()];
-                ret[0] = (byte)(0x80 | GetFnCode());
+                ret[IndexFnCode] = (byte)(0x80 | GetFnCode());
                 ret[1] = (byte)ExceptionCode;
                 return ret;
             }

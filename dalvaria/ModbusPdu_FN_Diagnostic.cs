@@ -41,7 +41,7 @@ namespace dalvaria
                 {
                     byte[] _frameData = new byte[GetPduSize()];
 
-                    _frameData[0] = GetFnCode();
+                    _frameData[IndexFnCode] = GetFnCode();
 
                     byte[] subFnCodeData = BitConverter.GetBytes(SubFnCode);
 
@@ -50,13 +50,13 @@ namespace dalvaria
                         Array.Reverse(subFnCodeData);
                     }
 
-                    Array.ConstrainedCopy(subFnCodeData, 0, _frameData, 1, 2);
+                    Array.ConstrainedCopy(subFnCodeData, 0, _frameData, IndexSubFnCode, 2);
 
                     if (PduDataLength > 0)
                     {
-                        byte[] addressData = pdu_RegData.GetMbFrameBytes();
+                        byte[] dataBytes = pdu_RegData.GetMbFrameBytes();
 
-                        Array.ConstrainedCopy(addressData, 0, _frameData, PduHeaderLength, addressData.Length);
+                        Array.ConstrainedCopy(dataBytes, 0, _frameData, PduHeaderLength, dataBytes.Length);
                     }
 
                     return _frameData;
@@ -64,9 +64,9 @@ namespace dalvaria
 
                 byte[] frameData = new byte[GetPduSize()];
 
-                frameData[0] = GetFnCode();
+                frameData[IndexFnCode] = GetFnCode();
                 // The response echoes the sub-function code after the function code.
-                frameData[1] = (byte)(SubFnCode >> 8);
+                frameData[IndexSubFnCode] = (byte)(SubFnCode >> 8);
                 frameData[2] = (byte)SubFnCode;
 
                 // Both branches copy the register data after the header, so responses are encoded
@@ -75,16 +75,16 @@ namespace dalvaria
                 {
                     if (PduDataLength > 0)
                     {
-                        byte[] addressData = pdu_RegData.GetMbFrameBytes();
-                        Array.ConstrainedCopy(addressData, 0, frameData, PduHeaderLength, addressData.Length);
+                        byte[] dataBytes = pdu_RegData.GetMbFrameBytes();
+                        Array.ConstrainedCopy(dataBytes, 0, frameData, PduHeaderLength, dataBytes.Length);
                     }
                 }
                 else
                 {
                     if (PduDataLength > 0)
                     {
-                        byte[] addressData = pdu_RegData.GetMbFrameBytes();
-                        Array.ConstrainedCopy(addressData, 0, frameData, PduHeaderLength, addressData.Length);
+                        byte[] dataBytes = pdu_RegData.GetMbFrameBytes();
+                        Array.ConstrainedCopy(dataBytes, 0, frameData, PduHeaderLength, dataBytes.Length);
                     }
                 }
 

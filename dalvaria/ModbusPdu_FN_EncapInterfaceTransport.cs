@@ -48,7 +48,7 @@ namespace dalvaria
                 if (IsRequestPdu)
                 {
                     byte[] pduByteArr = new byte[GetPduSize()];
-                    pduByteArr[0] = GetFnCode();
+                    pduByteArr[IndexFnCode] = GetFnCode();
                     pduByteArr[IndexMeiType] = MeiType;
                     pduByteArr[IndexIdCode] = IdCode;
                     pduByteArr[IndexObjectId] = ObjectId;
@@ -65,7 +65,7 @@ namespace dalvaria
                     // Responses place MEI type and ID code at indexes 1 and 2 but no object ID;
                     // the remaining response fields travel in the data block.
                     byte[] pduByteArr = new byte[GetPduSize()];
-                    pduByteArr[0] = GetFnCode();
+                    pduByteArr[IndexFnCode] = GetFnCode();
                     pduByteArr[IndexMeiType] = MeiType;
                     pduByteArr[IndexIdCode] = IdCode;
                     if (PduDataLength > 0)
@@ -115,7 +115,7 @@ namespace dalvaria
             int typePayloadLen = 2;
             // Six bytes is the minimum accepted; for example, 10 received bytes give a DataSize of
             // 8.
-            responseByteCount = (byte)6;    // mei_type, id_code, conf_level, more_fl, nxt_obj_id, num_obj in response
+            responseByteCount = 6;    // mei_type, id_code, conf_level, more_fl, nxt_obj_id, num_obj in response
 
             if (!validteRxDataMinLenght(data, responseByteCount))
             {

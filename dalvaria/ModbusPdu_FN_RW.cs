@@ -84,7 +84,7 @@ namespace dalvaria
         public override byte[] ToByteArray()
         {
             byte[] tAddressData;
-            byte[] tByteCount;
+            byte[] tQuantityData;
             byte[] tFrameData;
             byte[] tRetVal;
 
@@ -95,24 +95,23 @@ namespace dalvaria
                 {
                     // 4 Bytes, Fn, Address (MSB, LSB) Quantity (MSB, LSB)
                     tAddressData = BitConverter.GetBytes(ReadStartAddress);
-                    // Holds the quantity bytes despite the name.
-                    tByteCount = BitConverter.GetBytes(ReadQuantity);
+                    tQuantityData = BitConverter.GetBytes(ReadQuantity);
 
                     // BitConverter follows host order, but the wire format is big endian. For
                     // example, address 0x0102 becomes bytes 01 02.
                     if (BitConverter.IsLittleEndian)
                     {
                         Array.Reverse(tAddressData);
-                        Array.Reverse(tByteCount);
+                        Array.Reverse(tQuantityData);
                     }
 
                     // GetPduSize decides the length, so the header and data copies below must fit
                     // within it or the catch returns an empty array.
                     tFrameData = new byte[GetPduSize()];
 
-                    tFrameData[0] = GetFnCode();
-                    Array.ConstrainedCopy(tAddressData, 0, tFrameData, 1, 2);
-                    Array.ConstrainedCopy(tByteCount, 0, tFrameData, 3, 2);
+                    tFrameData[IndexFnCode] = GetFnCode();
+                    Array.ConstrainedCopy(tAddressData, 0, tFrameData, IndexAddress, 2);
+                    Array.ConstrainedCopy(tQuantityData, 0, tFrameData, IndexQuantity, 2);
 
                     if (PduDataLength > 0)
                     {
@@ -133,7 +132,7 @@ namespace dalvaria
 
                 tFrameData = new byte[GetPduSize()];
 
-                tFrameData[0] = GetFnCode();
+                tFrameData[IndexFnCode] = GetFnCode();
 
                 if (IsReadPdu)
                 {
@@ -151,16 +150,16 @@ namespace dalvaria
                 else
                 {
                     tAddressData = BitConverter.GetBytes(WriteStartAddress);
-                    tByteCount = BitConverter.GetBytes(WriteQuantity);
+                    tQuantityData = BitConverter.GetBytes(WriteQuantity);
 
                     if (BitConverter.IsLittleEndian)
                     {
                         Array.Reverse(tAddressData);
-                        Array.Reverse(tByteCount);
+                        Array.Reverse(tQuantityData);
                     }
 
-                    Array.ConstrainedCopy(tAddressData, 0, tFrameData, 1, 2);
-                    Array.ConstrainedCopy(tByteCount, 0, tFrameData, 3, 2);
+                    Array.ConstrainedCopy(tAddressData, 0, tFrameData, IndexAddress, 2);
+                    Array.ConstrainedCopy(tQuantityData, 0, tFrameData, IndexQuantity, 2);
                 }
 
                 return tFrameData;

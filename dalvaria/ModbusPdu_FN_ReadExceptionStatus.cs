@@ -34,19 +34,19 @@ namespace dalvaria
                 {
                     byte[] _frameData = new byte[GetPduSize()];
 
-                    _frameData[0] = GetFnCode();
+                    _frameData[IndexFnCode] = GetFnCode();
 
                     return _frameData;
                 }
 
                 byte[] frameData = new byte[GetPduSize()];
 
-                frameData[0] = GetFnCode();
+                frameData[IndexFnCode] = GetFnCode();
 
                 if (PduDataLength > 0)
                 {
-                    byte[] addressData = pdu_RegData.GetMbFrameBytes();
-                    Array.ConstrainedCopy(addressData, 0, frameData, PduHeaderLength, addressData.Length);
+                    byte[] dataBytes = pdu_RegData.GetMbFrameBytes();
+                    Array.ConstrainedCopy(dataBytes, 0, frameData, PduHeaderLength, dataBytes.Length);
                 }
 
                 return frameData;

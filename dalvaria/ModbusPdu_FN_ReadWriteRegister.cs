@@ -66,19 +66,19 @@ namespace dalvaria
                     }
 
                     byte[] pduByteArr = new byte[GetPduSize()];
-                    pduByteArr[0] = GetFnCode();
+                    pduByteArr[IndexFnCode] = GetFnCode();
 
-                    Array.ConstrainedCopy(readAddrVal, 0, pduByteArr, 1, 2);
-                    Array.ConstrainedCopy(readQntVal, 0, pduByteArr, 3, 2);
-                    Array.ConstrainedCopy(writeAddrVal, 0, pduByteArr, 5, 2);
-                    Array.ConstrainedCopy(writeQntVal, 0, pduByteArr, 7, 2);
+                    Array.ConstrainedCopy(readAddrVal, 0, pduByteArr, IndexAddress, 2);
+                    Array.ConstrainedCopy(readQntVal, 0, pduByteArr, IndexQuantity, 2);
+                    Array.ConstrainedCopy(writeAddrVal, 0, pduByteArr, WriteIndexAddress, 2);
+                    Array.ConstrainedCopy(writeQntVal, 0, pduByteArr, WriteIndexQuantity, 2);
 
                     if (PduDataLength > 0)
                     {
                         byte[] dataBytes = pdu_RegData.GetMbFrameBytes();
                         // The write byte count is taken from the actual data length, so a register
                         // count above 127 would not fit this single byte.
-                        pduByteArr[9] = (byte)dataBytes.Length;
+                        pduByteArr[WriteIndexWriteByteCount] = (byte)dataBytes.Length;
                         Array.ConstrainedCopy(dataBytes, 0, pduByteArr, PduHeaderLength, dataBytes.Length);
                     }
 
@@ -87,18 +87,18 @@ namespace dalvaria
                 else
                 {
                     byte[] pduByteArr = new byte[GetPduSize()];
-                    pduByteArr[0] = GetFnCode();
+                    pduByteArr[IndexFnCode] = GetFnCode();
                     if (IsReadPdu)
                     {
                         // Read responses carry a byte count at index 1, refreshed from the data
                         // actually copied when there is any.
-                        pduByteArr[1] = responseByteCount;
+                        pduByteArr[IndexResponseByteCount] = responseByteCount;
                         if (PduDataLength > 0)
                         {
                             byte[] dataBytes = pdu_RegData.GetMbFrameBytes();
                             Array.ConstrainedCopy(dataBytes, 0, pduByteArr, PduHeaderLength, dataBytes.Length);
                             responseByteCount = (byte)dataBytes.Length;
-                            pduByteArr[1] = responseByteCount;
+                            pduByteArr[IndexResponseByteCount] = responseByteCount;
                         }
                     }
                     else
@@ -113,8 +113,8 @@ namespace dalvaria
                             Array.Reverse(writeQntVal);
                         }
 
-                        Array.ConstrainedCopy(writeAddrVal, 0, pduByteArr, 1, 2);
-                        Array.ConstrainedCopy(writeQntVal, 0, pduByteArr, 3, 2);
+                        Array.ConstrainedCopy(writeAddrVal, 0, pduByteArr, IndexAddress, 2);
+                        Array.ConstrainedCopy(writeQntVal, 0, pduByteArr, IndexQuantity, 2);
                     }
 
                     retVal = pduByteArr;

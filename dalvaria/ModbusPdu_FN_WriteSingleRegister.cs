@@ -43,8 +43,8 @@ namespace dalvaria
 
                 byte[] frameData = new byte[GetPduSize()];
 
-                frameData[0] = GetFnCode();
-                Array.ConstrainedCopy(addressData, 0, frameData, 1, 2);
+                frameData[IndexFnCode] = GetFnCode();
+                Array.ConstrainedCopy(addressData, 0, frameData, IndexAddress, 2);
 
                 if (PduDataLength > 0)
                 {
