@@ -59,7 +59,7 @@ namespace dalvaria
 
             if (contextThr == null)
             {
-                LogCritical("Invalid Context Thread object!", "RunContext", 287);
+                LogCritical("Invalid Context Thread object!");
                 return ModbusStatusCode.ERROR;
             }
 
@@ -87,13 +87,13 @@ namespace dalvaria
                 contextThrState = ExecState.STOP;
             }
 
-            LogDebug("Get Context Thread Run Mode=" + contextThrState, "GetContextThreadStatus", 310);
+            LogDebug("Get Context Thread Run Mode=" + contextThrState);
             return contextThrState;
         }
 
         public bool StartContexThread()
         {
-            LogDebug("Starting Context Thread", "StartContexThread", 316);
+            LogDebug("Starting Context Thread");
             if (contextThr == null)
             {
                 contextThrRunAbort = false;
@@ -101,20 +101,20 @@ namespace dalvaria
                 contextThr.Start();
                 if (contextThr.IsAlive)
                 {
-                    LogInfo("Modbus Context Thread Started! ...", "StartContexThread", 325);
+                    LogInfo("Modbus Context Thread Started! ...");
                 }
                 else
                 {
-                    LogInfo("Modbus Context Thread Terminated! ...", "StartContexThread", 329);
+                    LogInfo("Modbus Context Thread Terminated! ...");
                     StopContexThread(0);
                 }
             }
             else
             {
-                LogCritical("Context Thread already created!", "StartContexThread", 335);
+                LogCritical("Context Thread already created!");
                 if ( contextThr.IsAlive)
                 {
-                    LogError("Context Thread already running!", "StartContexThread", 338);
+                    LogError("Context Thread already running!");
                     return true;
                 }
                 return false;
@@ -124,14 +124,14 @@ namespace dalvaria
 
         public bool StopContexThread(int waittimeout)
         {
-            LogDebug("Stopping Context Thread ...", "StopContexThread", 348);
+            LogDebug("Stopping Context Thread ...");
             contextThrRunAbort = true;
             int waitj = Math.Max( 1000, waittimeout)*3;
             // The exit event may clear contextThr at any time, so the thread is read once.
             System.Threading.Thread thr = contextThr;
             if (thr == null)
             {
-                LogError("Invalid Context Thread! Object not found", "StopContexThread", 353);
+                LogError("Invalid Context Thread! Object not found");
                 return false;
             }
 
@@ -142,13 +142,13 @@ namespace dalvaria
 
             if (thr.IsAlive)
             {
-                LogDebug("Thread Still running, try Interrupt()", "StopContexThread", 362);
+                LogDebug("Thread Still running, try Interrupt()");
                 thr.Interrupt();
                 thr.Join(waitj);
             }
 
             if (GetContextThreadStatus() == ExecState.RUN)
-                LogCritical("Context Thread not treminated! ", "StopContexThread", 368);
+                LogCritical("Context Thread not treminated! ");
 
             contextThr = null;
             contextThrState = ExecState.STOP;
@@ -158,7 +158,7 @@ namespace dalvaria
         // Main Threads
         protected virtual void RunContextMainThread()
         {
-            LogDebug("Starting Main Context working loop!", "RunContextMainThread", 377);
+            LogDebug("Starting Main Context working loop!");
 
             cmdExecMode = ModbusCmdExecMode.Cyclic;
             ModbusThreadEventArgs info = new ModbusThreadEventArgs();
@@ -223,14 +223,14 @@ namespace dalvaria
             }
             catch (Exception err)
             {
-                LogException("RunContextMainThread", err, false, "RunContextMainThread", 434);
+                LogException("RunContextMainThread", err, false);
                 contextThrRunAbort = true;
             }
 
             StopAccept();
 
             RunState = contextThrState = ExecState.STOP;
-            LogDebug("Stopped Main Context Workig Loop!", "RunContextMainThread", 439);
+            LogDebug("Stopped Main Context Workig Loop!");
 
             System.Threading.ThreadPool.QueueUserWorkItem((object state) =>
             {
@@ -240,7 +240,7 @@ namespace dalvaria
 
         protected virtual void RunWorkerThread()
         {
-            LogDebug("Run Main working loop!", "RunWorkerThread", 445);
+            LogDebug("Run Main working loop!");
             bool notifiedConnect = false;
             ModbusRequestEventArgs req = new ModbusRequestEventArgs();
             req.CmdExecMode = cmdExecMode;
@@ -259,7 +259,7 @@ namespace dalvaria
                         {
                             if (cmdExecMode == ModbusCmdExecMode.Cyclic)
                             {
-                                LogDebug("Waiting for connection requests! (" + acc + ") retry in " + 1000 + " ms", "RunWorkerThread", 466);
+                                LogDebug("Waiting for connection requests! (" + acc + ") retry in " + 1000 + " ms");
                                 if (acc != ModbusStatusCode.DEV_NOTREADY)
                                 {
                                     Disconnect();
@@ -269,7 +269,7 @@ namespace dalvaria
                             }
                             else
                             {
-                                LogWarning("Connecting failed (" + acc +")", "RunWorkerThread", 473);
+                                LogWarning("Connecting failed (" + acc +")");
                                 Disconnect();
                                 contextThrRunAbort = true;
                                 break;
@@ -291,7 +291,7 @@ namespace dalvaria
                     }
                     else if ( req.Frame == null || Status == ModbusStatusCode.TIMEOUT)
                     {
-                        LogTrace("Nothing recevied in " + Interface.IndicationTimeout + " ms", "RunWorkerThread", 495);
+                        LogTrace("Nothing recevied in " + Interface.IndicationTimeout + " ms");
                         req.SetStatusStr(this);
                         triggerModbusRequestUpdateEvent(req);
                     }
@@ -310,7 +310,7 @@ namespace dalvaria
                             notifiedConnect = true;
                         }
 
-                        LogDebug("Request [" + req.Frame + "]", "RunWorkerThread", 507);
+                        LogDebug("Request [" + req.Frame + "]");
                         req.Status = RunDoResponseWork( req.Frame);
 
                         if (req.Status != ModbusStatusCode.OK)
@@ -325,13 +325,13 @@ namespace dalvaria
             }
             catch (Exception err)
             {
-                LogException("WorkingThread: ", err, false, "RunWorkerThread", 518);
+                LogException("WorkingThread: ", err, false);
             }
 
             if (IsConnected())
                 Disconnect();
 
-            LogDebug("Stopped Main Workig Loop!", "RunWorkerThread", 524);
+            LogDebug("Stopped Main Workig Loop!");
         }
 
         protected virtual ModbusStatusCode RunDoResponseWork(LannevexModbusFrame frame)
@@ -347,7 +347,7 @@ namespace dalvaria
                 {
                     args.Status = ModbusStatusCode.ERROR;
                     args.StatusStr = $"Device ID {frame.DeviceID} does not exist on this server!";
-                    LogWarning(args.StatusStr, "RunDoResponseWork", 542);
+                    LogWarning(args.StatusStr);
                     if (Config.ExceptionOnIllegalModbusID != ModbusException.EX_NONE)
                     {
                         frame.RelatedFrame = DalvaRia.GetExceptionFrameTemplate(MbType, frame.FnCode, Config.ExceptionOnIllegalModbusID, GetLogger());
@@ -372,7 +372,7 @@ namespace dalvaria
                 if (dev.RunState == ExecState.PAUS)
                 {
                     dev.SkipResponseCounter--;
-                    LogInfo("Skip Response! SkipResponseCounter " + dev.SkipResponseCounter, "RunDoResponseWork", 561);
+                    LogInfo("Skip Response! SkipResponseCounter " + dev.SkipResponseCounter);
                     if ( dev.SkipResponseCounter <=0)
                     {
                         dev.RunState = ExecState.RUN;
@@ -386,7 +386,7 @@ namespace dalvaria
 
                 if (dev.Config.ResponseDelay > 0)
                 {
-                    LogTrace($"Response Delay set to {dev.Config.ResponseDelay} ms", "RunDoResponseWork", 575);
+                    LogTrace($"Response Delay set to {dev.Config.ResponseDelay} ms");
                     System.Threading.Thread.Sleep(dev.Config.ResponseDelay);
                 }
 
@@ -402,7 +402,7 @@ namespace dalvaria
             }
             catch (Exception err)
             {
-                LogException( "RunDoWork", err, false, "RunDoResponseWork", 588);
+                LogException( "RunDoWork", err, false);
                 args.Status = ModbusStatusCode.EXCEPTION;
             }
 
@@ -433,7 +433,7 @@ namespace dalvaria
             {
                 if (thr.IsAlive)
                 {
-                    LogWarning("Working Thread still alive!", "triggerContextThrExitEvent", 617);
+                    LogWarning("Working Thread still alive!");
                     thr.Interrupt();
                     thr.Join(2000);
                 }

@@ -27,7 +27,7 @@ namespace dalvaria
             intfType = intfConfig.Type;
 
             string modestr = _isclient ? "Client" : "Server";
-            LogTrace( "Create Transport Object as " + modestr +": [" +  Interface + "]" ,".ctor", 49);
+            LogTrace( "Create Transport Object as " + modestr +": [" +  Interface + "]");
         }
 
         public override void Dispose()
@@ -72,7 +72,7 @@ namespace dalvaria
 
         public virtual ModbusStatusCode StartAccept()
         {
-            LogInfo("Start Accepting connections!", "StartAccept", 94);
+            LogInfo("Start Accepting connections!");
             _islinstening = true;
             return ModbusStatusCode.OK;
         }
@@ -81,7 +81,7 @@ namespace dalvaria
         {
             if (Pending())
             {
-                LogInfo("Accept connection!", "Accept", 103);
+                LogInfo("Accept connection!");
                 return ModbusStatusCode.OK;
             }
 

@@ -57,7 +57,7 @@ namespace dalvaria
             try {
                 if ( IsOpen())
                 {
-                    LogWarning("Serial Port " + comConfig.PortName + " not closed while opening!", "Open", 63);
+                    LogWarning("Serial Port " + comConfig.PortName + " not closed while opening!");
                     serialPort.Close();
                 }
 
@@ -75,19 +75,19 @@ namespace dalvaria
             }
             catch (System.IO.FileNotFoundException err)
             {
-                LogException("Open", err, true, "Open", 77);
+                LogException("Open", err, true);
                 serialPort.Close();
                 return SetStatusStr( ModbusStatusCode.DEV_NOTREADY, err.Message);
             }
             catch (System.IO.IOException err)
             {
-                LogException("Open", err, true, "Open", 83);
+                LogException("Open", err, true);
                 serialPort.Close();
                 return SetStatusStr(ModbusStatusCode.DEV_NOTREADY, err.Message);
             }
             catch (Exception err)
             {
-                LogException("Open", err, false, "Open", 89);
+                LogException("Open", err, false);
                 serialPort.Close();
                 return SetStatusStr(ModbusStatusCode.EXCEPTION, err.Message);
             }
@@ -113,7 +113,7 @@ namespace dalvaria
             int flushed = serialPort.BytesToRead;
             if (flushed > 0)
             {
-                LogWarning("FlushRX " + flushed + " Bytes!", "FlushRx", 114);
+                LogWarning("FlushRX " + flushed + " Bytes!");
             }
 
             serialPort.DiscardInBuffer();
@@ -140,7 +140,7 @@ namespace dalvaria
 
                 if (LogTxRx)
                 {
-                    LogInfo("Rx: " + DalvaRia.ToHexString( rxbuf), "RecieveRaw", 136);
+                    LogInfo("Rx: " + DalvaRia.ToHexString( rxbuf));
                 }
 
                 return rxbuf;
@@ -148,7 +148,7 @@ namespace dalvaria
             }
             catch (Exception err)
             {
-                LogException("Receive: ", err, false, "RecieveRaw", 142);
+                LogException("Receive: ", err, false);
                 SetStatusStr(ModbusStatusCode.EXCEPTION, err.Message);
             }
             return null;
@@ -174,18 +174,18 @@ namespace dalvaria
                 count = data.Length;
                 if (LogTxRx)
                 {
-                    LogInfo("Tx: " + DalvaRia.ToHexString(data), "TransmitRaw", 164);
+                    LogInfo("Tx: " + DalvaRia.ToHexString(data));
                 }
             }
             catch (InvalidOperationException err)
             {
-                LogException("TransmitRaw", err, true, "TransmitRaw", 169);
+                LogException("TransmitRaw", err, true);
                 SetStatusStr(ModbusStatusCode.DEV_NOTREADY, err.Message);
                 count = -1;
             }
             catch (Exception err)
             {
-                LogException("TransmitRaw", err, false, "TransmitRaw", 175);
+                LogException("TransmitRaw", err, false);
                 SetStatusStr(ModbusStatusCode.EXCEPTION, err.Message);
                 count = -1;
             }
@@ -221,7 +221,7 @@ namespace dalvaria
             {
                 while ( serialPort.BytesToRead > 0)
                 {
-                    LogDebug($"RX[{rti}] index {rxindex} exp {rxExpect}, Available {serialPort.BytesToRead}!", "recv", 210);
+                    LogDebug($"RX[{rti}] index {rxindex} exp {rxExpect}, Available {serialPort.BytesToRead}!");
                     int space = rxbuf.Length - rxindex;
                     if (space <= 0)
                     {
@@ -242,7 +242,7 @@ namespace dalvaria
                     return rxbuf;
                 }
 
-                LogDebug($"RX[{rti}] nothing recv {rxbuf.Length} something still available {serialPort.BytesToRead} to received yet go for sleep!", "recv", 221);
+                LogDebug($"RX[{rti}] nothing recv {rxbuf.Length} something still available {serialPort.BytesToRead} to received yet go for sleep!");
                 Thread.Sleep(rt);
                 rti++;
             }
@@ -273,7 +273,7 @@ namespace dalvaria
             {
                 while (serialPort.BytesToRead > 0)
                 {
-                    LogDebug($"RX[{rti}] index {rxindex} exp {rxExpect}, Available {serialPort.BytesToRead}!", "mb_recv", 254);
+                    LogDebug($"RX[{rti}] index {rxindex} exp {rxExpect}, Available {serialPort.BytesToRead}!");
                     if (rxExpect < serialPort.BytesToRead)
                     {
                         rxExpect = serialPort.BytesToRead;
