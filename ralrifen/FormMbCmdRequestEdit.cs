@@ -397,7 +397,7 @@ public class FormMbCmdRequestEdit : FormLannevexBase {
                 // Null entries in the dictionary are skipped, so a ComboBoxItem never holds a null
                 // target.
                 if (itt.Value != null) {
-                    dalvaria.ConfigInterface conf = (dalvaria.ConfigInterface)itt.Value;
+                    dalvaria.ConfigInterface conf = itt.Value;
                     item = new ComboBoxItem(conf.ToString(), conf);
                     this.comboBox_IntfSelect.Items.Add(item);
                 }

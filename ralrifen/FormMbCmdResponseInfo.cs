@@ -79,7 +79,7 @@ namespace ralrifen
             userControl_MbRegister_Response.RegisterSizeConfigEnabled(false);
             userControl_MbRegister_Response.RegisterControlElementsVisible(false);
 
-            base.LogTrace($"Initialize '{this.Text}' Components done!", ".ctor", 50);
+            base.LogTrace($"Initialize '{this.Text}' Components done!");
 
         }
 
@@ -108,7 +108,7 @@ namespace ralrifen
             userControl_MbRegister_Response.RegisterSizeConfigEnabled(false);
             userControl_MbRegister_Response.RegisterControlElementsVisible(false);
 
-            base.LogTrace($"Initialize '{this.Text}' Components done!", ".ctor", 67);
+            base.LogTrace($"Initialize '{this.Text}' Components done!");
 
         }
 
@@ -143,7 +143,7 @@ namespace ralrifen
         /// <param name="frame">Command frame</param>
         public void SetRequestFrame(LannevexModbusFrame frame)
         {
-            LogTrace($"SetRequestFrame( {frame} )", "SetRequestFrame", 85);
+            LogTrace($"SetRequestFrame( {frame} )");
 
             // Only request frames are accepted here; a response passed by mistake throws instead
             // of replacing the request.
@@ -168,7 +168,7 @@ namespace ralrifen
         /// <param name="frame">Response frame</param>
         public void SetResponseFrame(LannevexModbusFrame frame)
         {
-            LogTrace($"SetResponseFrame( {frame} )", "SetResponseFrame", 99);
+            LogTrace($"SetResponseFrame( {frame} )");
 
             // While auto update is paused, incoming responses are dropped entirely: neither the
             // frame, the counters nor the views change, so the shown response stays frozen for
@@ -225,7 +225,7 @@ namespace ralrifen
 
         protected void InitializeFromCmdConfig()
         {
-            LogTrace($"InitalizeFromCmdConfig: {CmdConfig}", "InitializeFromCmdConfig", 134);
+            LogTrace($"InitalizeFromCmdConfig: {CmdConfig}");
 
             if (CmdConfig == null)
                 return;
@@ -254,7 +254,7 @@ namespace ralrifen
             if (_frame == null)
                 return;
 
-            LogTrace($"InitializeRequestRegView: {_frame.GetRegisterData().RegisterType} Start {_frame.GetRegisterData().MinRegNumber} Length {_frame.GetRegisterData().Length}", "InitializeRequestRegView", 148);
+            LogTrace($"InitializeRequestRegView: {_frame.GetRegisterData().RegisterType} Start {_frame.GetRegisterData().MinRegNumber} Length {_frame.GetRegisterData().Length}");
             this.userControl_MbRegister_Request.RebuildMbRegisterView(_frame);
         }
 
@@ -263,7 +263,7 @@ namespace ralrifen
             if (_respFrame == null)
                 return;
 
-            LogTrace($"InitializeResponseRegView: {_respFrame.GetRegisterData().RegisterType} Start {_respFrame.GetRegisterData().MinRegNumber} Length {_respFrame.GetRegisterData().Length}", "InitializeResponseRegView", 155);
+            LogTrace($"InitializeResponseRegView: {_respFrame.GetRegisterData().RegisterType} Start {_respFrame.GetRegisterData().MinRegNumber} Length {_respFrame.GetRegisterData().Length}");
             this.userControl_MbRegister_Response.RebuildMbRegisterView(_respFrame);
         }
 
@@ -371,7 +371,7 @@ namespace ralrifen
                     // gives start and end equal.
                     regUnitEnd = (ushort)(unitRegisterStart + regUnitCount -1);
 
-                    LogDebug($"Register {left}; (Full Reg Size {regQuantaty}) Unit Size ({regUnitCount}) [{unitRegisterStart} - {regUnitEnd}]", "BuildResponseTextValues", 237);
+                    LogDebug($"Register {left}; (Full Reg Size {regQuantaty}) Unit Size ({regUnitCount}) [{unitRegisterStart} - {regUnitEnd}]");
                     resultText += $"Value {left} [{unitRegisterStart} - {regUnitEnd}] [{DalvaRia.ToHexString(frame.ADU.GetRegisterBytes(unitRegisterStart, regUnitCount))}]: {Environment.NewLine}";
                     resultText += $" * Big Endian: [{frame.GetRegisterValueByUnit(unitRegisterStart, true)}]; Little Endian: [{frame.GetRegisterValueByUnit(unitRegisterStart, false)}]; ";
                     resultText += $"Nativ Endian [{frame.GetRegisterValueByUnit(unitRegisterStart)}] {Environment.NewLine}";
@@ -380,7 +380,7 @@ namespace ralrifen
             }
             catch (System.Exception e)
             {
-                LogWarning(e.Message, "BuildResponseTextValues", 245);
+                LogWarning(e.Message);
                 resultText += $"{Environment.NewLine}Invalid Unit Size for selected registers!{Environment.NewLine}";
             }
 
@@ -459,17 +459,16 @@ namespace ralrifen
         {
 	        if (CmdConfig == null)
 	            return;
-	        ModbusCmdConfigEventArgs ModbusCmdConfigEventArgs = new ModbusCmdConfigEventArgs(CmdConfig);
 
             // Lets the parent store the changed config, so later repeats of the command use the
             // user's register range, swap and unit type.
-            OnCmdConfigChangeCallback?.Invoke(this, ModbusCmdConfigEventArgs);
+            OnCmdConfigChangeCallback?.Invoke(this, new ModbusCmdConfigEventArgs(CmdConfig));
         }
         #endregion TriggerEvents
         #region  ModbusComboxHelpers
         private void initializeModbusSwapComboBox()
         {
-	        LogTrace("initializeModbusSwapComboBox()", "initializeModbusSwapComboBox", 318);
+	        LogTrace("initializeModbusSwapComboBox()");
 
 	        this.toolStripComboBox_MbSwap.Items.Clear();
 
@@ -498,7 +497,7 @@ namespace ralrifen
 	            if (item.Value != null && (ModbusRegisterSwapType)item.Value == CmdConfig.DefaultSwap)
 	            {
 	                this.toolStripComboBox_MbSwap.SelectedItem = item;
-	                LogTrace($"ComboBox: Selecting {this.toolStripComboBox_MbSwap.SelectedItem}", "selectModbusSwapComboBox", 343);
+	                LogTrace($"ComboBox: Selecting {this.toolStripComboBox_MbSwap.SelectedItem}");
 	                break;
 	            }
 	        }
@@ -507,7 +506,7 @@ namespace ralrifen
 
         private void initializeModbusUnitTypeComboBox()
         {
-	        LogTrace("initializeModbusUnitTypeComboBox()", "initializeModbusUnitTypeComboBox", 351);
+	        LogTrace("initializeModbusUnitTypeComboBox()");
 
 	        this.toolStripComboBox_UnitType.Items.Clear();
 	        foreach (RegisterUnitType utType in System.Enum.GetValues(typeof(RegisterUnitType)))
@@ -532,7 +531,7 @@ namespace ralrifen
 	            if (item.Value != null && (RegisterUnitType)item.Value == CmdConfig.DefaultUnit)
 	            {
 	                this.toolStripComboBox_UnitType.SelectedItem = item;
-	                LogTrace($"ComboBox: Selecting {this.toolStripComboBox_UnitType.SelectedItem}", "selectModbusUnitTypeComboBox", 376);
+	                LogTrace($"ComboBox: Selecting {this.toolStripComboBox_UnitType.SelectedItem}");
 	                break;
 	            }
 	        }
@@ -570,7 +569,7 @@ namespace ralrifen
             if (base.InvokeRequired)
                 { Action safeAction = delegate { MbRegisterView_ConfigChange(sender, e); }; base.Invoke(safeAction); return; }
 
-            base.LogEvent("ConfigChange",sender, e, "", "MbRegisterView_ConfigChange", 411);
+            base.LogEvent("ConfigChange",sender, e);
 
             if(CmdConfig == null)
                 return;
@@ -589,7 +588,7 @@ namespace ralrifen
             if (base.InvokeRequired)
                 { Action safeAction = delegate { MbRegisterView_ValueChange(sender, e); }; base.Invoke(safeAction); return; }
 
-            base.LogEvent("ValueChange",sender, e, "", "MbRegisterView_ValueChange", 428);
+            base.LogEvent("ValueChange",sender, e);
             // Trigger Parent event
             OnRegisterValueChangeCallback?.Invoke(sender, e);
         }
@@ -599,7 +598,7 @@ namespace ralrifen
             if (base.InvokeRequired)
                 { Action safeAction = delegate { MbRegisterView_SimButtonClick(sender, e); }; base.Invoke(safeAction); return; }
 
-            base.LogEvent("SimButtonClick",sender, e, "", "MbRegisterView_SimButtonClick", 442);
+            base.LogEvent("SimButtonClick",sender, e);
             // Trigger Parent event
             OnRegisterSimButtonClick?.Invoke(sender, e);
         }
@@ -607,7 +606,7 @@ namespace ralrifen
         #region RibbonMenuItems
         private void FormMbCmdResponseInfo_Load(object sender, EventArgs e)
         {
-            base.LogEvent("Load",sender, e, "", "FormMbCmdResponseInfo_Load", 450);
+            base.LogEvent("Load",sender, e);
             // The combo boxes are filled and selected with user events off, so their initial
             // selections do not write back into a config.
             base.EnableUserEvents(false);
@@ -628,7 +627,7 @@ namespace ralrifen
 
         private void toolStripButton_ResetCounter_Click(object sender, EventArgs e)
         {
-            LogEvent("Click",sender, e, "", "toolStripButton_ResetCounter_Click", 462);
+            LogEvent("Click",sender, e);
             ResetCmdCounters();
         }
 
@@ -637,7 +636,7 @@ namespace ralrifen
         #region  ComboBox_Events
         private void toolStripComboBox_MbSwap_SelectedIndexChanged(object sender, EventArgs e)
         {
-            base.LogEvent("SelectedIndexChanged",sender, e, $"_userChangeEvent={_userChangeEvent}", "toolStripComboBox_MbSwap_SelectedIndexChanged", 468);
+            base.LogEvent("SelectedIndexChanged",sender, e, $"_userChangeEvent={_userChangeEvent}");
 
             // Ignores selection changes made from code while user events are off, such as during
             // InitializeFromCmdConfig or the form Load.
@@ -683,7 +682,7 @@ namespace ralrifen
 
         private void toolStripComboBox_UnitType_SelectedIndexChanged(object sender, EventArgs e)
         {
-            base.LogEvent("SelectedIndexChanged",sender, e, $"_userChangeEvent={_userChangeEvent}", "toolStripComboBox_UnitType_SelectedIndexChanged", 491);
+            base.LogEvent("SelectedIndexChanged",sender, e, $"_userChangeEvent={_userChangeEvent}");
 
             if(_userChangeEvent == false)
                 return;
@@ -716,7 +715,7 @@ namespace ralrifen
 
         private void toolStripButton_AutoUpdate_Click(object sender, EventArgs e)
         {
-            LogEvent("Click",sender, e, "", "toolStripButton_AutoUpdate_Click", 511);
+            LogEvent("Click",sender, e);
             this.ToggleAutoUpdate();
         }
 
