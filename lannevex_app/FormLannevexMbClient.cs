@@ -163,7 +163,7 @@ namespace lannevex_app
                 }
 
                 // From here on, Config reads through the new client, because Config returns
-                // mbClient.Config. Until line 163 it still returns the old client's configuration.
+                // mbClient.Config. Until mbClient is replaced below it still returns the old client's configuration.
                 _configClient = config;
 
                 textBox_Name.Text = config.Name;
@@ -269,7 +269,7 @@ namespace lannevex_app
                 + " Rx[" + mbClient.Counter.RxMsg + "]"
                 + " E[" + mbClient.Counter.Errors + "]";
 
-            // A status of None is drawn in normal colours. Its text is replaced only when a status
+            // A status of OK is drawn in normal colours. Its text is replaced only when a status
             // string exists; otherwise the previous text stays.
             if (mbClient.Counter.LastError != ModbusStatusCode.OK)
             {
@@ -952,8 +952,8 @@ namespace lannevex_app
                 {
                     UnregisterMbClientCallbacks();
 
-                    // Any thread state other than None is stopped, with a 1000 ms wait, before
-                    // Dispose. LoadClientFromConfig stops the thread only while it is in Execute.
+                    // Any thread state other than STOP is stopped, with a 1000 ms wait, before
+                    // Dispose. LoadClientFromConfig stops the thread only while it is in RUN.
                     if (mbClient.GetContextThreadStatus() != RAD.ExecState.STOP)
                     {
                         mbClient.StopContexThread(1000);

@@ -333,7 +333,7 @@ namespace lannevex_app
 
                 UpdateConnectionState(false);
 
-                // Only a transition out of WAITING (the pause has ended, or the server stopped)
+                // Only a transition out of PAUS (the pause has ended, or the server stopped)
                 // resets the pause button. Other transitions refresh only the group box caption.
                 if (e.OldRunState == ExecState.PAUS && e.NewRunState != ExecState.PAUS)
                 {
@@ -528,8 +528,8 @@ namespace lannevex_app
 
             LogInfo($"Set Response Pause for device {Config.Name} to {mbDevice.SkipResponseCounter}");
 
-            // Picking an item also toggles the pause: WAITING goes back to RUNNING and RUNNING
-            // goes to WAITING. In any other run state only the button face is reset, and the state
+            // Picking an item also toggles the pause: PAUS goes back to RUN and RUN goes to
+            // PAUS. In any other run state only the button face is reset, and the state
             // is left unchanged.
             if (mbDevice.RunState == ExecState.PAUS)
             {
@@ -570,8 +570,8 @@ namespace lannevex_app
             // ensure simulator are shut down
             foreach (ModbusRegisterType rt in Enum.GetValues(typeof(ModbusRegisterType)))
             {
-                // UNKNOWN is skipped because it has no simulator. Every other register type that
-                // is not STOPPED is stopped.
+                // UNDEFINED is skipped because it has no simulator. Every other register type that
+                // is not STOP is stopped.
                 if (rt == ModbusRegisterType.UNDEFINED)
                     continue;
 

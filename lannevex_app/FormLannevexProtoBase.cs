@@ -95,7 +95,7 @@ namespace lannevex_app
                 // rewritten.
                 toolStripStatusLabel_LastIntfStatus.ForeColor = SystemColors.WindowText;
                 toolStripStatusLabel_LastIntfStatusStr.ForeColor = SystemColors.WindowText;
-                // With a Good code and an empty message the previous label texts stay as they
+                // With an OK code and an empty message the previous label texts stay as they
                 // were, so an old error text can remain visible in normal colour.
                 if( counter.LastErrorStr != "" )
                 {
