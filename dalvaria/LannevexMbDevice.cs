@@ -393,6 +393,15 @@ namespace dalvaria
             return retPDU;
         }
 
+        /// <summary>
+        /// A request range fits the table when its start is a register of the table and its
+        /// exclusive end is at most one past the last register.
+        /// </summary>
+        protected bool RegisterRangeExists(ModbusRegisterType type, int start, int end)
+        {
+            return regData[type].RegisterNumberExists(start) && regData[type].IsRegisterNumberInRange(end);
+        }
+
         protected IModbusPDU HandleFC_ReadRegister(IModbusPDU reqPdu, ModbusRegisterType type)
         {
             // The read is counted before validation, so requests that fail still increase the
@@ -414,7 +423,7 @@ namespace dalvaria
 
                 // The start must be a register of the table and the exclusive end may be one
                 // past its last register; for example, start 10 with quantity 5 checks 10 and 15.
-                if (!regData[type].RegisterNumberExists(startAddress) || !regData[type].IsRegisterNumberInRange(retPDU.RegEndNumber))
+                if (!RegisterRangeExists(type, startAddress, retPDU.RegEndNumber))
                 {
                     return BuildExceptionPdu(reqPdu.FnCode, ModbusException.EX_ILLEGAL_DATA_ADDR);
                 }
@@ -453,7 +462,7 @@ namespace dalvaria
 
                 // Here the end number comes from the request PDU, while the read handler uses the
                 // freshly built response PDU.
-                if (!regData[type].RegisterNumberExists(startAddress) || !regData[type].IsRegisterNumberInRange(reqPdu.RegEndNumber))
+                if (!RegisterRangeExists(type, startAddress, reqPdu.RegEndNumber))
                 {
                     return BuildExceptionPdu(reqPdu.FnCode, ModbusException.EX_ILLEGAL_DATA_ADDR);
                 }
@@ -498,7 +507,7 @@ namespace dalvaria
 
                 LogTrace($"Check Register End Number {reqPdu.RegEndNumber}");
 
-                if (!regData[type].RegisterNumberExists(startAddress) || !regData[type].IsRegisterNumberInRange(reqPdu.RegEndNumber) || !regData[type].RegisterNumberExists(readStartAddress) || !regData[type].IsRegisterNumberInRange(retPDU.RegEndNumber))
+                if (!RegisterRangeExists(type, startAddress, reqPdu.RegEndNumber) || !RegisterRangeExists(type, readStartAddress, retPDU.RegEndNumber))
                 {
                     return BuildExceptionPdu(reqPdu.FnCode, ModbusException.EX_ILLEGAL_DATA_ADDR);
                 }
