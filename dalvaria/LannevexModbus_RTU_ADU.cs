@@ -65,14 +65,14 @@ namespace dalvaria
 
         public override int GetMaxReceiveLength()
         {
-            return 256; // RTU frame limit, as SetResponseData and SetRequestData accept
+            return 256; // RTU frame limit, the most SetResponseData and SetRequestData accept
         }
 
         public override ModbusStatusCode SetResponseData(byte[] data)
         {
             // A frame must hold more than the 1-byte device ID plus the 2-byte CRC, and 256 bytes
             // is the RTU frame limit.
-            if (data.Length <= GetHeaderLength() + CrcSize || data.Length > 256)
+            if (data.Length <= GetHeaderLength() + CrcSize || data.Length > GetMaxReceiveLength())
             {
                 SetStatusStr(ModbusStatusCode.FRAME_ERROR, $"Invalid Data Lenght {data.Length}! Expected Max {GetAduSize()}");
                 LogError(_statusStr);
@@ -105,7 +105,7 @@ namespace dalvaria
 
         public override ModbusStatusCode SetRequestData(byte[] data)
         {
-            if (data.Length <= GetHeaderLength() + CrcSize || data.Length > 256)
+            if (data.Length <= GetHeaderLength() + CrcSize || data.Length > GetMaxReceiveLength())
             {
                 SetStatusStr(ModbusStatusCode.FRAME_ERROR, $"Invalid Data Lenght {data.Length}! Expected Max {GetAduSize()}");
                 LogError(_statusStr);

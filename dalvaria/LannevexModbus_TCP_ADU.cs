@@ -44,7 +44,7 @@ namespace dalvaria
 
         public override int GetMaxReceiveLength()
         {
-            return 260; // 7 Bytes header + 253 Bytes PDU, as SetResponseData and SetRequestData accept
+            return 260; // 7 Bytes header + 253 Bytes PDU, the most SetResponseData and SetRequestData accept
         }
 
         public override ModbusStatusCode SetResponseData(byte[] data)
@@ -52,7 +52,7 @@ namespace dalvaria
             ClearStatus();
             // A frame exactly as long as the header passes this check and hands the PDU an empty
             // array, which the PDU then rejects as shorter than 2 bytes.
-            if (data.Length < GetHeaderLength() || data.Length > 260) // 256 + 4 Bytes ?
+            if (data.Length < GetHeaderLength() || data.Length > GetMaxReceiveLength())
             {
                 SetStatusStr(ModbusStatusCode.FRAME_ERROR, $"Invalid Data Lenght {data.Length}! Expected Max {GetAduSize()}");
                 LogError(_statusStr);
@@ -76,7 +76,7 @@ namespace dalvaria
             ClearStatus();
             // A request needs at least one byte past the header, because the function code at
             // index 7 is read below.
-            if (data.Length <= GetHeaderLength() || data.Length > 260) // 256 + 4 Bytes ?
+            if (data.Length <= GetHeaderLength() || data.Length > GetMaxReceiveLength())
             {
                 SetStatusStr(ModbusStatusCode.FRAME_ERROR, $"Invalid Data Lenght {data.Length}! Expected Max {GetAduSize()}");
                 LogError(_statusStr);
