@@ -81,6 +81,16 @@ namespace lannevex_app
 
         private lannevex_core_ui_lib.FormLannevexBasePanel? lannevexMainPanelForm;
 
+        /// <summary>
+        /// JSON that does not fit the configuration type decodes to null, like an empty file.
+        /// </summary>
+        private T? DecodeConfig<T>(string json) where T : class
+        {
+            try { return JsonSerializer.Deserialize<T>(json); }
+            catch (JsonException ex) { LogException("DecodeConfig ", ex, false); }
+            return null;
+        }
+
         private bool OpenMainPanelForm(string appType, lannevex_core_lib.ConfigurationFile? conf, bool defaultConfig)
         {
             LogDebug($"Opening Main Panel Form (App: {appType})!");
@@ -102,8 +112,7 @@ namespace lannevex_app
                     case "mb_server":
                         if(conf != null)
                         {
-                            try { config = JsonSerializer.Deserialize<ConfigMbServer>(conf.JsonString); }
-                            catch (JsonException ex) { LogException("OpenMainPanelForm ", ex, false); }
+                            config = DecodeConfig<ConfigMbServer>(conf.JsonString);
                             if(config == null)
                             {
                                 LogError("Failed to decode configuration file!");
@@ -128,8 +137,7 @@ namespace lannevex_app
                                 defaultConf.DecodeContext();
                                 if(defaultConf.Context == "mb_server")
                                 {
-                                    try { config = JsonSerializer.Deserialize<ConfigMbServer>(defaultConf.JsonString); }
-                                    catch (JsonException ex) { LogException("OpenMainPanelForm ", ex, false); }
+                                    config = DecodeConfig<ConfigMbServer>(defaultConf.JsonString);
 
                                     if((config != null) && (!string.IsNullOrEmpty(defaultConf.GetFullPath)))
                                     {
@@ -150,8 +158,7 @@ namespace lannevex_app
                     case "mb_client":
                         if(conf != null)
                         {
-                            try { config = JsonSerializer.Deserialize<ConfigMbClient>(conf.JsonString); }
-                            catch (JsonException ex) { LogException("OpenMainPanelForm ", ex, false); }
+                            config = DecodeConfig<ConfigMbClient>(conf.JsonString);
                             if(config == null)
                             {
                                 LogError("Failed to decode configuration file!");
@@ -175,8 +182,7 @@ namespace lannevex_app
                                 defaultConf.DecodeContext();
                                 if(defaultConf.Context == "mb_client")
                                 {
-                                    try { config = JsonSerializer.Deserialize<ConfigMbClient>(defaultConf.JsonString); }
-                                    catch (JsonException ex) { LogException("OpenMainPanelForm ", ex, false); }
+                                    config = DecodeConfig<ConfigMbClient>(defaultConf.JsonString);
 
                                     if((config != null) && (!string.IsNullOrEmpty(defaultConf.GetFullPath)))
                                     {
