@@ -163,7 +163,8 @@ namespace lannevex_app
                 }
 
                 // From here on, Config reads through the new client, because Config returns
-                // mbClient.Config. Until mbClient is replaced below it still returns the old client's configuration.
+                // mbClient.Config. Until mbClient is replaced below it still returns the old
+                // client's configuration.
                 _configClient = config;
 
                 textBox_Name.Text = config.Name;
