@@ -280,7 +280,14 @@ namespace dalvaria
 
         protected override string ConnectionRemoteInfo()
         {
-            return client?.Client?.RemoteEndPoint?.ToString() ?? "Undefined";
+            try
+            {
+                return client?.Client?.RemoteEndPoint?.ToString() ?? "Undefined";
+            }
+            catch (Exception err) when (err is SocketException || err is ObjectDisposedException)
+            {
+                return "NotConnected";
+            }
         }
     }
 }

@@ -219,6 +219,26 @@ public class TcpTests : IDisposable
     }
 
     [Fact]
+    public void RemoteInfo_OfAConnectionItsPeerHasReset_DoesNotThrow()
+    {
+        server.StopContexThread(1000);
+        var transport = new Transport_TCP(target, false, Log);
+        Assert.Equal(ModbusStatusCode.OK, transport.Init());
+        Assert.Equal(ModbusStatusCode.OK, transport.Open());
+        Assert.Equal(ModbusStatusCode.OK, transport.StartAccept());
+        var peer = new TcpClient("127.0.0.1", target.Tcp.Port);
+        Assert.Equal(ModbusStatusCode.OK, transport.Accept());
+        Assert.Equal(peer.Client.LocalEndPoint.ToString(), transport.ConnectionInfoToString(true));
+
+        // A reset leaves the accepted socket unconnected before the transport reads from it.
+        peer.LingerState = new LingerOption(true, 0);
+        peer.Close();
+        Thread.Sleep(200);
+        Assert.Equal("NotConnected", transport.ConnectionInfoToString(true));
+        transport.Dispose();
+    }
+
+    [Fact]
     public void Connect_WithoutServerFailsWithAStatus()
     {
         server.StopContexThread(1000);
